@@ -1,0 +1,12 @@
+using UnityEngine;
+using ZenmeNia;
+
+namespace Game
+{
+	/// <summary>
+	/// Lock state store for items, keyed by the ids built in GameCrewLockControl.
+	/// </summary>
+	public class GameItemStateModel : TallenorLockableStateModel<GameItemStateData>
+	{
+	}
+}
