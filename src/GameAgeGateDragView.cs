@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 
 /// <summary>

@@ -3,9 +3,7 @@ using System.Collections;
 using ZenmeNia;
 using System.Collections.Generic;
 using Game;
-using strange.extensions.injector.api;
 using Debug = ZenmeNia.TallenorDebug;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using TabTale.Publishing;
 using TabTale;
 

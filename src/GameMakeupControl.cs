@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ZenmeNia;
 using Game;
-using strange.extensions.signal.impl;
 using UnityEngine;
 
 /// <summary>

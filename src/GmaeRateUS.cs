@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenmeNia;
 using UnityEngine.UI;
-using Beebyte.Obfuscator;
 
 
 public class GmaeRateUS : TallenorGenericPopupBase {

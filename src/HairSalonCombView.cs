@@ -1,10 +1,8 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using ZenmeNia;
 using Game;
 using UnityEngine.EventSystems;
-using Game.UI;
 
 /// <summary>
 /// Comb tool: while dragged over the head collider it fills a progress value, and at 1 it stops

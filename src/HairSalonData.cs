@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenmeNia;
 using UnityEngine;
-using strange.extensions;
 
 /// <summary>
 /// Lazy singleton holding the salon animation clips and shared state; not thread-safe, but it is

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using DG.Tweening;
 using Game;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using DG.Tweening;
 using Game;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using strange.extensions.mediation.impl;
-using strange.extensions.signal.impl;
 using ZenmeNia;
 using TabTale;
 using Game;

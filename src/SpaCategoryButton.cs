@@ -1,6 +1,5 @@
 using System;
 using ZenmeNia;
-using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;
 

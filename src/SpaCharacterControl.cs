@@ -1,9 +1,7 @@
 using UnityEngine;
 using ZenmeNia;
 using Game;
-using strange.extensions.timer.api;
 using System.Collections.Generic;
-using strange.extensions.mediation.impl;
 
 /// <summary>
 /// Sets up one spa character: builds the role, paints every treatment layer onto its face, then

@@ -3,10 +3,7 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 using TabTale;
 using ZenmeNia;
-using ZenmeNiaDeleat;
-using Assets.Scripts;
 using System.Xml.Serialization;
-using Assets.Scripts.UI.Pages.HUD;
 using Object = UnityEngine.Object;
 
 

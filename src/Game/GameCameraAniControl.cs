@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 using TabTale;
 using ZenmeNia;
-using ZenmeNiaDeleat;
-using Assets.Scripts;
 using System.Xml.Serialization;
 
 

@@ -1,11 +1,3 @@
-using strange.extensions.context.impl;
-using strange.extensions.command.api;
-using strange.extensions.command.impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.mediation.api;
-using strange.extensions.mediation.impl;
-using strange.extensions.injector.api;
-using ContextSigleton = strange.extensions.context.impl.ContextSingleton;
 
 namespace Game
 {

@@ -1,12 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using strange.extensions.mediation.api;
-using strange.extensions.mediation.impl;
-using strange.extensions.injector.api;
-using strange.extensions.signal.impl;
-using strange.extensions.command.api;
-using strange.extensions.command.impl;
 using TabTale;
 using ZenmeNia;
 

@@ -1,7 +1,4 @@
 using UnityEngine;
-using strange.extensions.context.api;
-using strange.extensions.command.api;
-using strange.extensions.command.impl;
 using ZenmeNia;
 
 namespace Game

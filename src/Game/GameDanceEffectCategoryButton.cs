@@ -1,9 +1,6 @@
 using UnityEngine;
 using ZenmeNia;
-using BeatsModel;
-using TileMap;
 using UnityEngine.UI;
-using strange.extensions.signal.impl;
 
 namespace Game
 {

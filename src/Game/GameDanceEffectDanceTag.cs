@@ -7,10 +7,7 @@ using TabTale;
 using ZenmeNia;
 
 using ZenmeNia;
-using ZenmeNiaDeleat;
-using Assets.Scripts;
 using System.Xml.Serialization;
-using Assets.Scripts.UI.Pages.HUD;
 using Object = UnityEngine.Object;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Game;
-using TabTale.Published;
 
 namespace Game
 {

@@ -2,14 +2,10 @@ namespace Game
 {
 	using System.Collections.Generic;
 	using UnityEngine;
-	using strange.unity_plugins;
 	using TabTale;
 	using System.Collections;
 	using ZenmeNia;
-	using Ad;
 	using UnityEngine.UI;
-	using com.tabtale.zenmenia.proto.domain.load;
-	using ZenmeNia.proto.domain.avatar;
 	using TabTale.Plugins.PSDK;
 	
 	public class GameDanceSceneManage : GameGenericSceneBase

@@ -1,6 +1,4 @@
 using UnityEngine;
-using strange.extensions.context.impl;
-using strange.extensions.signal.impl;
 
 using ZenmeNia;
 

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using TabTale;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Purchasing;
 
 namespace Game
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using strange.extensions.signal.impl;
 using ZenmeNia;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using TabTale;
 using UnityEngine;
-using strange.extensions.context.impl;
-using strange.extensions.signal.impl;
 using ZenmeNia;
 using Flurry = ZenmeNia.TallenorFlurry;
 using UnityEngine.UI;

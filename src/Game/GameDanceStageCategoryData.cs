@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using strange.extensions.signal.impl;
 using ZenmeNia;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using TabTale;
 

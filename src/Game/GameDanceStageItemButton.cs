@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using ZenmeNia;
-using strange.extensions.implicitBind.api;
 using UnityEngine.UI;
 
 namespace Game

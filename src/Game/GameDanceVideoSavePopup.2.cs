@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using strange.extensions.context.api;
 using UnityEngine.UI;
 using ZenmeNia;
 using UnityEngine;
 using LitJson;
-using UnityEngine.Assertions;
 using TabTale;
 
 

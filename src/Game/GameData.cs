@@ -1,5 +1,3 @@
-using strange.extensions.context.api;
-using strange.extensions.context.impl;
 using TabTale;
 using Game;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ZenmeNia;
 using UnityEngine.UI;
 using TabTale;
-using Spine.Unity;
 
 /// <summary>
 /// T show send score signal.

@@ -2,20 +2,11 @@ namespace Game
 {
     using ZenmeNia;
     using LitJson;
-    using P31;
-    using P31.Widgets;
-    using strange.extensions.context.impl;
-    using strange.extensions.dispatcher.eventdispatcher.api;
-    using strange.extensions.dispatcher.eventdispatcher.impl;
-    using strange.extensions.injector;
-    using strange.framework.api;
-    using strange.framework.impl;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using UnityEngine;
     using UnityEngine.SceneManagement;
-    using UnityEngine.Serialization;
     using UnityEngine.UI;
 
     public class GameGlobalData : TallenorGlobalData

@@ -1,4 +1,3 @@
-using strange.extensions.signal.impl;
 using ZenmeNia;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 namespace Game {
 	using ZenmeNia;
-	using strange.extensions.mediation.impl;
 	using UnityEngine.UI;
 	using UnityEngine;
 

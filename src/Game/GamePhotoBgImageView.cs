@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using ZenmeNia;
 using TabTale;
-using strange.extensions.mediation.impl;
 using UnityEngine.UI;
 
 namespace Game {

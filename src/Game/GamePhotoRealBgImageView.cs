@@ -1,14 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using strange.extensions.context.api;
-using strange.extensions.mediation.api;
-using strange.extensions.mediation.impl;
 using TabTale;
-using TabTale.Plugins.Ads.Native;
-using TabTale.Internal;
 using ZenmeNia;
-using FingerGestures;
 using Object = UnityEngine.Object;
 
 namespace Game

@@ -3,14 +3,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using strange.extensions.context.api;
-using strange.extensions.mediation.api;
-using strange.extensions.mediation.impl;
 using TabTale;
-using TabTale.Plugins.Ads.Native;
-using TabTale.Internal;
 using ZenmeNia;
-using FingerGestures;
 
 namespace Game
 {

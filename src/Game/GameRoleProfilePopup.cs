@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using TabTale;
 using ZenmeNia;
-using Spine.Unity;
 
 namespace Game
 {

@@ -3,7 +3,6 @@ using TabTale;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DG.Tweening;
 using ZenmeNia;
 
 namespace Game

@@ -2,7 +2,6 @@ using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ZenmeNia;
-using TallenorTools;
 
 /// <summary>
 /// Button that clears the current category's makeup when dragged onto the matching face region.

@@ -1,10 +1,5 @@
 using System;
 using UnityEngine;
-using strange.extensions.context.api;
-using strange.extensions.command.api;
-using strange.extensions.injector.api;
-using strange.extensions.command.impl;
-using Beebyte.Obfuscator;
 
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 using ZenmeNia;
 
-using Assets.Scripts;
 
 namespace TabTale
 {

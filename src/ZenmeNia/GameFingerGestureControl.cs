@@ -1,8 +1,6 @@
 using UnityEngine;
-using strange.extensions.pool.api;
 using System;
 using strange.extensions.signal.impl;
-using strange.extensions.mediation.impl;
 
 namespace ZenmeNia
 {

@@ -1,0 +1,129 @@
+using Game;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ZenmeNia;
+
+namespace Host
+{
+	/// <summary>
+	/// The scene data the engine would load: each builder makes its objects inactive, adds the
+	/// game's scripts, sets their fields and then activates them. Engine fields left unset get
+	/// blank placeholders. Also registers the prefabs whose structure a job needs.
+	/// </summary>
+	public static class GameScenes
+	{
+		public static void Register()
+		{
+			SceneManager.Register(0, "Boot", BuildBoot);
+			SceneManager.Register(1, TallenorSceneID.CoverPage.ToString(), BuildCoverPage);
+			SceneManager.Register(2, TallenorSceneID.Intro.ToString(), BuildIntro);
+			SceneManager.Register(3, TallenorSceneID.Map.ToString(), BuildMap);
+			RegisterPrefabs();
+		}
+
+		private static void BuildBoot()
+		{
+			GameObject boot = Inactive("GameFirstSceneManager");
+			boot.AddComponent<GameFirstSceneManager>();
+			Activate(boot);
+		}
+
+		/// <summary>
+		/// Scene 1 holds the framework root, kept across scenes, and the cover page itself.
+		/// </summary>
+		private static void BuildCoverPage()
+		{
+			GameObject root = Inactive("TallenorMainController");
+			root.AddComponent<TallenorMainController>();
+			Activate(root);
+
+			GameObject cover = Inactive("CoverPage");
+			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();
+			scene.m_SceneID = TallenorSceneID.CoverPage;
+			scene.m_NextSceneID = TallenorSceneID.Intro;
+			Button(Canvas(cover), "Common_Ok", TallenorUIButtonID.Common_Ok);
+			Activate(cover);
+		}
+
+		private static void BuildIntro()
+		{
+			GameObject intro = Inactive("Intro");
+			GameIntroManage scene = intro.AddComponent<GameIntroManage>();
+			scene.m_SceneID = TallenorSceneID.Intro;
+			Activate(intro);
+			scene.m_IntroCamera.tag = "MainCamera";
+		}
+
+		/// <summary>
+		/// The map's own manager comes with the map's issue; until then the scene is a plain
+		/// generic scene with the current dancer.
+		/// </summary>
+		private static void BuildMap()
+		{
+			GameObject map = Inactive("Map");
+			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
+			scene.m_SceneID = TallenorSceneID.Map;
+			Activate(map);
+		}
+
+		/// <summary>
+		/// Story dialog boxes show their line in a Text child; the DJ's microphone plays three
+		/// legacy clips.
+		/// </summary>
+		private static void RegisterPrefabs()
+		{
+			foreach (string dialog in new[] { "StoryDialogLeft", "StoryDialogRight", "StoryDialogTop", "StoryDialogBottom",
+				"StoryDialogDJLeft", "StoryDialogDJRight", "StoryDialogDJLeftSmall", "StoryDialogDJRightSmall" })
+			{
+				GameObject prefab = new GameObject(dialog, typeof(RectTransform));
+				GameObject text = new GameObject("Text", typeof(RectTransform));
+				text.transform.SetParent(prefab.transform, false);
+				text.AddComponent<Text>();
+				GameObject tip = new GameObject("Tip", typeof(RectTransform));
+				tip.transform.SetParent(prefab.transform, false);
+				Resources.Register(dialog, prefab);
+			}
+
+			GameObject microphone = new GameObject("microphone");
+			Animation animation = microphone.AddComponent<Animation>();
+			foreach (string clip in new[] { "intro_pose1", "intro_pose2", "intro_pose3" })
+			{
+				animation.AddClip(new AnimationClip { name = clip }, clip);
+			}
+			Resources.Register("microphone", microphone);
+		}
+
+		private static GameObject Inactive(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.SetActive(false);
+			return go;
+		}
+
+		private static void Activate(GameObject root)
+		{
+			SceneData.FillPlaceholders(root);
+			root.SetActive(true);
+		}
+
+		private static Transform Canvas(GameObject scene)
+		{
+			GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
+			canvas.AddComponent<Canvas>();
+			canvas.transform.SetParent(scene.transform, false);
+			return canvas.transform;
+		}
+
+		private static TallenorUINormalButton Button(Transform parent, string name, TallenorUIButtonID id)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent, false);
+			go.AddComponent<Image>();
+			TallenorUINormalButton button = go.AddComponent<TallenorUINormalButton>();
+			button.ButtonID = id;
+			button.UseButtonID = true;
+			return button;
+		}
+	}
+}

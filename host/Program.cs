@@ -1,0 +1,193 @@
+using System;
+using System.IO;
+using System.Linq;
+using Game;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ZenmeNia;
+
+namespace Host
+{
+	/// <summary>
+	/// Plays the engine's part for the game: builds the scenes, runs the loop and turns typed
+	/// commands into taps and drags. `dotnet run --project host -- [--data DIR]`.
+	/// </summary>
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string data = Path.Combine(Environment.CurrentDirectory, "data");
+			for (int i = 0; i + 1 < args.Length; i++)
+			{
+				if (args[i] == "--data")
+				{
+					data = Path.GetFullPath(args[i + 1]);
+				}
+			}
+			Start(data);
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, scene, quit");
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (!Run(line.Trim(), Console.Out))
+				{
+					break;
+				}
+			}
+			PlayerPrefs.Save();
+			return 0;
+		}
+
+		/// <summary>
+		/// Boots the game with its saved data in the given folder and runs it for one second, which
+		/// takes the boot scene on to the cover page.
+		/// </summary>
+		public static void Start(string dataFolder)
+		{
+			Directory.CreateDirectory(dataFolder);
+			Application.persistentDataPath = dataFolder;
+			EngineLoop.Reset();
+			GameScenes.Register();
+			SceneManager.LoadScene(0);
+			EngineLoop.Seconds(1);
+		}
+
+		/// <summary>
+		/// Runs one command; false once the host should stop.
+		/// </summary>
+		public static bool Run(string command, TextWriter output)
+		{
+			string[] parts = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0)
+			{
+				return true;
+			}
+			try
+			{
+				switch (parts[0])
+				{
+					case "ls":
+						List(parts.Length > 1 ? Find(parts[1]) : null, output);
+						break;
+					case "tap":
+						PointerInput.Tap(Require(parts, 1));
+						break;
+					case "drag":
+						PointerInput.Drag(Require(parts, 1), new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));
+						break;
+					case "wait":
+						EngineLoop.Seconds(float.Parse(parts[1]));
+						break;
+					case "frames":
+						EngineLoop.Frames(int.Parse(parts[1]));
+						break;
+					case "scene":
+						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;
+						output.WriteLine("scene " + SceneManager.GetActiveScene().name + ", CurSceneID " + (globalData != null ? globalData.CurSceneID.ToString() : "-"));
+						break;
+					case "quit":
+						return false;
+					default:
+						output.WriteLine("unknown command: " + parts[0]);
+						break;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				output.WriteLine(e.Message);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The active object at a path of names joined by '/', or the first active object with a
+		/// bare name.
+		/// </summary>
+		public static GameObject Find(string path)
+		{
+			foreach (GameObject root in EngineLoop.RootObjects())
+			{
+				if (!root.activeInHierarchy)
+				{
+					continue;
+				}
+				if (path.Contains('/'))
+				{
+					string[] names = path.Split('/', 2);
+					if (root.name == names[0])
+					{
+						Transform child = root.transform.Find(names[1]);
+						if (child != null && child.gameObject.activeInHierarchy)
+						{
+							return child.gameObject;
+						}
+					}
+				}
+				else
+				{
+					Transform found = root.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == path);
+					if (found != null)
+					{
+						return found.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		private static GameObject Require(string[] parts, int index)
+		{
+			GameObject target = Find(parts[index]);
+			if (target == null)
+			{
+				throw new ArgumentException("no active object " + parts[index]);
+			}
+			return target;
+		}
+
+		private static void List(GameObject under, TextWriter output)
+		{
+			if (under != null)
+			{
+				List(under.transform, 0, output);
+				return;
+			}
+			foreach (GameObject root in EngineLoop.RootObjects())
+			{
+				if (root.activeInHierarchy)
+				{
+					List(root.transform, 0, output);
+				}
+			}
+		}
+
+		private static void List(Transform item, int depth, TextWriter output)
+		{
+			string scripts = string.Join(", ", item.GetComponents<Component>()
+				.Where(c => !(c is Transform))
+				.Select(c => c.GetType().Name));
+			string shows = string.Empty;
+			Text text = item.GetComponent<Text>();
+			if (text != null && !string.IsNullOrEmpty(text.text))
+			{
+				shows += " \"" + text.text + "\"";
+			}
+			Image image = item.GetComponent<Image>();
+			if (image != null && image.sprite != null)
+			{
+				shows += " sprite " + image.sprite.name;
+			}
+			output.WriteLine(new string(' ', depth * 2) + item.name + (scripts.Length > 0 ? " [" + scripts + "]" : string.Empty) + shows);
+			for (int i = 0; i < item.childCount; i++)
+			{
+				Transform child = item.GetChild(i);
+				if (child.gameObject.activeSelf)
+				{
+					List(child, depth + 1, output);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A finger going down, relayed app-wide from GameFingerGestureControl.
+	/// </summary>
+	public class DownEventSignal : Signal<FingerDownEvent>
+	{
+	}
+}

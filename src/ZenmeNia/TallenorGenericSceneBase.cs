@@ -1,0 +1,157 @@
+using System.Collections;
+using Game;
+using TabTale;
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Base of every scene manager. A frame after the scene starts it runs initScene,
+	/// initCharacter and initUI, then OnLoadingFinished and PlayStart; leaving the scene runs
+	/// PlayEnd, Clear and the clean steps in the opposite order. UI buttons of the scene come in as
+	/// OnButtonClickWithButtonId or OnButtonClickWithButtonName.
+	/// </summary>
+	public abstract class TallenorGenericSceneBase : GameView
+	{
+		public TallenorSceneID m_SceneID;
+
+		[Inject]
+		public GameGlobalData GlobalData { get; set; }
+		[Inject]
+		public TallenorUIButtonClickSignal uiButtonClickSignal { get; set; }
+
+		protected TallenorMainController m_MainController;
+
+		protected override void Awake()
+		{
+			m_MainController = TallenorMainController.Instance;
+			base.Awake();
+		}
+
+		protected override void Start()
+		{
+			base.Start();
+			m_MainController.SetCurScene(this);
+			StartCoroutine(LoadScene());
+		}
+
+		/// <summary>
+		/// The first scene is loaded by the engine, not entered, so it records its own id.
+		/// </summary>
+		private IEnumerator LoadScene()
+		{
+			m_MainController.TouchEnable = false;
+			yield return null;
+			if (GlobalData.CurSceneID != m_SceneID)
+			{
+				GlobalData.FrontSceneID = GlobalData.CurSceneID;
+				GlobalData.CurSceneID = m_SceneID;
+			}
+			initScene();
+			initCharacter();
+			initUI();
+			OnLoadingFinished();
+			PlayStart();
+			m_MainController.TouchEnable = true;
+		}
+
+		/// <summary>
+		/// Runs the leave steps; the main controller calls it before the next scene loads.
+		/// </summary>
+		public void LeaveScene()
+		{
+			PlayEnd();
+			Clear();
+			cleanCharacter();
+			cleanUI();
+			cleanScene();
+		}
+
+		protected virtual void initScene()
+		{
+		}
+
+		protected virtual void initCharacter()
+		{
+		}
+
+		protected virtual void initUI()
+		{
+		}
+
+		protected virtual void OnLoadingFinished()
+		{
+		}
+
+		protected virtual void PlayStart()
+		{
+		}
+
+		protected virtual void PlayEnd()
+		{
+		}
+
+		public virtual void Clear()
+		{
+		}
+
+		protected virtual void cleanCharacter()
+		{
+		}
+
+		protected virtual void cleanUI()
+		{
+		}
+
+		protected virtual void cleanScene()
+		{
+		}
+
+		protected override void AddListeners()
+		{
+			base.AddListeners();
+			uiButtonClickSignal.AddListener(OnUIButtonClick);
+		}
+
+		protected override void RemoveListeners()
+		{
+			uiButtonClickSignal.RemoveListener(OnUIButtonClick);
+			base.RemoveListeners();
+		}
+
+		/// <summary>
+		/// Answers the device back key; true when the scene handled it.
+		/// </summary>
+		protected virtual bool OnBackButtonPress()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// While a popup is open its own buttons are the popup's business.
+		/// </summary>
+		private void OnUIButtonClick(TallenorUINormalButton button)
+		{
+			if (TallenorMainController.isPopupShowing)
+			{
+				return;
+			}
+			if (button.UseButtonID)
+			{
+				OnButtonClickWithButtonId(button, button.ButtonID);
+			}
+			else
+			{
+				OnButtonClickWithButtonName(button, button.name);
+			}
+		}
+
+		protected virtual void OnButtonClickWithButtonId(TallenorUINormalButton button, TallenorUIButtonID buttonID)
+		{
+		}
+
+		protected virtual void OnButtonClickWithButtonName(TallenorUINormalButton button, string buttonName)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Why the mini store opened.
+	/// </summary>
+	public enum TallenorMiniStoreOpenType
+	{
+		ItemClickMiniStore
+	}
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Shows story dialog boxes: one box per model, its lines one after another. A line moves on
+	/// when the box (or, where allowed, the mask) is tapped, or by itself after autoCloseTime.
+	/// TallenorSignals.TallenorCloseAllStoryDialog closes every open box.
+	/// </summary>
+	public class TallenorStoryDialogManager : MonoBehaviour
+	{
+		public static TallenorStoryDialogManager Instance { get; private set; }
+
+		private List<GameObject> m_OpenDialogs = new List<GameObject>();
+		private int m_MaskCount;
+
+		/// <summary>
+		/// True while a dialog with a mask is up; scenes ignore taps and drags then.
+		/// </summary>
+		public bool isUseMask
+		{
+			get { return m_MaskCount > 0; }
+		}
+
+		private void Awake()
+		{
+			Instance = this;
+			gameObject.AddComponent<Canvas>();
+			TallenorSignals.TallenorCloseAllStoryDialog.AddListener(CloseAll);
+		}
+
+		private void OnDestroy()
+		{
+			TallenorSignals.TallenorCloseAllStoryDialog.RemoveListener(CloseAll);
+		}
+
+		public IEnumerator ShowDialog(TallenorStoryDialogDataModel model, Action onDone = null)
+		{
+			GameObject dialog = TallenorLoad.Instantiate(model.ItemPerfabPath, transform, TallenorLoad.TransStayOption.Local);
+			dialog.transform.localPosition = model.itemRootPosition;
+			m_OpenDialogs.Add(dialog);
+			GameObject mask = null;
+			if (model.hasMask)
+			{
+				m_MaskCount++;
+				mask = new GameObject("StoryDialogMask", typeof(RectTransform));
+				mask.transform.SetParent(transform, false);
+				mask.transform.SetAsFirstSibling();
+			}
+
+			bool tapped = false;
+			dialog.AddComponent<Button>().onClick.AddListener(() => tapped = true);
+			if (mask != null && model.canClickMaskClose)
+			{
+				mask.AddComponent<Button>().onClick.AddListener(() => tapped = true);
+			}
+			Text content = dialog.GetComponentInChildren<Text>(true);
+			Transform tip = dialog.transform.Find("Tip");
+
+			foreach (string key in model.contentTexts)
+			{
+				string line = GameLocalization.Get(key);
+				if (content != null)
+				{
+					content.text = line;
+					content.transform.localPosition = model.TextRootPosition;
+				}
+				Debug.Log("Dialog " + model.name + ": " + line);
+				tapped = false;
+				float shownFor = 0;
+				while (dialog != null && !tapped && !(model.autoClose && shownFor >= model.autoCloseTime))
+				{
+					if (tip != null)
+					{
+						tip.gameObject.SetActive(model.tipEnable && shownFor >= model.tipDelayTime);
+					}
+					yield return null;
+					shownFor += Time.deltaTime;
+				}
+				if (dialog == null)
+				{
+					break;
+				}
+			}
+
+			m_OpenDialogs.Remove(dialog);
+			if (dialog != null)
+			{
+				Destroy(dialog);
+			}
+			if (model.hasMask)
+			{
+				m_MaskCount--;
+				Destroy(mask);
+			}
+			if (onDone != null)
+			{
+				onDone();
+			}
+		}
+
+		private void CloseAll()
+		{
+			m_OpenDialogs.ForEach(dialog => Destroy(dialog));
+			m_OpenDialogs.Clear();
+		}
+	}
+}

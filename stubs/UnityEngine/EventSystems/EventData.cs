@@ -1,0 +1,131 @@
+// Stand-in for UnityEngine.EventSystems' event data: BaseEventData, PointerEventData and RaycastResult.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem)
+        {
+            m_EventSystem = eventSystem;
+        }
+
+        public bool used { get; private set; }
+
+        public void Use()
+        {
+            used = true;
+        }
+
+        public void Reset()
+        {
+            used = false;
+        }
+
+        public GameObject selectedObject { get; set; }
+
+        public EventSystem currentInputModule
+        {
+            get { return m_EventSystem; }
+        }
+    }
+
+    public struct RaycastResult
+    {
+        GameObject m_GameObject;
+
+        public GameObject gameObject
+        {
+            get { return m_GameObject; }
+            set { m_GameObject = value; }
+        }
+
+        public float distance;
+        public int index;
+        public int depth;
+        public Vector3 worldPosition;
+        public Vector3 worldNormal;
+        public Vector2 screenPosition;
+
+        public bool isValid
+        {
+            get { return m_GameObject != null; }
+        }
+
+        public void Clear()
+        {
+            this = new RaycastResult();
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public PointerEventData(EventSystem eventSystem)
+            : base(eventSystem)
+        {
+        }
+
+        public int pointerId { get; set; } = -1;
+
+        public Vector2 position { get; set; }
+
+        public Vector2 delta { get; set; }
+
+        public Vector2 pressPosition { get; set; }
+
+        public GameObject pointerEnter { get; set; }
+
+        public GameObject pointerPress { get; set; }
+
+        public GameObject rawPointerPress { get; set; }
+
+        public GameObject lastPress { get; set; }
+
+        public GameObject pointerDrag { get; set; }
+
+        public RaycastResult pointerCurrentRaycast { get; set; }
+
+        public RaycastResult pointerPressRaycast { get; set; }
+
+        public bool eligibleForClick { get; set; }
+
+        public bool dragging { get; set; }
+
+        public bool useDragThreshold { get; set; } = true;
+
+        public int clickCount { get; set; }
+
+        public float clickTime { get; set; }
+
+        public InputButton button { get; set; }
+
+        public Vector2 scrollDelta { get; set; }
+
+        public bool IsPointerMoving()
+        {
+            return delta.sqrMagnitude > 0f;
+        }
+
+        public Camera enterEventCamera
+        {
+            get { return pointerCurrentRaycast.gameObject == null ? null : Camera.main; }
+        }
+
+        public Camera pressEventCamera
+        {
+            get { return pointerPressRaycast.gameObject == null ? null : Camera.main; }
+        }
+
+        public override string ToString()
+        {
+            return "<b>Position</b>: " + position + "\n<b>delta</b>: " + delta + "\n<b>pointerPress</b>: " + pointerPress;
+        }
+    }
+}

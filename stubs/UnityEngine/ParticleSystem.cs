@@ -1,0 +1,190 @@
+// Stand-in for UnityEngine's ParticleSystem: state only (playing since when, for main.duration unless looping).
+namespace UnityEngine
+{
+    public sealed class ParticleSystem : Component
+    {
+        internal bool m_Playing;
+        internal bool m_Paused;
+        internal double m_Start;
+        internal float m_Duration = 5f;
+        internal bool m_Loop = true;
+        internal float m_Simulated;
+
+        public struct MainModule
+        {
+            readonly ParticleSystem m_System;
+
+            internal MainModule(ParticleSystem system)
+            {
+                m_System = system;
+            }
+
+            public float duration
+            {
+                get { return m_System.m_Duration; }
+                set { m_System.m_Duration = value; }
+            }
+
+            public bool loop
+            {
+                get { return m_System.m_Loop; }
+                set { m_System.m_Loop = value; }
+            }
+        }
+
+        public MainModule main
+        {
+            get { return new MainModule(this); }
+        }
+
+        public float duration
+        {
+            get { return m_Duration; }
+        }
+
+        public bool loop
+        {
+            get { return m_Loop; }
+            set { m_Loop = value; }
+        }
+
+        public float time
+        {
+            get { return m_Playing ? (float)(EngineLoop.s_Time - m_Start) + m_Simulated : 0f; }
+        }
+
+        public bool isPlaying
+        {
+            get { return m_Playing && !m_Paused && gameObject.activeInHierarchy && (m_Loop || time < m_Duration); }
+        }
+
+        public bool isStopped
+        {
+            get { return !isPlaying && !m_Paused; }
+        }
+
+        public bool isPaused
+        {
+            get { return m_Paused; }
+        }
+
+        public int particleCount
+        {
+            get { return isPlaying ? 1 : 0; }
+        }
+
+        System.Collections.Generic.IEnumerable<ParticleSystem> Systems(bool withChildren)
+        {
+            if (!withChildren)
+            {
+                yield return this;
+                yield break;
+            }
+            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) yield return p;
+        }
+
+        public void Play()
+        {
+            Play(true);
+        }
+
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem p in Systems(withChildren))
+            {
+                if (p.m_Paused)
+                {
+                    p.m_Paused = false;
+                    continue;
+                }
+                if (p.m_Playing && (p.m_Loop || p.time < p.m_Duration)) continue;
+                p.m_Playing = true;
+                p.m_Start = EngineLoop.s_Time;
+                p.m_Simulated = 0f;
+            }
+        }
+
+        public void Stop()
+        {
+            Stop(true);
+        }
+
+        public void Stop(bool withChildren)
+        {
+            foreach (ParticleSystem p in Systems(withChildren))
+            {
+                p.m_Playing = false;
+                p.m_Paused = false;
+            }
+        }
+
+        public void Pause()
+        {
+            Pause(true);
+        }
+
+        public void Pause(bool withChildren)
+        {
+            foreach (ParticleSystem p in Systems(withChildren))
+            {
+                if (p.m_Playing) p.m_Paused = true;
+            }
+        }
+
+        public void Clear()
+        {
+            Clear(true);
+        }
+
+        public void Clear(bool withChildren)
+        {
+        }
+
+        public bool IsAlive()
+        {
+            return IsAlive(true);
+        }
+
+        public bool IsAlive(bool withChildren)
+        {
+            foreach (ParticleSystem p in Systems(withChildren))
+            {
+                if (p.isPlaying) return true;
+            }
+            return false;
+        }
+
+        public void Simulate(float t)
+        {
+            Simulate(t, true, true);
+        }
+
+        public void Simulate(float t, bool withChildren)
+        {
+            Simulate(t, withChildren, true);
+        }
+
+        public void Simulate(float t, bool withChildren, bool restart)
+        {
+            foreach (ParticleSystem p in Systems(withChildren))
+            {
+                if (restart || !p.m_Playing)
+                {
+                    p.m_Start = EngineLoop.s_Time;
+                    p.m_Simulated = 0f;
+                }
+                p.m_Playing = true;
+                p.m_Paused = true;
+                p.m_Simulated += t;
+            }
+        }
+
+        public void Emit(int count)
+        {
+        }
+    }
+
+    public sealed class ParticleSystemRenderer : Renderer
+    {
+    }
+}

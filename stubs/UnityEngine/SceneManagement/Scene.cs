@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.SceneManagement's Scene: the name and build index of the loaded scene.
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        readonly int m_BuildIndex;
+        readonly string m_Name;
+
+        internal Scene(int buildIndex, string name)
+        {
+            m_BuildIndex = buildIndex;
+            m_Name = name;
+        }
+
+        public string name
+        {
+            get { return m_Name ?? string.Empty; }
+        }
+
+        public int buildIndex
+        {
+            get { return m_BuildIndex; }
+        }
+
+        public bool isLoaded
+        {
+            get { return m_Name != null && m_BuildIndex >= 0; }
+        }
+
+        public bool IsValid()
+        {
+            return isLoaded;
+        }
+
+        /// <summary>Every live root object (DontDestroyOnLoad ones included).</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            return EngineLoop.RootObjects();
+        }
+    }
+}
