@@ -1,3 +1,4 @@
+using System.Linq;
 using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -92,6 +93,29 @@ namespace Host
 				animation.AddClip(new AnimationClip { name = clip }, clip);
 			}
 			Resources.Register("microphone", microphone);
+
+			foreach (string controller in new[] { "BalletIntroAnim", "HiphopIntroAnim", "BoyIntroAnim" })
+			{
+				Resources.Register(controller, AnimatorController(controller));
+			}
+		}
+
+		/// <summary>
+		/// An animator controller holding a clip for every clip name of the game's animation
+		/// catalogue, as the intro's controllers do.
+		/// </summary>
+		private static RuntimeAnimatorController AnimatorController(string name)
+		{
+			RuntimeAnimatorController controller = new RuntimeAnimatorController { name = name };
+			GameAnimatorData catalogue = new GameAnimatorData();
+			foreach (string clip in typeof(GameAnimatorData).GetFields()
+				.Where(field => field.FieldType == typeof(CCAnimationData))
+				.Select(field => ((CCAnimationData)field.GetValue(catalogue)).clipName)
+				.Distinct())
+			{
+				controller.AddClip(new AnimationClip { name = clip });
+			}
+			return controller;
 		}
 
 		private static GameObject Inactive(string name)

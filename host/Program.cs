@@ -41,17 +41,17 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Boots the game with its saved data in the given folder and runs it for one second, which
-		/// takes the boot scene on to the cover page.
+		/// Boots the game with its saved data in the given folder and runs it for so many seconds;
+		/// one takes the boot scene on to the cover page.
 		/// </summary>
-		public static void Start(string dataFolder)
+		public static void Start(string dataFolder, float seconds = 1)
 		{
 			Directory.CreateDirectory(dataFolder);
 			Application.persistentDataPath = dataFolder;
 			EngineLoop.Reset();
 			GameScenes.Register();
 			SceneManager.LoadScene(0);
-			EngineLoop.Seconds(1);
+			EngineLoop.Seconds(seconds);
 		}
 
 		/// <summary>

@@ -17,7 +17,7 @@ namespace ZenmeNia
 			Local
 		}
 
-		public static GameObject Instantiate(string prefabPath, Transform parent, TransStayOption option)
+		public static GameObject Instantiate(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non)
 		{
 			GameObject prefab = Resources.Load<GameObject>(prefabPath);
 			if (prefab == null)
@@ -31,7 +31,7 @@ namespace ZenmeNia
 			return instance;
 		}
 
-		public static T Instantiate<T>(string prefabPath, Transform parent, TransStayOption option) where T : Component
+		public static T Instantiate<T>(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
 		{
 			GameObject instance = Instantiate(prefabPath, parent, option);
 			return instance == null ? null : instance.GetComponent<T>();

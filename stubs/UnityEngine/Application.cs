@@ -68,10 +68,10 @@ namespace UnityEngine
             get { return Path.Combine(s_PersistentDataPath, "Cache"); }
         }
 
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.English; }
-        }
+        /// <summary>
+        /// The device language; English unless the host or a test sets another.
+        /// </summary>
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
         public static int targetFrameRate { get; set; } = -1;
 

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Host;
+using TabTale.Plugins.PSDK;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using ZenmeNia;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	/// <summary>
+	/// The game booted by the host on a fresh data folder, with its log kept for assertions.
+	/// </summary>
+	public sealed class TestGame : IDisposable
+	{
+		public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		public readonly List<string> Log = new List<string>();
+
+		/// <summary>
+		/// Boots and runs for so many seconds: one reaches the cover page, none stops before the
+		/// boot scene is built.
+		/// </summary>
+		public TestGame(float seconds = 1)
+		{
+			Application.logMessageReceived += OnLog;
+			Program.Start(DataFolder, seconds);
+		}
+
+		/// <summary>
+		/// Boots again on the same data folder, as a player restarting the app.
+		/// </summary>
+		public void Restart(float seconds = 1)
+		{
+			Log.Clear();
+			Program.Start(DataFolder, seconds);
+		}
+
+		public T Get<T>()
+		{
+			return TallenorRoot.GetInstance<T>();
+		}
+
+		public GameObject Find(string path)
+		{
+			return Program.Find(path);
+		}
+
+		public void Tap(string path)
+		{
+			GameObject target = Find(path);
+			Assert.NotNull(target);
+			PointerInput.Tap(target);
+		}
+
+		public void Wait(float seconds)
+		{
+			EngineLoop.Seconds(seconds);
+		}
+
+		/// <summary>
+		/// Cover page → intro, run until the dancers can be picked.
+		/// </summary>
+		public void ToStyleSelection()
+		{
+			Tap("Common_Ok");
+			Wait(30);
+		}
+
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+			EngineLoop.Reset();
+			PsdkBilling.ClearForTest();
+			Application.systemLanguage = SystemLanguage.English;
+			Directory.Delete(DataFolder, true);
+		}
+
+		private void OnLog(string condition, string stackTrace, LogType type)
+		{
+			Log.Add(condition);
+		}
+	}
+}
