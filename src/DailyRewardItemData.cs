@@ -8,12 +8,12 @@ public class DailyRewardItemData
 {
     public DailyRewardType type;
     public string ItemId;//商品ID
-    public TallenorDressItemHolder itemData;//衣服信息
+    public TallenorRoleDressItemHolder itemData;//衣服信息
     public int CoinNum;//奖励货币数量
 
     public bool IsNeedRV;
 
-    public DailyRewardItemData(DailyRewardType type, TallenorDressItemHolder dressData)
+    public DailyRewardItemData(DailyRewardType type, TallenorRoleDressItemHolder dressData)
     {
         this.type = type;
         this.itemData = dressData;

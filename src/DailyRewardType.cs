@@ -1,0 +1,6 @@
+/// <summary>
+/// What a daily reward gives.
+/// </summary>
+public enum DailyRewardType
+{
+}
