@@ -32,10 +32,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return default(T);

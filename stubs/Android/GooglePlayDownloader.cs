@@ -17,11 +17,6 @@ public static class GooglePlayDownloader
         return null;
     }
 
-    public static string GetPatchOBBPath(string expansionFilePath)
-    {
-        return null;
-    }
-
     public static void FetchOBB()
     {
     }

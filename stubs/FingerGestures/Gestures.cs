@@ -28,16 +28,10 @@ public class Gesture
     public Vector2 StartPosition { get; set; }
 
     public float StartTime { get; set; }
-
-    public float ElapsedTime
-    {
-        get { return Time.time - StartTime; }
-    }
 }
 
 public class TapGesture : Gesture
 {
-    public int Taps { get; set; } = 1;
 }
 
 public class DragGesture : Gesture
@@ -57,8 +51,6 @@ public class PinchGesture : Gesture
     public ContinuousGesturePhase Phase { get; set; }
 
     public float Delta { get; set; }
-
-    public float Gap { get; set; }
 }
 
 public class SwipeGesture : Gesture

@@ -30,11 +30,6 @@ namespace RSG
 
         public PromiseState CurState { get; private set; }
 
-        public bool IsResolved
-        {
-            get { return CurState == PromiseState.Resolved; }
-        }
-
         public T Value { get; private set; }
 
         public Exception RejectionException { get; private set; }

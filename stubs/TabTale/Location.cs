@@ -9,9 +9,6 @@ namespace TabTale.Publishing
     /// </summary>
     public class LocationResult
     {
-        public string location;
-
-        public long attributes;
     }
 }
 

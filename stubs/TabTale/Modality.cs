@@ -84,15 +84,6 @@ namespace TabTale
             get { return Count > 0; }
         }
 
-        public IList<AppModalHandle> OpenModals
-        {
-            get
-            {
-                Prune();
-                return m_Open.AsReadOnly();
-            }
-        }
-
         public IModalHandle Add(AppModalHandle handle, bool isOverlay, bool closeOthers)
         {
             if (closeOthers)

@@ -98,8 +98,7 @@ namespace TabTale.Plugins.PSDK
     }
 
     /// <summary>
-    /// The store: nothing is bought unless a test marks it; a purchase never completes and is
-    /// answered FAILED through the callback, if one is given.
+    /// The store: nothing is bought unless a test marks it.
     /// </summary>
     public static class PsdkBilling
     {
@@ -108,14 +107,6 @@ namespace TabTale.Plugins.PSDK
         public static bool IsPurchased(string productId)
         {
             return productId != null && s_Purchased.Contains(productId);
-        }
-
-        public static void Purchase(string productId, Action<TabTale.PurchaseIAPResult> onDone = null)
-        {
-            if (onDone != null)
-            {
-                onDone(new TabTale.PurchaseIAPResult(productId, TabTale.IAPEventListener.PurchaseResult.FAILED));
-            }
         }
 
         /// <summary>

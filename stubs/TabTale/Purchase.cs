@@ -9,8 +9,6 @@ namespace TabTale
         public enum PurchaseResult
         {
             COMPLETED,
-            FAILED,
-            CANCELLED,
         }
     }
 
@@ -29,16 +27,8 @@ namespace TabTale
     {
         public IAPEventListener.PurchaseResult result;
 
-        public string productId;
-
         public PurchaseIAPResult()
         {
-        }
-
-        public PurchaseIAPResult(string productId, IAPEventListener.PurchaseResult result)
-        {
-            this.productId = productId;
-            this.result = result;
         }
     }
 

@@ -7,7 +7,6 @@ namespace TabTale
         Rate,
         Close,
         Later,
-        Never,
     }
 
     public interface IRateUsService

@@ -28,16 +28,6 @@ namespace TabTale
             return m_Muted.Contains(layer);
         }
 
-        public bool IsLayerPaused(SoundLayer layer)
-        {
-            return m_Paused.Contains(layer);
-        }
-
-        public void MuteSoundLayer(SoundLayer layer)
-        {
-            m_Muted.Add(layer);
-        }
-
         public void UnMuteSoundLayer(SoundLayer layer)
         {
             m_Muted.Remove(layer);
@@ -88,14 +78,6 @@ namespace TabTale
             {
                 playing.Remove(sound);
             }
-        }
-
-        /// <summary>
-        /// The sounds recorded as playing on the layer.
-        /// </summary>
-        public IList<string> GetPlayingSounds(SoundLayer layer)
-        {
-            return GetPlayingList(layer).AsReadOnly();
         }
 
         private List<string> GetPlayingList(SoundLayer layer)

@@ -32,14 +32,6 @@ namespace TabTale
             _data = Load();
         }
 
-        /// <summary>
-        /// The file the record is kept in.
-        /// </summary>
-        public string FilePath
-        {
-            get { return GetFilePath(new T().GetStateName()); }
-        }
-
         public static string GetFilePath(string stateName)
         {
             return Path.Combine(Application.persistentDataPath, stateName + ".json");

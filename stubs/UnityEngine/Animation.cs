@@ -32,15 +32,7 @@ namespace UnityEngine
 
         public float time { get; set; }
 
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
-
         public bool enabled { get; set; }
-
-        public float weight { get; set; } = 1f;
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -50,8 +42,6 @@ namespace UnityEngine
         double m_PlayStart;
 
         public AnimationClip clip { get; set; }
-
-        public bool playAutomatically { get; set; } = true;
 
         public WrapMode wrapMode { get; set; }
 
@@ -103,22 +93,6 @@ namespace UnityEngine
             return Play(animation);
         }
 
-        public void CrossFade(string animation)
-        {
-            Play(animation);
-        }
-
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
-        public AnimationState PlayQueued(string animation)
-        {
-            Play(animation);
-            return m_Playing;
-        }
-
         public void Stop()
         {
             if (m_Playing != null) m_Playing.enabled = false;
@@ -130,15 +104,6 @@ namespace UnityEngine
             if (m_Playing != null && m_Playing.m_Name == name) Stop();
         }
 
-        public void Rewind()
-        {
-            m_PlayStart = EngineLoop.s_Time;
-        }
-
-        public void Sample()
-        {
-        }
-
         bool Running(AnimationState s)
         {
             if (s == null || !enabled) return false;
@@ -146,11 +111,6 @@ namespace UnityEngine
             if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) return true;
             float speed = s.speed == 0f ? 1f : System.Math.Abs(s.speed);
             return (EngineLoop.s_Time - m_PlayStart) * speed < s.length;
-        }
-
-        public bool isPlaying
-        {
-            get { return Running(m_Playing); }
         }
 
         public bool IsPlaying(string name)
@@ -170,16 +130,6 @@ namespace UnityEngine
             m_States[newName] = new AnimationState { m_Clip = clip, m_Name = newName, wrapMode = clip.wrapMode };
         }
 
-        public void RemoveClip(string clipName)
-        {
-            m_States.Remove(clipName);
-        }
-
-        public int GetClipCount()
-        {
-            return m_States.Count;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return new List<AnimationState>(m_States.Values).GetEnumerator();
@@ -188,7 +138,6 @@ namespace UnityEngine
 
     public enum PlayMode
     {
-        StopSameLayer = 0,
-        StopAll = 4
+        StopSameLayer = 0
     }
 }

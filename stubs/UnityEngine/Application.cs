@@ -32,16 +32,6 @@ namespace UnityEngine
             get { return RuntimePlatform.LinuxPlayer; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return false; }
-        }
-
         /// <summary>Where PlayerPrefs and game saves live. Setting it (host option, tests) reloads PlayerPrefs from there.</summary>
         public static string persistentDataPath
         {
@@ -58,11 +48,6 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "Data"); }
         }
 
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(dataPath, "StreamingAssets"); }
-        }
-
         public static string temporaryCachePath
         {
             get { return Path.Combine(s_PersistentDataPath, "Cache"); }
@@ -72,10 +57,6 @@ namespace UnityEngine
         /// The device language; English unless the host or a test sets another.
         /// </summary>
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static bool runInBackground { get; set; }
 
         public static void Quit()
         {

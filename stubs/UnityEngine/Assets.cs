@@ -8,24 +8,13 @@ namespace UnityEngine
 {
     public sealed class Mesh : Object
     {
-        public int blendShapeCount { get; set; }
-
         public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 
         public Vector3[] vertices { get; set; } = new Vector3[0];
 
-        public int vertexCount
-        {
-            get { return vertices.Length; }
-        }
-
         public void Clear()
         {
             vertices = new Vector3[0];
-        }
-
-        public void RecalculateBounds()
-        {
         }
     }
 
@@ -48,11 +37,6 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
-        public static int PropertyToID(string name)
-        {
-            return name == null ? 0 : name.GetHashCode();
-        }
     }
 
     /// <summary>A silent clip; length in seconds (placeholders last 1 s).</summary>
@@ -63,21 +47,6 @@ namespace UnityEngine
         public float length
         {
             get { return m_Length; }
-        }
-
-        public int frequency
-        {
-            get { return 44100; }
-        }
-
-        public int channels
-        {
-            get { return 2; }
-        }
-
-        public int samples
-        {
-            get { return (int)(m_Length * 44100); }
         }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
@@ -103,19 +72,9 @@ namespace UnityEngine
             m_Bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
         }
 
-        internal TextAsset(byte[] bytes)
-        {
-            m_Bytes = bytes ?? new byte[0];
-        }
-
         public string text
         {
             get { return Encoding.UTF8.GetString(m_Bytes); }
-        }
-
-        public byte[] bytes
-        {
-            get { return (byte[])m_Bytes.Clone(); }
         }
 
         public override string ToString()
@@ -129,14 +88,6 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
 
         public WrapMode wrapMode { get; set; }
-
-        public float frameRate { get; set; } = 30f;
-
-        public bool legacy { get; set; }
-
-        public void SampleAnimation(GameObject go, float time)
-        {
-        }
     }
 
     public class RuntimeAnimatorController : Object
@@ -162,11 +113,6 @@ namespace UnityEngine
 
         public AnimatorOverrideController()
         {
-        }
-
-        public AnimatorOverrideController(RuntimeAnimatorController controller)
-        {
-            runtimeAnimatorController = controller;
         }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }

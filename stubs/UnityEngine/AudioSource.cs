@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's AudioSource and AudioListener: state only. A source plays from Play() until its
+// Stand-in for UnityEngine's AudioSource: state only. A source plays from Play() until its
 // clip's length has passed in unscaled time (forever when looping); Pause / UnPause hold the position.
 namespace UnityEngine
 {
@@ -15,15 +15,7 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
-        public float pitch { get; set; } = 1f;
-
         public bool mute { get; set; }
-
-        public bool playOnAwake { get; set; } = true;
-
-        public float spatialBlend { get; set; }
-
-        public int priority { get; set; } = 128;
 
         float Elapsed
         {
@@ -66,20 +58,6 @@ namespace UnityEngine
             Play();
         }
 
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            m_StartReal += delay;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
-
         public void Stop()
         {
             m_Playing = false;
@@ -99,12 +77,5 @@ namespace UnityEngine
             m_Paused = false;
             m_StartReal = EngineLoop.s_RealTime - m_PausedAt;
         }
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-
-        public static bool pause { get; set; }
     }
 }

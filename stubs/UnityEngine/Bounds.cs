@@ -57,18 +57,6 @@ namespace UnityEngine
             m_Extents = (b - a) * 0.5f;
         }
 
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.min);
-            Encapsulate(bounds.max);
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-        }
-
         /// <summary>Slab test; distance along the ray to the entry point (0 when the origin is inside).</summary>
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -100,11 +88,6 @@ namespace UnityEngine
             if (tMax < 0) return false;
             distance = (float)Math.Max(0, tMin);
             return true;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            return IntersectRay(ray, out float _);
         }
 
         public override string ToString()

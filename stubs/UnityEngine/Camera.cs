@@ -11,8 +11,7 @@ namespace UnityEngine
         Skybox = 1,
         Color = 2,
         SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Depth = 3
     }
 
     public sealed class Camera : Behaviour
@@ -25,8 +24,6 @@ namespace UnityEngine
 
         public float nearClipPlane { get; set; } = 0.3f;
 
-        public float farClipPlane { get; set; } = 1000f;
-
         public RenderTexture targetTexture { get; set; }
 
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
@@ -34,10 +31,6 @@ namespace UnityEngine
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public float depth { get; set; }
-
-        public int cullingMask { get; set; } = -1;
-
-        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         public static Camera main
         {
@@ -56,11 +49,6 @@ namespace UnityEngine
         public static Camera[] allCameras
         {
             get { return Live().ToArray(); }
-        }
-
-        public static int allCamerasCount
-        {
-            get { return Live().Count; }
         }
 
         static List<Camera> Live()
@@ -131,11 +119,6 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
         }
 
         public Ray ViewportPointToRay(Vector3 position)

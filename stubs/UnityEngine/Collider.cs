@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Collider family (Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider):
+// Stand-in for UnityEngine's Collider family (Collider, BoxCollider, CapsuleCollider, MeshCollider):
 // each one is a world axis-aligned box that Physics.Raycast and Collider.Raycast test.
 using System;
 
@@ -12,13 +12,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
         }
 
         /// <summary>The collider's box in its own local space (center, size).</summary>
@@ -63,12 +56,6 @@ namespace UnityEngine
         {
             return TestRay(ray, maxDistance, out hitInfo);
         }
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            Bounds b = bounds;
-            return Vector3.Max(b.min, Vector3.Min(b.max, position));
-        }
     }
 
     public class BoxCollider : Collider
@@ -80,18 +67,6 @@ namespace UnityEngine
         internal override Bounds LocalBox
         {
             get { return new Bounds(center, size); }
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-
-        public float radius { get; set; } = 0.5f;
-
-        internal override Bounds LocalBox
-        {
-            get { return new Bounds(center, Vector3.one * (radius * 2f)); }
         }
     }
 
@@ -121,20 +96,9 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
 
-        public bool convex { get; set; }
-
         internal override Bounds LocalBox
         {
             get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); }
         }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-
-        public bool useGravity { get; set; } = true;
-
-        public Vector3 velocity { get; set; }
     }
 }

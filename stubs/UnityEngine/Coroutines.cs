@@ -246,11 +246,6 @@ namespace UnityEngine
             s_List.RemoveAll(e => ReferenceEquals(e.Owner, owner) && (name == null || e.Name == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_List.Exists(e => ReferenceEquals(e.Owner, owner) && (name == null || e.Name == name));
-        }
-
         internal static void Tick()
         {
             foreach (Entry e in s_List.ToArray())

@@ -31,12 +31,6 @@ namespace UnityEngine
         /// <summary>Called by Reset so other stand-ins clear their state.</summary>
         internal static event Action OnReset;
 
-        /// <summary>True while Frame() runs.</summary>
-        public static bool InFrame
-        {
-            get { return s_InFrame; }
-        }
-
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {

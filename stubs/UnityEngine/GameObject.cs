@@ -204,28 +204,12 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             foreach (Component c in m_Components)
             {
                 if (!c.m_Destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }
@@ -240,16 +224,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             GetComponentsInChildren(includeInactive, list);
             return list.Count > 0 ? list[0] : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            foreach (GameObject go in EngineLoop.Subtree(this, false))
-            {
-                Component c = go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -330,24 +304,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            foreach (GameObject go in EngineLoop.Subtree(this, false))
-            {
-                go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
         // ---- finding ----
 
         /// <summary>Finds an active object by name, or by a path of names joined by '/' (a leading '/' anchors at a root).</summary>
@@ -389,16 +345,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.m_Tag == tag) return go;
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.LiveObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
-            }
-            return list.ToArray();
         }
     }
 }

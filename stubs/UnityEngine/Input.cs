@@ -9,8 +9,7 @@ namespace UnityEngine
         Began = 0,
         Moved = 1,
         Stationary = 2,
-        Ended = 3,
-        Canceled = 4
+        Ended = 3
     }
 
     public struct Touch
@@ -78,21 +77,6 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled { get; set; } = true;
 
-        public static bool touchSupported
-        {
-            get { return true; }
-        }
-
-        public static bool mousePresent
-        {
-            get { return true; }
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && s_Held;
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return button == 0 && s_DownFrame == EngineLoop.s_FrameCount;
@@ -101,21 +85,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && s_UpFrame == EngineLoop.s_FrameCount;
-        }
-
-        public static bool anyKey
-        {
-            get { return s_Held; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return GetMouseButtonDown(0); }
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return key == KeyCode.Mouse0 && s_Held;
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -128,11 +97,6 @@ namespace UnityEngine
             return key == KeyCode.Mouse0 && GetMouseButtonUp(0);
         }
 
-        public static int touchCount
-        {
-            get { return s_Held || s_UpFrame == EngineLoop.s_FrameCount ? 1 : 0; }
-        }
-
         public static Touch GetTouch(int index)
         {
             TouchPhase phase = s_DownFrame == EngineLoop.s_FrameCount ? TouchPhase.Began
@@ -140,67 +104,16 @@ namespace UnityEngine
                 : s_Delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
             return new Touch { fingerId = 0, position = s_Position, rawPosition = s_Position, deltaPosition = s_Delta, deltaTime = Time.deltaTime, tapCount = 1, phase = phase };
         }
-
-        public static Touch[] touches
-        {
-            get
-            {
-                List<Touch> list = new List<Touch>();
-                for (int i = 0; i < touchCount; i++) list.Add(GetTouch(i));
-                return list.ToArray();
-            }
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return 0f;
-        }
     }
 
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48,
-        Alpha1 = 49,
-        Alpha2 = 50,
-        Alpha3 = 51,
-        A = 97,
-        B = 98,
-        C = 99,
         D = 100,
-        E = 101,
-        F = 102,
-        G = 103,
-        H = 104,
-        I = 105,
-        J = 106,
-        K = 107,
-        L = 108,
-        M = 109,
         N = 110,
-        O = 111,
-        P = 112,
-        Q = 113,
-        R = 114,
-        S = 115,
-        T = 116,
-        U = 117,
-        V = 118,
         W = 119,
         X = 120,
-        Y = 121,
-        Z = 122,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325
+        Mouse0 = 323
     }
 }

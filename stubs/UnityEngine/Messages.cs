@@ -55,11 +55,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(MonoBehaviour target, string name)
-        {
-            return Find(target.GetType(), name, 0) != null;
-        }
-
         /// <summary>SendMessage: a method taking the value, or taking nothing. Returns whether one was found.</summary>
         internal static bool SendWithArgument(MonoBehaviour target, string name, object value)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's ParticleSystem: state only (playing since when, for main.duration unless looping).
+// Stand-in for UnityEngine's ParticleSystem: state only (playing since when, for 5 s unless looping).
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
@@ -9,38 +9,6 @@ namespace UnityEngine
         internal float m_Duration = 5f;
         internal bool m_Loop = true;
         internal float m_Simulated;
-
-        public struct MainModule
-        {
-            readonly ParticleSystem m_System;
-
-            internal MainModule(ParticleSystem system)
-            {
-                m_System = system;
-            }
-
-            public float duration
-            {
-                get { return m_System.m_Duration; }
-                set { m_System.m_Duration = value; }
-            }
-
-            public bool loop
-            {
-                get { return m_System.m_Loop; }
-                set { m_System.m_Loop = value; }
-            }
-        }
-
-        public MainModule main
-        {
-            get { return new MainModule(this); }
-        }
-
-        public float duration
-        {
-            get { return m_Duration; }
-        }
 
         public bool loop
         {
@@ -56,21 +24,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return m_Playing && !m_Paused && gameObject.activeInHierarchy && (m_Loop || time < m_Duration); }
-        }
-
-        public bool isStopped
-        {
-            get { return !isPlaying && !m_Paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
-        public int particleCount
-        {
-            get { return isPlaying ? 1 : 0; }
         }
 
         System.Collections.Generic.IEnumerable<ParticleSystem> Systems(bool withChildren)
@@ -118,19 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        public void Pause(bool withChildren)
-        {
-            foreach (ParticleSystem p in Systems(withChildren))
-            {
-                if (p.m_Playing) p.m_Paused = true;
-            }
-        }
-
         public void Clear()
         {
             Clear(true);
@@ -159,11 +99,6 @@ namespace UnityEngine
             Simulate(t, true, true);
         }
 
-        public void Simulate(float t, bool withChildren)
-        {
-            Simulate(t, withChildren, true);
-        }
-
         public void Simulate(float t, bool withChildren, bool restart)
         {
             foreach (ParticleSystem p in Systems(withChildren))
@@ -177,10 +112,6 @@ namespace UnityEngine
                 p.m_Paused = true;
                 p.m_Simulated += t;
             }
-        }
-
-        public void Emit(int count)
-        {
         }
     }
 

@@ -19,24 +19,11 @@ namespace UnityEngine
             get { return m_Collider != null ? m_Collider.transform : null; }
         }
 
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
-        }
-
-        public Vector3 point
-        {
-            get { return m_Point; }
-            set { m_Point = value; }
-        }
-
         public float distance
         {
             get { return m_Distance; }
             set { m_Distance = value; }
         }
-
-        public Vector3 normal { get; set; }
 
         /// <summary>Where the hit lies on the collider's box, as x and y from 0 to 1 across its world bounds.</summary>
         public Vector2 textureCoord
@@ -54,7 +41,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         static List<RaycastHit> All(Ray ray, float maxDistance, int layerMask)
         {
@@ -84,21 +70,6 @@ namespace UnityEngine
             List<RaycastHit> hits = All(ray, maxDistance, layerMask);
             hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
             return hits.Count > 0;
-        }
-
-        public static bool Raycast(Ray ray)
-        {
-            return Raycast(ray, out RaycastHit _);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance)
-        {
-            return Raycast(ray, out RaycastHit _, maxDistance);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
         }
 
         public static RaycastHit[] RaycastAll(Ray ray)

@@ -12,11 +12,6 @@ namespace UnityEngine
             s_Random = new System.Random(DefaultSeed);
         }
 
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
-
         public static int Range(int min, int max)
         {
             if (min == max) return min;
@@ -32,28 +27,6 @@ namespace UnityEngine
         public static float value
         {
             get { return (float)s_Random.NextDouble(); }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = s_Random.NextDouble() * 2.0 * System.Math.PI;
-                double r = System.Math.Sqrt(s_Random.NextDouble());
-                return new Vector2((float)(r * System.Math.Cos(angle)), (float)(r * System.Math.Sin(angle)));
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
         }
     }
 }

@@ -51,11 +51,6 @@ namespace UnityEngine
             get { return m_Normal; }
         }
 
-        public float distance
-        {
-            get { return m_Distance; }
-        }
-
         public bool Raycast(Ray ray, out float enter)
         {
             float vdot = Vector3.Dot(ray.direction, m_Normal);

@@ -4,10 +4,6 @@ namespace UnityEngine
     public enum RenderTextureFormat
     {
         ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
-        RGB565 = 4,
-        ARGB4444 = 5,
         ARGB1555 = 6,
         Default = 7
     }
@@ -39,8 +35,6 @@ namespace UnityEngine
 
         public bool useMipMap { get; set; }
 
-        public bool autoGenerateMips { get; set; } = true;
-
         public int antiAliasing { get; set; } = 1;
 
         public bool Create()
@@ -49,25 +43,6 @@ namespace UnityEngine
         }
 
         public void Release()
-        {
-        }
-
-        public bool IsCreated()
-        {
-            return true;
-        }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
-        {
-            return new RenderTexture(width, height, depthBuffer);
-        }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
-        {
-            return new RenderTexture(width, height, depthBuffer, format);
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
         {
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Renderer family (Renderer, MeshRenderer, SkinnedMeshRenderer, MeshFilter):
-// materials (an instance made on first .material read, as the engine does), blend shape weights, bones.
+// Stand-in for UnityEngine's Renderer family (Renderer, MeshRenderer, SkinnedMeshRenderer):
+// materials (an instance made on first .material read, as the engine does), blend shape weights.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,24 +8,6 @@ namespace UnityEngine
     {
         internal Material[] m_Materials = new Material[0];
         bool[] m_Instanced = new bool[0];
-        bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
-        }
-
-        public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
 
         public Bounds bounds
         {
@@ -109,22 +91,9 @@ namespace UnityEngine
             set { m_Mesh = value; }
         }
 
-        public Transform[] bones { get; set; } = new Transform[0];
-
-        public Transform rootBone { get; set; }
-
-        public bool updateWhenOffscreen { get; set; }
-
-        public Bounds localBounds { get; set; }
-
         public void SetBlendShapeWeight(int index, float value)
         {
             m_Weights[index] = value;
-        }
-
-        public float GetBlendShapeWeight(int index)
-        {
-            return m_Weights.TryGetValue(index, out float w) ? w : 0f;
         }
 
         public void BakeMesh(Mesh mesh)
@@ -134,17 +103,6 @@ namespace UnityEngine
                 mesh.vertices = (Vector3[])m_Mesh.vertices.Clone();
                 mesh.bounds = m_Mesh.bounds;
             }
-        }
-    }
-
-    public sealed class MeshFilter : Component
-    {
-        public Mesh sharedMesh { get; set; }
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
         }
     }
 }

@@ -5,7 +5,7 @@
 // survives scene loads and EngineLoop.Reset. GameObject.CreatePrefab(name) makes such an object up front,
 // so that adding scripts to it never runs their Awake. Instantiate a prefab to get a live copy.
 //
-// Load / Load<T> / Load(path, type) give the asset registered under that exact path; any other path gives a
+// Load<T> / Load(path, type) give the asset registered under that exact path; any other path gives a
 // blank placeholder of the asked type named after the path's last part (a GameObject prefab, a prefab carrying
 // the asked component, a 4x4 Sprite / Texture2D, a 1 s silent AudioClip, a Material, an empty TextAsset, ...).
 // The same path and type give the same placeholder every time. LoadAll gives the registered assets under a folder.
@@ -42,11 +42,6 @@ namespace UnityEngine
                 EngineLoop.LiveStateChanged(go, was);
             }
             s_Registered[Normalize(path)] = asset;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static T Load<T>(string path) where T : Object
@@ -144,11 +139,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             foreach (Object o in LoadAll(path, typeof(T))) list.Add((T)o);
             return list.ToArray();
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
         }
 
         public static Object[] LoadAll(string path, Type systemTypeInstance)

@@ -48,21 +48,6 @@ namespace UnityEngine
             get { return m_Rect; }
         }
 
-        public Rect textureRect
-        {
-            get { return m_Rect; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-        }
-
-        public float pixelsPerUnit
-        {
-            get { return m_PixelsPerUnit; }
-        }
-
         public Bounds bounds
         {
             get

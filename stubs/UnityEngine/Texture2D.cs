@@ -8,13 +8,9 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-        BGRA32 = 14
+        ARGB32 = 5
     }
 
     public sealed class Texture2D : Texture, ICloneFixup
@@ -34,11 +30,6 @@ namespace UnityEngine
             m_Height = Math.Max(0, height);
             m_Format = textureFormat;
             m_Pixels = new Color[m_Width * m_Height];
-        }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
-            : this(width, height, textureFormat, mipChain)
-        {
         }
 
         void ICloneFixup.AfterClone()
@@ -61,11 +52,6 @@ namespace UnityEngine
             }
         }
 
-        public TextureFormat format
-        {
-            get { return m_Format; }
-        }
-
         public Color GetPixel(int x, int y)
         {
             if (m_Width == 0 || m_Height == 0) return Color.clear;
@@ -74,48 +60,10 @@ namespace UnityEngine
             return m_Pixels[y * m_Width + x];
         }
 
-        public Color GetPixelBilinear(float u, float v)
-        {
-            return GetPixel((int)(u * m_Width), (int)(v * m_Height));
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
             m_Pixels[y * m_Width + x] = color;
-        }
-
-        public Color[] GetPixels()
-        {
-            return (Color[])m_Pixels.Clone();
-        }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            Color[] result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++) result[j * blockWidth + i] = GetPixel(x + i, y + j);
-            }
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null) return;
-            Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
-        }
-
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    int k = j * blockWidth + i;
-                    if (k < colors.Length) SetPixel(x + i, y + j, colors[k]);
-                }
-            }
         }
 
         public Color32[] GetPixels32()
@@ -135,22 +83,6 @@ namespace UnityEngine
         {
         }
 
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-        {
-        }
-
-        public bool Resize(int width, int height)
-        {
-            m_Width = width;
-            m_Height = height;
-            m_Pixels = new Color[width * height];
-            return true;
-        }
-
         /// <summary>Copies pixels from the active RenderTexture (which holds its clear colour) into this texture.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -160,11 +92,6 @@ namespace UnityEngine
             {
                 for (int i = 0; i < (int)source.width; i++) SetPixel(destX + i, destY + j, fill);
             }
-        }
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-        {
-            ReadPixels(source, destX, destY);
         }
 
         public byte[] EncodeToPNG()
@@ -209,29 +136,6 @@ namespace UnityEngine
             {
                 return false;
             }
-        }
-
-        public bool LoadImage(byte[] data, bool markNonReadable)
-        {
-            return LoadImage(data);
-        }
-    }
-
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToPNG(this Texture2D tex)
-        {
-            return tex.EncodeToPNG();
-        }
-
-        public static bool LoadImage(this Texture2D tex, byte[] data)
-        {
-            return tex.LoadImage(data);
-        }
-
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable)
-        {
-            return tex.LoadImage(data);
         }
     }
 }

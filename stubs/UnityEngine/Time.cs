@@ -13,11 +13,6 @@ namespace UnityEngine
             get { return EngineLoop.Step * EngineLoop.s_TimeScale; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
-        }
-
         public static float unscaledDeltaTime
         {
             get { return EngineLoop.Step; }
@@ -32,13 +27,6 @@ namespace UnityEngine
         {
             get { return (float)EngineLoop.s_RealTime; }
         }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(EngineLoop.s_Time - SceneManagement.SceneManager.s_LoadTime); }
-        }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static int frameCount
         {

@@ -46,16 +46,6 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
-        public bool isDone
-        {
-            get { return true; }
-        }
-
         public float progress
         {
             get { return 1f; }
@@ -64,16 +54,6 @@ namespace UnityEngine
         public string error
         {
             get { return m_Error; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(m_Bytes); }
         }
 
         /// <summary>The downloaded image; an 8x8 texture when the bytes are not an image (as the engine does).</summary>
@@ -88,11 +68,6 @@ namespace UnityEngine
                 }
                 return m_Texture;
             }
-        }
-
-        public void LoadImageIntoTexture(Texture2D tex)
-        {
-            tex.LoadImage(m_Bytes);
         }
 
         public void Dispose()

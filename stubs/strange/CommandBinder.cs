@@ -26,11 +26,6 @@ namespace strange.extensions.command.impl
 
         internal Action<object[]> listener { get; private set; }
 
-        public IList<Type> commands
-        {
-            get { return m_Commands.AsReadOnly(); }
-        }
-
         public CommandBinding To<TCommand>() where TCommand : Command
         {
             return To(typeof(TCommand));

@@ -152,11 +152,6 @@ namespace strange.extensions.injector.impl
             }
         }
 
-        public bool HasBinding<T>()
-        {
-            return HasBinding(typeof(T));
-        }
-
         public bool HasBinding(Type key)
         {
             return key != null && m_Bindings.ContainsKey(key);

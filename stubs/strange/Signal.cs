@@ -1,4 +1,4 @@
-// Stand-in for StrangeIoC's signals (strange.extensions.signal.impl): Signal with 0 to 4 type
+// Stand-in for StrangeIoC's signals (strange.extensions.signal.impl): Signal with 0 to 3 type
 // arguments and the untyped base listener that the command binder hooks.
 using System;
 using System.Collections.Generic;
@@ -24,14 +24,6 @@ namespace strange.extensions.signal.impl
             if (listener != null && !m_Listeners.Contains(listener))
             {
                 m_Listeners.Add(listener);
-            }
-        }
-
-        public void AddOnce(TDelegate listener)
-        {
-            if (listener != null && !m_OnceListeners.Contains(listener))
-            {
-                m_OnceListeners.Add(listener);
             }
         }
 
@@ -98,29 +90,14 @@ namespace strange.extensions.signal.impl
     {
         private readonly SignalListenerList<Action> m_Listeners = new SignalListenerList<Action>();
 
-        public int listenerCount
-        {
-            get { return m_Listeners.Count; }
-        }
-
         public void AddListener(Action callback)
         {
             m_Listeners.Add(callback);
         }
 
-        public void AddOnce(Action callback)
-        {
-            m_Listeners.AddOnce(callback);
-        }
-
         public void RemoveListener(Action callback)
         {
             m_Listeners.Remove(callback);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
         }
 
         public void Dispatch()
@@ -137,11 +114,6 @@ namespace strange.extensions.signal.impl
     {
         private readonly SignalListenerList<Action<T>> m_Listeners = new SignalListenerList<Action<T>>();
 
-        public int listenerCount
-        {
-            get { return m_Listeners.Count; }
-        }
-
         public override Type[] GetTypes()
         {
             return new Type[] { typeof(T) };
@@ -150,11 +122,6 @@ namespace strange.extensions.signal.impl
         public void AddListener(Action<T> callback)
         {
             m_Listeners.Add(callback);
-        }
-
-        public void AddOnce(Action<T> callback)
-        {
-            m_Listeners.AddOnce(callback);
         }
 
         public void RemoveListener(Action<T> callback)
@@ -181,11 +148,6 @@ namespace strange.extensions.signal.impl
     {
         private readonly SignalListenerList<Action<T, U>> m_Listeners = new SignalListenerList<Action<T, U>>();
 
-        public int listenerCount
-        {
-            get { return m_Listeners.Count; }
-        }
-
         public override Type[] GetTypes()
         {
             return new Type[] { typeof(T), typeof(U) };
@@ -196,19 +158,9 @@ namespace strange.extensions.signal.impl
             m_Listeners.Add(callback);
         }
 
-        public void AddOnce(Action<T, U> callback)
-        {
-            m_Listeners.AddOnce(callback);
-        }
-
         public void RemoveListener(Action<T, U> callback)
         {
             m_Listeners.Remove(callback);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
         }
 
         public void Dispatch(T type1, U type2)
@@ -225,11 +177,6 @@ namespace strange.extensions.signal.impl
     {
         private readonly SignalListenerList<Action<T, U, V>> m_Listeners = new SignalListenerList<Action<T, U, V>>();
 
-        public int listenerCount
-        {
-            get { return m_Listeners.Count; }
-        }
-
         public override Type[] GetTypes()
         {
             return new Type[] { typeof(T), typeof(U), typeof(V) };
@@ -240,19 +187,9 @@ namespace strange.extensions.signal.impl
             m_Listeners.Add(callback);
         }
 
-        public void AddOnce(Action<T, U, V> callback)
-        {
-            m_Listeners.AddOnce(callback);
-        }
-
         public void RemoveListener(Action<T, U, V> callback)
         {
             m_Listeners.Remove(callback);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
         }
 
         public void Dispatch(T type1, U type2, V type3)
@@ -262,50 +199,6 @@ namespace strange.extensions.signal.impl
                 listener(type1, type2, type3);
             }
             DispatchToBaseListeners(new object[] { type1, type2, type3 });
-        }
-    }
-
-    public class Signal<T, U, V, W> : BaseSignal
-    {
-        private readonly SignalListenerList<Action<T, U, V, W>> m_Listeners = new SignalListenerList<Action<T, U, V, W>>();
-
-        public int listenerCount
-        {
-            get { return m_Listeners.Count; }
-        }
-
-        public override Type[] GetTypes()
-        {
-            return new Type[] { typeof(T), typeof(U), typeof(V), typeof(W) };
-        }
-
-        public void AddListener(Action<T, U, V, W> callback)
-        {
-            m_Listeners.Add(callback);
-        }
-
-        public void AddOnce(Action<T, U, V, W> callback)
-        {
-            m_Listeners.AddOnce(callback);
-        }
-
-        public void RemoveListener(Action<T, U, V, W> callback)
-        {
-            m_Listeners.Remove(callback);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
-
-        public void Dispatch(T type1, U type2, V type3, W type4)
-        {
-            foreach (Action<T, U, V, W> listener in m_Listeners.TakeDispatchList())
-            {
-                listener(type1, type2, type3, type4);
-            }
-            DispatchToBaseListeners(new object[] { type1, type2, type3, type4 });
         }
     }
 }

@@ -21,13 +21,6 @@ namespace UnityEngine.EventSystems
         {
             used = false;
         }
-
-        public GameObject selectedObject { get; set; }
-
-        public EventSystem currentInputModule
-        {
-            get { return m_EventSystem; }
-        }
     }
 
     public struct RaycastResult
@@ -39,18 +32,8 @@ namespace UnityEngine.EventSystems
             get { return m_GameObject; }
             set { m_GameObject = value; }
         }
-
-        public float distance;
         public int index;
-        public int depth;
-        public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-
-        public bool isValid
-        {
-            get { return m_GameObject != null; }
-        }
 
         public void Clear()
         {
@@ -62,9 +45,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem)
@@ -86,8 +67,6 @@ namespace UnityEngine.EventSystems
 
         public GameObject rawPointerPress { get; set; }
 
-        public GameObject lastPress { get; set; }
-
         public GameObject pointerDrag { get; set; }
 
         public RaycastResult pointerCurrentRaycast { get; set; }
@@ -98,30 +77,11 @@ namespace UnityEngine.EventSystems
 
         public bool dragging { get; set; }
 
-        public bool useDragThreshold { get; set; } = true;
-
         public int clickCount { get; set; }
 
         public float clickTime { get; set; }
 
         public InputButton button { get; set; }
-
-        public Vector2 scrollDelta { get; set; }
-
-        public bool IsPointerMoving()
-        {
-            return delta.sqrMagnitude > 0f;
-        }
-
-        public Camera enterEventCamera
-        {
-            get { return pointerCurrentRaycast.gameObject == null ? null : Camera.main; }
-        }
-
-        public Camera pressEventCamera
-        {
-            get { return pointerPressRaycast.gameObject == null ? null : Camera.main; }
-        }
 
         public override string ToString()
         {

@@ -27,18 +27,6 @@ namespace UnityEngine.EventSystems
             if (!s_Current) s_Current = this;
         }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public bool alreadySelecting
-        {
-            get { return false; }
-        }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            currentSelectedGameObject = selected;
-        }
-
         public bool IsPointerOverGameObject()
         {
             return s_PointerOverUI;

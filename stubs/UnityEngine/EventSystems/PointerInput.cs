@@ -34,12 +34,6 @@ namespace UnityEngine.EventSystems
             Run(UIAt(screenPos), screenPos, Vector2.zero, 0);
         }
 
-        /// <summary>A drag from a screen point by delta pixels.</summary>
-        public static void DragScreen(Vector2 from, Vector2 delta, int steps = 5)
-        {
-            Run(UIAt(from), from, delta, Math.Max(1, steps));
-        }
-
         static void Run(GameObject ui, Vector2 start, Vector2 delta, int steps)
         {
             EventSystem es = EventSystem.current;

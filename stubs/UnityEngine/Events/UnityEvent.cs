@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events' UnityAction delegates and UnityEvent (0 to 2 arguments): a list of listeners.
+// Stand-in for UnityEngine.Events' UnityAction delegates and UnityEvent (0 or 1 argument): a list of listeners.
 using System;
 using System.Collections.Generic;
 
@@ -6,16 +6,10 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> m_Listeners = new List<Delegate>();
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
 
         internal void AddDelegate(Delegate d)
         {
@@ -80,27 +74,6 @@ namespace UnityEngine.Events
                 try
                 {
                     ((UnityAction<T0>)d)(arg0);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
-        }
-    }
-
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveDelegate(call); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (Delegate d in m_Listeners.ToArray())
-            {
-                try
-                {
-                    ((UnityAction<T0, T1>)d)(arg0, arg1);
                 }
                 catch (Exception e)
                 {

@@ -16,26 +16,5 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_Name ?? string.Empty; }
         }
-
-        public int buildIndex
-        {
-            get { return m_BuildIndex; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Name != null && m_BuildIndex >= 0; }
-        }
-
-        public bool IsValid()
-        {
-            return isLoaded;
-        }
-
-        /// <summary>Every live root object (DontDestroyOnLoad ones included).</summary>
-        public GameObject[] GetRootGameObjects()
-        {
-            return EngineLoop.RootObjects();
-        }
     }
 }

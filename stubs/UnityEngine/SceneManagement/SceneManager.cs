@@ -8,8 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public static class SceneManager
@@ -34,11 +33,6 @@ namespace UnityEngine.SceneManagement
         {
             s_Scenes.RemoveAll(e => e.BuildIndex == buildIndex || e.Name == name);
             s_Scenes.Add(new Entry { BuildIndex = buildIndex, Name = name, Build = build });
-        }
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return s_Scenes.Count; }
         }
 
         public static void LoadScene(int sceneBuildIndex)

@@ -5,19 +5,7 @@ namespace UnityEngine.UI
     {
         public enum Type
         {
-            Simple = 0,
-            Sliced = 1,
-            Tiled = 2,
-            Filled = 3
-        }
-
-        public enum FillMethod
-        {
-            Horizontal = 0,
-            Vertical = 1,
-            Radial90 = 2,
-            Radial180 = 3,
-            Radial360 = 4
+            Simple = 0
         }
 
         float m_FillAmount = 1f;
@@ -27,18 +15,6 @@ namespace UnityEngine.UI
         public Sprite overrideSprite { get; set; }
 
         public Type type { get; set; }
-
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-
-        public int fillOrigin { get; set; }
-
-        public bool fillClockwise { get; set; } = true;
-
-        public bool fillCenter { get; set; } = true;
-
-        public bool preserveAspect { get; set; }
-
-        public float alphaHitTestMinimumThreshold { get; set; }
 
         public float fillAmount
         {

@@ -11,16 +11,9 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         string m_Text = string.Empty;
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         public Text textComponent { get; set; }
 
@@ -38,19 +31,6 @@ namespace UnityEngine.UI
                 if (textComponent != null) textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
-        }
-
-        public bool isFocused
-        {
-            get { return false; }
-        }
-
-        public void ActivateInputField()
-        {
-        }
-
-        public void DeactivateInputField()
-        {
         }
     }
 }

@@ -8,13 +8,6 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        public enum MovementType
-        {
-            Unrestricted = 0,
-            Elastic = 1,
-            Clamped = 2
-        }
-
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2>
         {
@@ -29,14 +22,6 @@ namespace UnityEngine.UI
         public bool horizontal { get; set; } = true;
 
         public bool vertical { get; set; } = true;
-
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-
-        public bool inertia { get; set; } = true;
-
-        public float decelerationRate { get; set; } = 0.135f;
-
-        public float scrollSensitivity { get; set; } = 1f;
 
         public Vector2 velocity { get; set; }
 
@@ -56,12 +41,6 @@ namespace UnityEngine.UI
         {
             get { return m_NormalizedPosition.x; }
             set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.y; }
-            set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
@@ -91,11 +70,6 @@ namespace UnityEngine.UI
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-        }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
         }
     }
 }
