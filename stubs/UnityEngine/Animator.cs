@@ -37,9 +37,5 @@ namespace UnityEngine
         {
             m_State = null;
         }
-
-        public void Update(float deltaTime)
-        {
-        }
     }
 }
