@@ -25,10 +25,7 @@ namespace ZenmeNia
 				Debug.LogError("TallenorLoad: no prefab at " + prefabPath);
 				return null;
 			}
-			GameObject instance = Object.Instantiate(prefab);
-			instance.name = prefab.name;
-			SetParent(instance, parent, option);
-			return instance;
+			return Instantiate(prefab, parent, option);
 		}
 
 		public static T Instantiate<T>(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
@@ -42,9 +39,10 @@ namespace ZenmeNia
 		/// </summary>
 		public static GameObject InstantiateOrCreate(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non)
 		{
-			if (Resources.Load<GameObject>(prefabPath) != null)
+			GameObject prefab = Resources.Load<GameObject>(prefabPath);
+			if (prefab != null)
 			{
-				return Instantiate(prefabPath, parent, option);
+				return Instantiate(prefab, parent, option);
 			}
 			GameObject created = new GameObject(prefabPath.Substring(prefabPath.LastIndexOf('/') + 1));
 			SetParent(created, parent, option);
@@ -54,6 +52,14 @@ namespace ZenmeNia
 		public static T InstantiateOrCreate<T>(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
 		{
 			return InstantiateOrCreate(prefabPath, parent, option).GetOrAddComponent<T>();
+		}
+
+		private static GameObject Instantiate(GameObject prefab, Transform parent, TransStayOption option)
+		{
+			GameObject instance = Object.Instantiate(prefab);
+			instance.name = prefab.name;
+			SetParent(instance, parent, option);
+			return instance;
 		}
 
 		public static void SetParent(GameObject child, Transform parent, TransStayOption option)
