@@ -12,7 +12,7 @@ namespace Host
 	/// game's scripts, sets their fields and then activates them. Engine fields left unset get
 	/// blank placeholders. Also registers the prefabs whose structure a job needs.
 	/// </summary>
-	public static class GameScenes
+	public static partial class GameScenes
 	{
 		public static void Register()
 		{
@@ -21,7 +21,35 @@ namespace Host
 			SceneManager.Register(2, TallenorSceneID.Intro.ToString(), BuildIntro);
 			SceneManager.Register(3, TallenorSceneID.Map.ToString(), BuildMap);
 			RegisterPrefabs();
+			RegisterHome();
+			RegisterDance();
+			RegisterVideos();
+			RegisterMap();
+			RegisterDressup();
+			RegisterMakeup();
+			RegisterHairSalon();
+			RegisterSpa();
+			RegisterClinic();
+			RegisterGym();
+			RegisterPhoto();
+			RegisterMusic();
 		}
+
+		/// <summary>
+		/// Each area's scenes and prefabs, in a file of its own (GameScenes.Area.cs).
+		/// </summary>
+		static partial void RegisterHome();
+		static partial void RegisterDance();
+		static partial void RegisterVideos();
+		static partial void RegisterMap();
+		static partial void RegisterDressup();
+		static partial void RegisterMakeup();
+		static partial void RegisterHairSalon();
+		static partial void RegisterSpa();
+		static partial void RegisterClinic();
+		static partial void RegisterGym();
+		static partial void RegisterPhoto();
+		static partial void RegisterMusic();
 
 		private static void BuildBoot()
 		{
@@ -94,6 +122,14 @@ namespace Host
 			}
 			Resources.Register("microphone", microphone);
 
+			GameObject guide = new GameObject("UI_Guide", typeof(RectTransform));
+			CCGuideManager guideManager = guide.AddComponent<CCGuideManager>();
+			guideManager.m_Finger = Child(guide.transform, "Finger");
+			guideManager.m_HandClick = Child(guide.transform, "HandClick");
+			guideManager.m_Finger.SetActive(false);
+			guideManager.m_HandClick.SetActive(false);
+			Resources.Register("UI_Guide", guide);
+
 			foreach (string controller in new[] { "BalletIntroAnim", "HiphopIntroAnim", "BoyIntroAnim" })
 			{
 				Resources.Register(controller, AnimatorController(controller));
@@ -137,6 +173,13 @@ namespace Host
 			canvas.AddComponent<Canvas>();
 			canvas.transform.SetParent(scene.transform, false);
 			return canvas.transform;
+		}
+
+		private static GameObject Child(Transform parent, string name)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.transform.SetParent(parent, false);
+			return go;
 		}
 
 		private static TallenorUINormalButton Button(Transform parent, string name, TallenorUIButtonID id)

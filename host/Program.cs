@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Game;
+using TabTale;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -27,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, scene, quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -82,6 +83,9 @@ namespace Host
 						break;
 					case "frames":
 						EngineLoop.Frames(int.Parse(parts[1]));
+						break;
+					case "back":
+						output.WriteLine(TallenorRoot.GetInstance<IBackButtonService>().HandleBackButton() ? "back handled" : "back not handled");
 						break;
 					case "scene":
 						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;

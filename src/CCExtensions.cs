@@ -7,11 +7,14 @@ using UnityEngine;
 /// </summary>
 public static class CCExtensions
 {
-	public static void ForEach<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, Action<KeyValuePair<TKey, TValue>> action)
+	/// <summary>
+	/// Calls the action on each element (dictionaries: each key and value pair), in order.
+	/// </summary>
+	public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
 	{
-		foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+		foreach (T item in items)
 		{
-			action(pair);
+			action(item);
 		}
 	}
 

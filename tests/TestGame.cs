@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Game;
 using Host;
+using TabTale;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -54,6 +56,23 @@ namespace Tests
 			GameObject target = Find(path);
 			Assert.NotNull(target);
 			PointerInput.Tap(target);
+		}
+
+		/// <summary>
+		/// The device back key; true when the popup or scene on top handled it.
+		/// </summary>
+		public bool Back()
+		{
+			return Get<IBackButtonService>().HandleBackButton();
+		}
+
+		/// <summary>
+		/// Enters a scene as its door does and runs until it is set up.
+		/// </summary>
+		public void Enter(TallenorSceneID sceneID, float seconds = 2)
+		{
+			TallenorMainController.EnterScene(sceneID);
+			Wait(seconds);
 		}
 
 		public void Wait(float seconds)

@@ -11,7 +11,7 @@ namespace ZenmeNia
 	/// PlayEnd, Clear and the clean steps in the opposite order. UI buttons of the scene come in as
 	/// OnButtonClickWithButtonId or OnButtonClickWithButtonName.
 	/// </summary>
-	public abstract class TallenorGenericSceneBase : GameView
+	public abstract class TallenorGenericSceneBase : GameView, IBackButtonListener
 	{
 		public TallenorSceneID m_SceneID;
 
@@ -19,6 +19,9 @@ namespace ZenmeNia
 		public GameGlobalData GlobalData { get; set; }
 		[Inject]
 		public TallenorUIButtonClickSignal uiButtonClickSignal { get; set; }
+
+		[Inject]
+		public IBackButtonService backButtonService { get; set; }
 
 		protected TallenorMainController m_MainController;
 
@@ -111,12 +114,19 @@ namespace ZenmeNia
 		{
 			base.AddListeners();
 			uiButtonClickSignal.AddListener(OnUIButtonClick);
+			backButtonService.AddListener(this);
 		}
 
 		protected override void RemoveListeners()
 		{
 			uiButtonClickSignal.RemoveListener(OnUIButtonClick);
+			backButtonService.RemoveListener(this);
 			base.RemoveListeners();
+		}
+
+		public bool HandleBackButtonPress()
+		{
+			return OnBackButtonPress();
 		}
 
 		/// <summary>

@@ -71,6 +71,7 @@ namespace ZenmeNia
 			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();
 			binder.Bind<TallenorRemovePopupSignal>().ToSingleton();
 			binder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
+			binder.Bind<UpdateRvStatusSignal>().ToSingleton();
 			binder.Bind<TapGestureSignal>().ToSingleton();
 			binder.Bind<DragGestureSignal>().ToSingleton();
 			binder.Bind<TwoFingerDragGestureSignal>().ToSingleton();

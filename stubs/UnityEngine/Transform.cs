@@ -190,6 +190,15 @@ namespace UnityEngine
             }
         }
 
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t.m_Parent)
+            {
+                if (t == parent) return true;
+            }
+            return false;
+        }
+
         public int childCount
         {
             get { return m_Children.Count; }
