@@ -85,18 +85,6 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The map's own manager comes with the map's issue; until then the scene is a plain
-		/// generic scene with the current dancer.
-		/// </summary>
-		private static void BuildMap()
-		{
-			GameObject map = Inactive("Map");
-			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
-			scene.m_SceneID = TallenorSceneID.Map;
-			Activate(map);
-		}
-
-		/// <summary>
 		/// Story dialog boxes show their line in a Text child; the DJ's microphone plays three
 		/// legacy clips.
 		/// </summary>

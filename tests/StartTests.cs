@@ -74,7 +74,7 @@ namespace Tests
 				Assert.Equal(TallenorSceneID.Map, globalData.CurSceneID);
 				Assert.Equal(TallenorSceneID.Home, globalData.FrontSceneID);
 				Assert.False(TallenorRoot.Binder.HasBinding(typeof(GameHomeCategoryBtnClickSignal)));
-				Assert.False(TallenorRoot.Binder.HasBinding(typeof(TallenorSceneModuleBase)));
+				Assert.IsNotType<GameHomeSceneModule>(game.Get<TallenorSceneModuleBase>());
 				Assert.Contains(game.Log, line => line.StartsWith("Flurry: Customization_duration_unlocked ended"));
 			}
 		}
