@@ -154,6 +154,23 @@ namespace Host
 			return controller;
 		}
 
+		/// <summary>
+		/// Sets a serialized field the scene data would set, private ones included.
+		/// </summary>
+		private static void SetField(object target, string name, object value)
+		{
+			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return;
+				}
+			}
+			throw new System.ArgumentException("no field " + name + " on " + target.GetType().Name);
+		}
+
 		private static GameObject Inactive(string name)
 		{
 			GameObject go = new GameObject(name);

@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -86,6 +86,9 @@ namespace Host
 						break;
 					case "back":
 						output.WriteLine(TallenorRoot.GetInstance<IBackButtonService>().HandleBackButton() ? "back handled" : "back not handled");
+						break;
+					case "scene" when parts.Length > 1:
+						TallenorMainController.EnterScene((TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), parts[1]));
 						break;
 					case "scene":
 						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;

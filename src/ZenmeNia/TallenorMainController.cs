@@ -124,11 +124,15 @@ namespace ZenmeNia
 			Instance.ChangeScene(sceneID);
 		}
 
-		public static void ShowPopup(string prefabPath, IModalMaskType maskType, TallenorAudioID sound = TallenorAudioID.None)
+		/// <summary>
+		/// The popup's object, or null when its prefab is missing.
+		/// </summary>
+		public static GameObject ShowPopup(string prefabPath, IModalMaskType maskType, TallenorAudioID sound = TallenorAudioID.None)
 		{
 			TallenorAudio.PlaySound(sound);
-			Instance.popManager.Add(new AppModalHandle(prefabPath, maskType), false, false);
+			IModalHandle handle = Instance.popManager.Add(new AppModalHandle(prefabPath, maskType), false, false);
 			Debug.Log("Popup: " + prefabPath);
+			return handle.Parent;
 		}
 
 		public static void ShowMainStorePopup(Vector3 position)
@@ -139,13 +143,25 @@ namespace ZenmeNia
 		public static void ShowMiniStorePopup(TallenorStoreID storeID, TallenorMiniStoreOpenType openType)
 		{
 			Debug.Log("Store: mini store for " + storeID + " (" + openType + ")");
-			ShowPopup(MiniStorePopupPath, IModalMaskType.Masked);
+			ShowStorePopup(MiniStorePopupPath, storeID);
 		}
 
 		public static void ShowSceneLockPopup(TallenorStoreID storeID)
 		{
 			Debug.Log("Store: scene locked until " + storeID + " is bought");
-			ShowPopup(SceneLockPopupPath, IModalMaskType.Masked);
+			ShowStorePopup(SceneLockPopupPath, storeID);
+		}
+
+		/// <summary>
+		/// The store popup starts on its next frame, so its product is set before it shows.
+		/// </summary>
+		private static void ShowStorePopup(string prefabPath, TallenorStoreID storeID)
+		{
+			GameObject popup = ShowPopup(prefabPath, IModalMaskType.Masked);
+			if (popup != null && popup.GetComponent<MiniStoreManager>() != null)
+			{
+				popup.GetComponent<MiniStoreManager>().MiniStoreID = storeID;
+			}
 		}
 
 		/// <summary>

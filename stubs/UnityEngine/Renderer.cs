@@ -96,6 +96,12 @@ namespace UnityEngine
             m_Weights[index] = value;
         }
 
+        public float GetBlendShapeWeight(int index)
+        {
+            float value;
+            return m_Weights.TryGetValue(index, out value) ? value : 0f;
+        }
+
         public void BakeMesh(Mesh mesh)
         {
             if (mesh != null && m_Mesh != null)

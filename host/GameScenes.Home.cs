@@ -1,0 +1,103 @@
+using Game;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ZenmeNia;
+
+namespace Host
+{
+	public static partial class GameScenes
+	{
+		/// <summary>
+		/// The face editor (Home) and the store popups: main store, mini store and scene lock.
+		/// </summary>
+		static partial void RegisterHome()
+		{
+			SceneManager.Register((int)TallenorSceneID.Home, TallenorSceneID.Home.ToString(), BuildHome);
+
+			Resources.Register("CommonHomeAnimator", AnimatorController("CommonHomeAnimator"));
+			GameObject category = Prefab("prefabs/Home_Category");
+			SetField(category.AddComponent<GameHomeCategoryButton>(), "m_DragTrans", category.transform);
+			SceneData.FillPlaceholders(category);
+
+			GameObject item = Prefab("prefabs/home_item");
+			SetField(item.AddComponent<GameHomeItemButton>(), "m_DragTrans", item.transform);
+			Child(item.transform, "State").AddComponent<GameButtonStateControl>();
+			SceneData.FillPlaceholders(item);
+
+			StorePopup<GameMainStorePopManager>(TallenorMainController.MainStorePopupPath, "MainStore");
+			StorePopup<GameMiniStorePopManager>(TallenorMainController.MiniStorePopupPath, "MiniStore");
+			StorePopup<MiniStoreManager>(TallenorMainController.SceneLockPopupPath, "SceneLock");
+		}
+
+		/// <summary>
+		/// The dancer before a camera at +z; the tab list on the left, the item list on the right,
+		/// where the UI collider keeps drags from spinning her.
+		/// </summary>
+		private static void BuildHome()
+		{
+			GameObject home = Inactive("Home");
+			home.AddComponent<GameHomeSceneModule>();
+			GameHomeSceneManager scene = home.AddComponent<GameHomeSceneManager>();
+			scene.m_SceneID = TallenorSceneID.Home;
+			scene.m_NextSceneID = TallenorSceneID.Map;
+			GameHomeUIControl ui = home.AddComponent<GameHomeUIControl>();
+
+			GameObject camera = new GameObject("Camera");
+			camera.transform.SetParent(home.transform, false);
+			camera.transform.localPosition = new Vector3(0f, 1f, 6f);
+			camera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			camera.AddComponent<Camera>().tag = "MainCamera";
+
+			Camera uiCamera = TallenorMainController.UICamera;
+			GameObject uiCollider = new GameObject("UICollider");
+			uiCollider.transform.SetParent(home.transform, false);
+			uiCollider.transform.position = uiCamera.ScreenToWorldPoint(new Vector3(Screen.width - 160f, Screen.height * 0.5f, 10f));
+			Vector3 size = uiCamera.ScreenToWorldPoint(new Vector3(320f, Screen.height, 10f)) - uiCamera.ScreenToWorldPoint(new Vector3(0f, 0f, 10f));
+			uiCollider.AddComponent<BoxCollider>().size = new Vector3(size.x, size.y, 1f);
+			SetField(scene, "m_UICollider", uiCollider.GetComponent<Collider>());
+
+			Transform canvas = Canvas(home);
+			Button(canvas, "Common_Ok", TallenorUIButtonID.Common_Ok);
+			Button(canvas, "Common_MainStore", TallenorUIButtonID.Common_MainStore);
+			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryScroll", -400f));
+			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemScroll", Screen.width * 0.5f - 160f));
+			Activate(home);
+		}
+
+		private static TallenorScrollControl ScrollList(Transform canvas, string name, float x)
+		{
+			GameObject list = Child(canvas, name);
+			list.transform.localPosition = new Vector3(x, 0f, 0f);
+			TallenorScrollControl scroll = list.AddComponent<TallenorScrollControl>();
+			SetField(scroll, "m_ScrollRect", list.AddComponent<ScrollRect>());
+			SetField(scroll, "m_GridGroup", Child(list.transform, "Grid").AddComponent<GridLayoutGroup>());
+			return scroll;
+		}
+
+		/// <summary>
+		/// A store popup whose buttons are Close (Popup_Close) and one product, closing with key.
+		/// </summary>
+		private static void StorePopup<T>(string path, string key) where T : MiniStoreManager
+		{
+			GameObject popup = Prefab(path);
+			T store = popup.AddComponent<T>();
+			store.m_PopupKey = key;
+			store.m_ScaleParent = Child(popup.transform, "Panel");
+			Button(store.m_ScaleParent.transform, "Close", TallenorUIButtonID.Popup_Close);
+			Button(store.m_ScaleParent.transform, "FullVersion", TallenorUIButtonID.None).UseButtonID = false;
+			SceneData.FillPlaceholders(popup);
+		}
+
+		/// <summary>
+		/// A UI prefab registered under path before its scripts are added, so they never wake.
+		/// </summary>
+		private static GameObject Prefab(string path)
+		{
+			GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform));
+			Resources.Register(path, prefab);
+			prefab.AddComponent<Image>();
+			return prefab;
+		}
+	}
+}
