@@ -32,4 +32,16 @@ public static class CCExtensions
 		}
 		return null;
 	}
+
+	public static void SetLocal_X(this Transform transform, float x)
+	{
+		Vector3 position = transform.localPosition;
+		position.x = x;
+		transform.localPosition = position;
+	}
+
+	public static float GetHeight(this RectTransform transform)
+	{
+		return transform.rect.height;
+	}
 }

@@ -23,6 +23,7 @@ public enum SpaCategory
     Pouch,              // 去眼袋
     Concealer,          // 遮瑕
     Perfume,            // 喷香水
+    PimpleSwab,         // the swab layer of the pimple step (308)
 }
 
 

@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine's ParticleSystem: state only (playing since when, for 5 s unless looping).
+// Stand-in for UnityEngine's ParticleSystem: state only (playing since when, for 5 s unless looping), and
+// ParticleCollisionEvent: a playing system sprays along its forward; each frame the nearest collider (not its own)
+// within 5 units gets one collision at the hit point, and the system's object the OnParticleCollision message.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
@@ -34,6 +36,45 @@ namespace UnityEngine
                 yield break;
             }
             foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) yield return p;
+        }
+
+        internal GameObject m_HitObject;
+        internal ParticleCollisionEvent m_Hit;
+
+        static ParticleSystem()
+        {
+            EngineLoop.AfterUpdate += Collide;
+        }
+
+        static void Collide()
+        {
+            foreach (Object o in new System.Collections.Generic.List<Object>(EngineLoop.FindLive(typeof(ParticleSystem), false)))
+            {
+                ParticleSystem p = (ParticleSystem)o;
+                p.m_HitObject = null;
+                if (!p.isPlaying) continue;
+                Transform t = p.transform;
+                foreach (RaycastHit hit in Physics.RaycastAll(new Ray(t.position, t.forward), 5f))
+                {
+                    if (hit.transform.IsChildOf(t) || t.IsChildOf(hit.transform)) continue;
+                    p.m_HitObject = hit.collider.gameObject;
+                    p.m_Hit = new ParticleCollisionEvent { m_Intersection = hit.m_Point };
+                    p.gameObject.SendMessage("OnParticleCollision", p.m_HitObject, SendMessageOptions.DontRequireReceiver);
+                    break;
+                }
+            }
+        }
+
+        public int GetSafeCollisionEventSize()
+        {
+            return m_HitObject != null ? 1 : 0;
+        }
+
+        public int GetCollisionEvents(GameObject go, ParticleCollisionEvent[] collisionEvents)
+        {
+            if (m_HitObject == null || m_HitObject != go || collisionEvents.Length == 0) return 0;
+            collisionEvents[0] = m_Hit;
+            return 1;
         }
 
         public void Play()
@@ -112,6 +153,16 @@ namespace UnityEngine
                 p.m_Paused = true;
                 p.m_Simulated += t;
             }
+        }
+    }
+
+    public struct ParticleCollisionEvent
+    {
+        internal Vector3 m_Intersection;
+
+        public Vector3 intersection
+        {
+            get { return m_Intersection; }
         }
     }
 
