@@ -39,4 +39,9 @@ public static class CCExtensions
 		position.x = x;
 		transform.localPosition = position;
 	}
+
+	public static float GetHeight(this RectTransform transform)
+	{
+		return transform.rect.height;
+	}
 }
