@@ -32,4 +32,23 @@ public static class CCExtensions
 		}
 		return null;
 	}
+
+	public static void SetLocal_X(this Transform transform, float x)
+	{
+		Vector3 position = transform.localPosition;
+		position.x = x;
+		transform.localPosition = position;
+	}
+
+	public static void SetLocal_Y(this Transform transform, float y)
+	{
+		Vector3 position = transform.localPosition;
+		position.y = y;
+		transform.localPosition = position;
+	}
+
+	public static void SetHeight(this RectTransform transform, float height)
+	{
+		transform.sizeDelta = new Vector2(transform.sizeDelta.x, height);
+	}
 }

@@ -43,7 +43,7 @@ public class GameDanceStageItemButton : TallenorScrollDragButton
         m_DanceStageUIControl = stageUIControl;
         // The object name, built from role label, category and 1-based index padded to 3 digits,
         // also serves as the lock item id in InitStateControl.
-        base.name = string.Format("{0:D}_{1:D}_{2:D3}", LanguageManager.GetText(TallenorRoleConfig.GetRoleLabel(TallenorRoot.GetInstance<GameGlobalData>().CurRole)), m_DanceStageItemData.CategoryID.ToString(), m_DanceStageItemData.m_Index + 1);
+        base.name = string.Format("{0:D}_{1:D}_{2:D3}", GameLocalization.Get(TallenorRoleConfig.GetRoleLabel(TallenorRoot.GetInstance<GameGlobalData>().curRole)), m_DanceStageItemData.CategoryID.ToString(), m_DanceStageItemData.m_Index + 1);
 
         Init();
     }

@@ -17,7 +17,7 @@ namespace ZenmeNia
 			Local
 		}
 
-		public static GameObject Instantiate(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non)
+		public static GameObject Instantiate(string prefabPath, Transform parent = null, TransStayOption option = TransStayOption.Non)
 		{
 			GameObject prefab = Resources.Load<GameObject>(prefabPath);
 			if (prefab == null)
@@ -28,7 +28,7 @@ namespace ZenmeNia
 			return Instantiate(prefab, parent, option);
 		}
 
-		public static T Instantiate<T>(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
+		public static T Instantiate<T>(string prefabPath, Transform parent = null, TransStayOption option = TransStayOption.Non) where T : Component
 		{
 			GameObject instance = Instantiate(prefabPath, parent, option);
 			return instance == null ? null : instance.GetComponent<T>();
@@ -52,6 +52,11 @@ namespace ZenmeNia
 		public static T InstantiateOrCreate<T>(string prefabPath, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
 		{
 			return InstantiateOrCreate(prefabPath, parent, option).GetOrAddComponent<T>();
+		}
+
+		public static T InstantiateOrCreate<T>(GameObject prefab, Transform parent, TransStayOption option = TransStayOption.Non) where T : Component
+		{
+			return Instantiate(prefab, parent, option).GetOrAddComponent<T>();
 		}
 
 		private static GameObject Instantiate(GameObject prefab, Transform parent, TransStayOption option)
