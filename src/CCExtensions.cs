@@ -51,4 +51,9 @@ public static class CCExtensions
 	{
 		transform.sizeDelta = new Vector2(transform.sizeDelta.x, height);
 	}
+
+	public static float GetHeight(this RectTransform transform)
+	{
+		return transform.rect.height;
+	}
 }
