@@ -47,5 +47,34 @@ namespace Tests
 				Assert.Equal("Map", SceneManager.GetActiveScene().name);
 			}
 		}
+		[Fact]
+		public void AnItemAppliesSavesAndTurnsHerToTheCameraAndThePickSurvivesARestartThroughTheIntro()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				TallenorRoleEntity ballet = game.Find("ballet").GetComponent<TallenorRoleEntity>();
+				game.Tap("FaceSize");
+				game.Wait(1);
+				game.Tap("Customization_facesize_1");
+				game.Wait(1);
+				SkinnedMeshRenderer head = ballet.Body.GetRenderer(TallenorRoleRendererID.Head);
+				Assert.Equal(100, head.GetBlendShapeWeight(11));
+				Assert.Equal(0, head.GetBlendShapeWeight(8));
+				Assert.InRange(Mathf.DeltaAngle(ballet.transform.eulerAngles.y, 0), -1, 1);
+				Assert.NotNull(game.Find(Items + "/Customization_facesize_1/m_Select"));
+				Assert.Null(game.Find(Items + "/Customization_facesize_4/m_Select"));
+
+				game.Tap("EyeBrow");
+				game.Wait(1);
+				game.Tap("Customization_eyebrow_10");
+				Assert.True(ballet.Dress.ItemIsDressed("eyebrow_010"));
+
+				game.Restart();
+				game.ToStyleSelection();
+				Assert.Equal(9, game.Get<GameGlobalData>().roleInfos(GameRoleID.Ballet).eyebrow);
+				Assert.True(game.Find("ballet").GetComponent<TallenorRoleEntity>().Dress.ItemIsDressed("eyebrow_010"));
+			}
+		}
 	}
 }

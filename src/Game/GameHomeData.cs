@@ -17,6 +17,9 @@ namespace Game
         [Inject]
         public ITallenorMakeupData makeupData { get; set;}
 
+        [Inject]
+        public TallenorRoleControl roleControl { get; set; }
+
         #region 定制化数据
 
         private List<GameHomeCategoryData> m_CategoryList = null;
@@ -187,13 +190,25 @@ namespace Game
         #region set data
 
         /// <summary>
+        /// Saves a value only for the dancer being edited (the scene's current one), so replaying
+        /// a saved face on a dancer, as the intro does for both, saves nothing.
+        /// </summary>
+        private void Save(TallenorRoleEntity pRole, Action<GameRoleDB> pSet)
+        {
+            if (pRole == roleControl.CurRole)
+            {
+                pSet(globalData.curRoleInfos);
+                globalData.SaveRoleInfos();
+            }
+        }
+
+        /// <summary>
         /// The index is saved before the dress item is applied. Item names are 1-based, e.g. index
         /// 2 gives eyeball_003.
         /// </summary>
         public void SetEyeBall(TallenorRoleEntity pRole, int pIndex)
         {
-            globalData.curRoleInfos.eyeball = pIndex;
-            globalData.SaveRoleInfos();
+            Save(pRole, info => info.eyeball = pIndex);
 
             string _name = string.Format("{0}_{1:D3}", "eyeball", pIndex + 1);
             pRole.Dress.AddDressItem(_name);
@@ -201,8 +216,7 @@ namespace Game
 
         public void SetEyeBrow(TallenorRoleEntity pRole, int pIndex)
         {
-            globalData.curRoleInfos.eyebrow = pIndex;
-            globalData.SaveRoleInfos();
+            Save(pRole, info => info.eyebrow = pIndex);
 
             string _name = string.Format("{0}_{1:D3}", "eyebrow", pIndex + 1);
             pRole.Dress.AddDressItem(_name);
@@ -210,8 +224,7 @@ namespace Game
 
         public void SetSkinColor(TallenorRoleEntity pRole, int pIndx)
         {
-            globalData.curRoleInfos.skincolor = pIndx;
-            globalData.SaveRoleInfos();
+            Save(pRole, info => info.skincolor = pIndx);
 
             SkinnedMeshRenderer _bodyRender = pRole.Body.GetRenderer(TallenorRoleRendererID.Body);
             SkinnedMeshRenderer _head = pRole.Body.GetRenderer(TallenorRoleRendererID.Head);
@@ -243,8 +256,7 @@ namespace Game
                 // An index outside 0 to 5 clears every face shape and saves nothing.
                 if (i == pIndx)
                 {
-                    globalData.curRoleInfos.facesize = i;
-                    globalData.SaveRoleInfos();
+                    Save(pRole, info => info.facesize = i);
 
                     _head.SetBlendShapeWeight(_shopidx, 100);
                 }
@@ -272,8 +284,7 @@ namespace Game
 
                 if (i == pIndx)
                 {
-                    globalData.curRoleInfos.eyesize = i;
-                    globalData.SaveRoleInfos();
+                    Save(pRole, info => info.eyesize = i);
 
                     _eyeball.SetBlendShapeWeight(_eyeshopidx, 100);
                     _head.SetBlendShapeWeight(_statsidx, 100);
@@ -301,8 +312,7 @@ namespace Game
 
                 if (i == pIndx)
                 {
-                    globalData.curRoleInfos.nosesie = i;
-                    globalData.SaveRoleInfos();
+                    Save(pRole, info => info.nosesie = i);
 
                     _head.SetBlendShapeWeight(_shopidx, 100);
                 }
@@ -326,8 +336,7 @@ namespace Game
 
                 if (i == pIndx)
                 {
-                    globalData.curRoleInfos.mouthsize = i;
-                    globalData.SaveRoleInfos();
+                    Save(pRole, info => info.mouthsize = i);
 
                     _head.SetBlendShapeWeight(_shopidx, 100);
                 }
