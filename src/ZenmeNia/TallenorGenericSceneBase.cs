@@ -6,8 +6,9 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Base of every scene manager. A frame after the scene starts it runs initScene,
-	/// initCharacter and initUI, then OnLoadingFinished and PlayStart; leaving the scene runs
+	/// Base of every scene manager. Its Start runs initScene, initCharacter and initUI (a
+	/// subclass's Start finds them done after base.Start), a frame later OnLoadingFinished and
+	/// PlayStart; leaving the scene runs
 	/// PlayEnd, Clear and the clean steps in the opposite order. UI buttons of the scene come in as
 	/// OnButtonClickWithButtonId or OnButtonClickWithButtonName.
 	/// </summary>
@@ -44,7 +45,6 @@ namespace ZenmeNia
 		private IEnumerator LoadScene()
 		{
 			m_MainController.TouchEnable = false;
-			yield return null;
 			if (GlobalData.CurSceneID != m_SceneID)
 			{
 				GlobalData.FrontSceneID = GlobalData.CurSceneID;
@@ -53,6 +53,7 @@ namespace ZenmeNia
 			initScene();
 			initCharacter();
 			initUI();
+			yield return null;
 			OnLoadingFinished();
 			PlayStart();
 			m_MainController.TouchEnable = true;
