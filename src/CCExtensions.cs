@@ -40,6 +40,18 @@ public static class CCExtensions
 		transform.localPosition = position;
 	}
 
+	public static void SetLocal_Y(this Transform transform, float y)
+	{
+		Vector3 position = transform.localPosition;
+		position.y = y;
+		transform.localPosition = position;
+	}
+
+	public static void SetHeight(this RectTransform transform, float height)
+	{
+		transform.sizeDelta = new Vector2(transform.sizeDelta.x, height);
+	}
+
 	public static float GetHeight(this RectTransform transform)
 	{
 		return transform.rect.height;
