@@ -73,7 +73,8 @@ namespace Host
 						List(parts.Length > 1 ? Find(parts[1]) : null, output);
 						break;
 					case "tap":
-						PointerInput.Tap(Require(parts, 1));
+						// A path may hold spaces (the game names some items "Dance Moves ...").
+						PointerInput.Tap(Require(new[] { parts[0], command.Substring(4).Trim() }, 1));
 						break;
 					case "drag":
 						PointerInput.Drag(Require(parts, 1), new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));

@@ -1422,9 +1422,9 @@ namespace Game
 		{
 			// Effect times are offsets from the moment this coroutine starts, measured against
 			// Time.time and checked every 0.1 seconds. An effect therefore fires up to about 0.1
-			// seconds after its recorded offset.
+			// seconds after its recorded offset. The index moves on only when an effect fires.
 			float time = Time.time;
-			for (int i = 0; i < effectData.Count; i++)
+			for (int i = 0; i < effectData.Count; )
 			{
 				if (Time.time >= time + effectData[i].m_Time)
 				{
@@ -1478,11 +1478,13 @@ namespace Game
 							if (effectData[i].m_Index == m_EffectStage[j].m_Index)
 							{
 								// A stage effect with index 7 is attached to a team member rather
-								// than played in place. Unlike the dance and light branches, this
-								// branch does not compare m_RoleIndex against the team size.
+								// than played in place; absent crew slots are skipped.
 								if (effectData[i].m_Index == 7)
 								{
-									m_EffectStage[j].InitFollowParent(roleTeamDatas[m_EffectStage[j].m_RoleIndex].role);
+									if (m_EffectStage[j].m_RoleIndex < roleTeamDatas.Count)
+									{
+										m_EffectStage[j].InitFollowParent(roleTeamDatas[m_EffectStage[j].m_RoleIndex].role);
+									}
 								}
 								else
 								{

@@ -47,7 +47,7 @@ namespace ZenmeNia
 		protected virtual void ShowPopup()
 		{
 			m_ScaleParent.transform.localScale = Vector3.zero;
-			LeanTween.scale(m_ScaleParent, Vector3.one, mNormalAniTime).setOnComplete(OnShowFinished);
+			LeanTween.scale(m_ScaleParent, Vector3.one, mNormalAniTime).setIgnoreTimeScale(true).setOnComplete(OnShowFinished);
 		}
 
 		protected virtual void OnShowFinished()
@@ -65,7 +65,7 @@ namespace ZenmeNia
 			}
 			m_Closing = true;
 			LeanTween.cancel(m_ScaleParent);
-			LeanTween.scale(m_ScaleParent, Vector3.zero, mNormalAniTime).setOnComplete(ClosePopup);
+			LeanTween.scale(m_ScaleParent, Vector3.zero, mNormalAniTime).setIgnoreTimeScale(true).setOnComplete(ClosePopup);
 		}
 
 		protected virtual void ClosePopup()

@@ -42,6 +42,8 @@ namespace ZenmeNia
 			binder.Bind<GameRecordStateModel>().ToSingleton();
 			binder.Bind<GameAnimatorData>().ToSingleton();
 			binder.Bind<GameVideoRecordModel>().ToSingleton();
+			binder.Bind<GameCenterRecordModel>().ToSingleton();
+			binder.Bind<GameCrewRoleData>().ToSingleton();
 			binder.Bind<GameItemStateModel>().ToSingleton();
 			binder.Bind<TallenorDressStateModel>().ToSingleton();
 			binder.Bind<TallenorAssetControl>().ToSingleton();
