@@ -31,8 +31,9 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The dancer before a camera at +z; the tab list on the left, the item list on the right,
-		/// where the UI collider keeps drags from spinning her.
+		/// The camera at +z sees the dancer left of centre; the lists' items stay at the canvas
+		/// centre (no layout runs), where the UI collider, over the screen's right part, keeps
+		/// drags from spinning her.
 		/// </summary>
 		private static void BuildHome()
 		{
@@ -46,29 +47,28 @@ namespace Host
 			GameObject camera = new GameObject("Camera");
 			camera.transform.SetParent(home.transform, false);
 			camera.transform.localPosition = new Vector3(0f, 1f, 6f);
-			camera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			camera.transform.localEulerAngles = new Vector3(0f, 195f, 0f);
 			camera.AddComponent<Camera>().tag = "MainCamera";
 
 			Camera uiCamera = TallenorMainController.UICamera;
 			GameObject uiCollider = new GameObject("UICollider");
 			uiCollider.transform.SetParent(home.transform, false);
-			uiCollider.transform.position = uiCamera.ScreenToWorldPoint(new Vector3(Screen.width - 160f, Screen.height * 0.5f, 10f));
-			Vector3 size = uiCamera.ScreenToWorldPoint(new Vector3(320f, Screen.height, 10f)) - uiCamera.ScreenToWorldPoint(new Vector3(0f, 0f, 10f));
+			uiCollider.transform.position = uiCamera.ScreenToWorldPoint(new Vector3(Screen.width - 280f, Screen.height * 0.5f, 10f));
+			Vector3 size = uiCamera.ScreenToWorldPoint(new Vector3(560f, Screen.height, 10f)) - uiCamera.ScreenToWorldPoint(new Vector3(0f, 0f, 10f));
 			uiCollider.AddComponent<BoxCollider>().size = new Vector3(size.x, size.y, 1f);
 			SetField(scene, "m_UICollider", uiCollider.GetComponent<Collider>());
 
 			Transform canvas = Canvas(home);
 			Button(canvas, "Common_Ok", TallenorUIButtonID.Common_Ok);
 			Button(canvas, "Common_MainStore", TallenorUIButtonID.Common_MainStore);
-			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryScroll", -400f));
-			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemScroll", Screen.width * 0.5f - 160f));
+			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryScroll"));
+			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemScroll"));
 			Activate(home);
 		}
 
-		private static TallenorScrollControl ScrollList(Transform canvas, string name, float x)
+		private static TallenorScrollControl ScrollList(Transform canvas, string name)
 		{
 			GameObject list = Child(canvas, name);
-			list.transform.localPosition = new Vector3(x, 0f, 0f);
 			TallenorScrollControl scroll = list.AddComponent<TallenorScrollControl>();
 			SetField(scroll, "m_ScrollRect", list.AddComponent<ScrollRect>());
 			SetField(scroll, "m_GridGroup", Child(list.transform, "Grid").AddComponent<GridLayoutGroup>());

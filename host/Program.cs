@@ -186,6 +186,10 @@ namespace Host
 			{
 				shows += " sprite " + image.sprite.name;
 			}
+			if (!(item is RectTransform) && item.localEulerAngles.y != 0f)
+			{
+				shows += " turned " + item.localEulerAngles.y.ToString("0.#");
+			}
 			output.WriteLine(new string(' ', depth * 2) + item.name + (scripts.Length > 0 ? " [" + scripts + "]" : string.Empty) + shows);
 			for (int i = 0; i < item.childCount; i++)
 			{

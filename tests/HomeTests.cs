@@ -1,5 +1,6 @@
 using Game;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ZenmeNia;
@@ -74,6 +75,22 @@ namespace Tests
 				game.ToStyleSelection();
 				Assert.Equal(9, game.Get<GameGlobalData>().roleInfos(GameRoleID.Ballet).eyebrow);
 				Assert.True(game.Find("ballet").GetComponent<TallenorRoleEntity>().Dress.ItemIsDressed("eyebrow_010"));
+			}
+		}
+		[Fact]
+		public void DraggingTheDancerSpinsHerButADragOnTheListsDoesNot()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				Transform ballet = game.Find("ballet").transform;
+				float start = ballet.eulerAngles.y;
+				PointerInput.Drag(ballet.gameObject, new Vector2(-40, 0));
+				float turned = Mathf.DeltaAngle(start, ballet.eulerAngles.y);
+				Assert.InRange(turned, 10, 20);
+
+				PointerInput.Drag(game.Find("Customization_eyeball_2"), new Vector2(-40, 0));
+				Assert.Equal(turned, Mathf.DeltaAngle(start, ballet.eulerAngles.y), 3);
 			}
 		}
 	}
