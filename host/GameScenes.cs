@@ -66,6 +66,12 @@ namespace Host
 			GameObject root = Inactive("TallenorMainController");
 			root.AddComponent<TallenorMainController>();
 			Activate(root);
+			// The UI camera sees the screen-space canvases one unit a pixel, the screen's centre at
+			// the origin.
+			Camera uiCamera = TallenorMainController.UICamera;
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = Screen.height * 0.5f;
+			uiCamera.transform.position = new Vector3(0, 0, -10);
 
 			GameObject cover = Inactive("CoverPage");
 			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();

@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, enter <scene>, back, scene, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -83,6 +83,9 @@ namespace Host
 						break;
 					case "frames":
 						EngineLoop.Frames(int.Parse(parts[1]));
+						break;
+					case "enter":
+						TallenorMainController.EnterScene((TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), parts[1]));
 						break;
 					case "back":
 						output.WriteLine(TallenorRoot.GetInstance<IBackButtonService>().HandleBackButton() ? "back handled" : "back not handled");

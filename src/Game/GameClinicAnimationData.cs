@@ -12,12 +12,14 @@ namespace Game
         {
             m_basicData = new List<CCAnimationData>()
             {
-                GameAnimatorData.CA_Hospital_stabdby01
+                GameAnimatorData.CA_Hospital_stabdby01,
+                GameAnimatorData.CA_Hospital_stabdby02
             };
 
             m_PoseData = new List<CCAnimationData>()
             {
-                GameAnimatorData.CA_Hospital_stabdby02,
+                GameAnimatorData.CA_Hospital_stabdby01,
+                GameAnimatorData.CA_Hospital_stabdby02
             };
         }
     }

@@ -117,6 +117,14 @@ namespace Game
 		}
 
 		/// <summary>
+		/// What finishing the tool adds to the progress bar.
+		/// </summary>
+		public int GetItemValue(GameClinicItemId pID)
+		{
+			return GameGenerateItemValue[pID];
+		}
+
+		/// <summary>
 		/// Every tool gets a count of 5 and a value of 13.
 		/// </summary>
 		private void InitGoldAndScore()

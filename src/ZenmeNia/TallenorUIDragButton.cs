@@ -118,11 +118,12 @@ namespace ZenmeNia
 			}
 			else
 			{
-				if (pressScale.Used)
+				// A scale the game set meanwhile (a pill swallowed to 0) stays.
+				if (pressScale.Used && m_DragTrans.localScale == m_NormalScale * m_PressScale)
 				{
 					m_DragTrans.localScale = m_NormalScale;
 				}
-				if (m_NormalSprite != null && image != null)
+				if (image != null && m_PressSprite != null && image.sprite == m_PressSprite)
 				{
 					image.sprite = m_NormalSprite;
 					m_NormalSprite = null;

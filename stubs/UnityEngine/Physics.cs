@@ -82,6 +82,11 @@ namespace UnityEngine
             return All(ray, maxDistance, DefaultRaycastLayers).ToArray();
         }
 
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+        {
+            return RaycastAll(new Ray(origin, direction), maxDistance);
+        }
+
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
             return All(ray, maxDistance, layerMask).ToArray();
