@@ -75,6 +75,12 @@ namespace Host
 			uiCamera.transform.position = new Vector3(0f, 0f, -10f);
 			SetField(controller, "m_UICamera", uiCamera);
 			Activate(root);
+			// The UI camera sees the screen-space canvases one unit a pixel, the screen's centre at
+			// the origin.
+			Camera uiCamera = TallenorMainController.UICamera;
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = Screen.height * 0.5f;
+			uiCamera.transform.position = new Vector3(0, 0, -10);
 
 			GameObject cover = Inactive("CoverPage");
 			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();
@@ -91,18 +97,6 @@ namespace Host
 			scene.m_SceneID = TallenorSceneID.Intro;
 			Activate(intro);
 			scene.m_IntroCamera.tag = "MainCamera";
-		}
-
-		/// <summary>
-		/// The map's own manager comes with the map's issue; until then the scene is a plain
-		/// generic scene with the current dancer.
-		/// </summary>
-		private static void BuildMap()
-		{
-			GameObject map = Inactive("Map");
-			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
-			scene.m_SceneID = TallenorSceneID.Map;
-			Activate(map);
 		}
 
 		/// <summary>
