@@ -64,16 +64,7 @@ namespace Host
 		private static void BuildCoverPage()
 		{
 			GameObject root = Inactive("TallenorMainController");
-			TallenorMainController controller = root.AddComponent<TallenorMainController>();
-			// The UI camera: orthographic, a unit a pixel, its centre on the overlay canvases'
-			// origin, so CCTool's UI points are the ones the pointer events use.
-			GameObject uiCameraObject = new GameObject("UICamera");
-			uiCameraObject.transform.SetParent(root.transform, false);
-			Camera uiCamera = uiCameraObject.AddComponent<Camera>();
-			uiCamera.orthographic = true;
-			uiCamera.orthographicSize = Screen.height * 0.5f;
-			uiCamera.transform.position = new Vector3(0f, 0f, -10f);
-			SetField(controller, "m_UICamera", uiCamera);
+			root.AddComponent<TallenorMainController>();
 			Activate(root);
 			// The UI camera sees the screen-space canvases one unit a pixel, the screen's centre at
 			// the origin.
