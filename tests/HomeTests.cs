@@ -1,4 +1,5 @@
 using Game;
+using TabTale.Plugins.PSDK;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -91,6 +92,29 @@ namespace Tests
 
 				PointerInput.Drag(game.Find("Customization_eyeball_2"), new Vector2(-40, 0));
 				Assert.Equal(turned, Mathf.DeltaAngle(start, ballet.eulerAngles.y), 3);
+			}
+		}
+		[Fact]
+		public void ALockedItemOpensTheMiniStoreAndAppliesOnlyOnceAllItemsIsBought()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				GameGlobalData globalData = game.Get<GameGlobalData>();
+				game.Tap("EyeBrow");
+				game.Wait(1);
+				game.Tap("Customization_eyebrow_5");
+				game.Wait(1);
+				Assert.Equal(TallenorStoreID.AllItems, game.Find("MiniStorePopup").GetComponent<GameMiniStorePopManager>().MiniStoreID);
+				Assert.Equal(0, globalData.curRoleInfos.eyebrow);
+				Assert.False(globalData.DURVUsed);
+				game.Tap("Close");
+				game.Wait(1);
+
+				PsdkBilling.MarkPurchasedForTest("AllItems");
+				game.Tap("Customization_eyebrow_5");
+				Assert.Equal(4, globalData.curRoleInfos.eyebrow);
+				Assert.Null(game.Find("MiniStorePopup"));
 			}
 		}
 	}
