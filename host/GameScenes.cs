@@ -66,6 +66,7 @@ namespace Host
 			GameObject root = Inactive("TallenorMainController");
 			root.AddComponent<TallenorMainController>();
 			Activate(root);
+			UICamera(TallenorMainController.UICamera);
 
 			GameObject cover = Inactive("CoverPage");
 			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();
@@ -152,6 +153,23 @@ namespace Host
 				controller.AddClip(new AnimationClip { name = clip });
 			}
 			return controller;
+		}
+
+		/// <summary>
+		/// Sets a serialized field the scene data would set, private ones included.
+		/// </summary>
+		private static void SetField(object target, string name, object value)
+		{
+			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return;
+				}
+			}
+			throw new System.ArgumentException("no field " + name + " on " + target.GetType().Name);
 		}
 
 		private static GameObject Inactive(string name)

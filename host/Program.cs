@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -73,10 +73,10 @@ namespace Host
 						List(parts.Length > 1 ? Find(parts[1]) : null, output);
 						break;
 					case "tap":
-						PointerInput.Tap(Require(parts, 1));
+						PointerInput.Tap(Require(parts, 1, parts.Length - 1));
 						break;
 					case "drag":
-						PointerInput.Drag(Require(parts, 1), new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));
+						PointerInput.Drag(Require(parts, 1, parts.Length - 3), new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
 						break;
 					case "wait":
 						EngineLoop.Seconds(float.Parse(parts[1]));
@@ -86,6 +86,9 @@ namespace Host
 						break;
 					case "back":
 						output.WriteLine(TallenorRoot.GetInstance<IBackButtonService>().HandleBackButton() ? "back handled" : "back not handled");
+						break;
+					case "scene" when parts.Length > 1:
+						TallenorMainController.EnterScene((TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), parts[1]));
 						break;
 					case "scene":
 						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;
@@ -141,12 +144,16 @@ namespace Host
 			return null;
 		}
 
-		private static GameObject Require(string[] parts, int index)
+		/// <summary>
+		/// The object at the path made of count words from index (names may hold spaces).
+		/// </summary>
+		private static GameObject Require(string[] parts, int index, int count)
 		{
-			GameObject target = Find(parts[index]);
+			string path = string.Join(" ", parts, index, Math.Max(1, count));
+			GameObject target = Find(path);
 			if (target == null)
 			{
-				throw new ArgumentException("no active object " + parts[index]);
+				throw new ArgumentException("no active object " + path);
 			}
 			return target;
 		}

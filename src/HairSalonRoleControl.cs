@@ -163,6 +163,7 @@ public class HairSalonRoleControl : GameView
         Transform headBone = m_CurRole.Dress.GetBone("Bip001 Head");
         m_FakeHair = TallenorLoad.Instantiate("hairforsalon", headBone, TallenorLoad.TransStayOption.Local);
         m_MoveHair = m_FakeHair.GetComponent<HairMoveAnimationControl>();
+        m_HairRenderer = m_FakeHair.GetComponentInChildren<SkinnedMeshRenderer>();
         hairAnim = m_FakeHair.GetComponent<Animation>();
     }
 

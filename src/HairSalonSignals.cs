@@ -7,3 +7,13 @@ using strange.extensions.signal.impl;
 public class HairSalonSwitchAnimationSignal : Signal<CCAnimationData,bool> { }
 
 public class HairSalonPlayCompletePSSignal : Signal<HairsalonCategory>{ }
+
+/// <summary>
+/// A wash or style tool step is done.
+/// </summary>
+public class HairSalonToNextStepSignal : Signal<HairsalonCategory> { }
+
+/// <summary>
+/// The scissors cut a zone (1 to 4).
+/// </summary>
+public class HairSalonPutdownHairSignal : Signal<int> { }

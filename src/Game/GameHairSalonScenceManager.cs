@@ -13,6 +13,9 @@ namespace Game
         [SerializeField]
         private GameRoleID m_RoleID;
 
+        [SerializeField]
+        private HairSalonUIControl m_UIControl;
+
 		[Inject]
 		public ProcessBarFinishedSignal processFinishSignal { get; set; }
 		[SerializeField]
@@ -77,6 +80,8 @@ namespace Game
 			// Activated before InitCharacter so that the role control works on a live object.
 			m_CurRole.gameObject.SetActive(true);
 			hairRoleControl.InitCharacter();
+			m_UIControl.Show();
+			HairSalonData.Instance.Init();
         }
 
         protected override void cleanCharacter()

@@ -17,5 +17,13 @@ namespace Game
 			transform.localScale = Vector3.zero;
 			LeanTween.scale(gameObject, Vector3.one, m_TweenTime).setEase(LeanTweenType.easeOutBack);
 		}
+
+		/// <summary>
+		/// Keeps the shown button pulsing, to draw the eye.
+		/// </summary>
+		public void PlayTweenScale()
+		{
+			LeanTween.scale(gameObject, Vector3.one * 1.1f, m_TweenTime).setEase(LeanTweenType.easeInOutQuad).setLoopPingPong();
+		}
 	}
 }

@@ -44,7 +44,6 @@ namespace ZenmeNia
 		private IEnumerator LoadScene()
 		{
 			m_MainController.TouchEnable = false;
-			yield return null;
 			if (GlobalData.CurSceneID != m_SceneID)
 			{
 				GlobalData.FrontSceneID = GlobalData.CurSceneID;
@@ -53,6 +52,7 @@ namespace ZenmeNia
 			initScene();
 			initCharacter();
 			initUI();
+			yield return null;
 			OnLoadingFinished();
 			PlayStart();
 			m_MainController.TouchEnable = true;

@@ -71,6 +71,10 @@ namespace ZenmeNia
 			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();
 			binder.Bind<TallenorRemovePopupSignal>().ToSingleton();
 			binder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
+			binder.Bind<HairSalonSwitchAnimationSignal>().ToSingleton();
+			binder.Bind<HairSalonPlayCompletePSSignal>().ToSingleton();
+			binder.Bind<HairSalonToNextStepSignal>().ToSingleton();
+			binder.Bind<HairSalonPutdownHairSignal>().ToSingleton();
 			binder.Bind<UpdateRvStatusSignal>().ToSingleton();
 			binder.Bind<TapGestureSignal>().ToSingleton();
 			binder.Bind<DragGestureSignal>().ToSingleton();
@@ -79,6 +83,8 @@ namespace ZenmeNia
 			binder.Bind<SwipeGestureSignal>().ToSingleton();
 			binder.Bind<DownEventSignal>().ToSingleton();
 			binder.Bind<UpEventSignal>().ToSingleton();
+			binder.Bind<ProcessBarAddSignal>().ToSingleton();
+			binder.Bind<ProcessBarFinishedSignal>().ToSingleton();
 
 			binder.Bind<TallenorRoleControl>().ToValue(CreateChild<TallenorRoleControl>(controller, "RoleControl"));
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");

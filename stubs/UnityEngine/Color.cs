@@ -44,6 +44,18 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 
+        public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
+        {
+            float max = Math.Max(rgbColor.r, Math.Max(rgbColor.g, rgbColor.b));
+            float delta = max - Math.Min(rgbColor.r, Math.Min(rgbColor.g, rgbColor.b));
+            V = max;
+            S = max > 0f ? delta / max : 0f;
+            if (delta <= 0f) H = 0f;
+            else if (max == rgbColor.r) H = ((rgbColor.g - rgbColor.b) / delta + 6f) % 6f / 6f;
+            else if (max == rgbColor.g) H = ((rgbColor.b - rgbColor.r) / delta + 2f) / 6f;
+            else H = ((rgbColor.r - rgbColor.g) / delta + 4f) / 6f;
+        }
+
         public static Color HSVToRGB(float H, float S, float V)
         {
             return HSVToRGB(H, S, V, true);
