@@ -119,6 +119,14 @@ public class CCCharacterAnimation : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Plays a state by name, looping, with no sound.
+	/// </summary>
+	public void Play(string clipName)
+	{
+		Play(new CCAnimationData(clipName, string.Empty, WrapMode.Loop));
+	}
+
+	/// <summary>
 	/// Same as Play, but it can be yielded on and resumes when the clip ends. For a looping clip
 	/// it never resumes.
 	/// </summary>

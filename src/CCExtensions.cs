@@ -56,4 +56,12 @@ public static class CCExtensions
 	{
 		return transform.rect.height;
 	}
+
+	/// <summary>
+	/// The rect's size, for a rect whose anchors sit together.
+	/// </summary>
+	public static void SetSize(this RectTransform transform, Vector2 size)
+	{
+		transform.sizeDelta = size;
+	}
 }

@@ -69,6 +69,7 @@ namespace Game
 			
 			lockState.flurryKey = itemkey;
 			lockState.itemId = itemkey;
+			lockState.storeProductId = TallenorStoreID.AllItems;
 			
 			// Runs after lockType and both keys are set, so the state model sees the finished
 			// data.

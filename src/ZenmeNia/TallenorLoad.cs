@@ -59,7 +59,7 @@ namespace ZenmeNia
 			return Instantiate(prefab, parent, option).GetOrAddComponent<T>();
 		}
 
-		private static GameObject Instantiate(GameObject prefab, Transform parent, TransStayOption option)
+		public static GameObject Instantiate(GameObject prefab, Transform parent, TransStayOption option)
 		{
 			GameObject instance = Object.Instantiate(prefab);
 			instance.name = prefab.name;

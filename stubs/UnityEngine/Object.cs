@@ -142,6 +142,12 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
+        /// <summary>The engine's old name for Destroy.</summary>
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             if (!obj) return;
