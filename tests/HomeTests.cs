@@ -117,5 +117,27 @@ namespace Tests
 				Assert.Null(game.Find("MiniStorePopup"));
 			}
 		}
+		[Fact]
+		public void TheMainStoreLogsEachTapAndBackAsCloseAndSaysMainStoreWhenClosed()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				System.Collections.Generic.List<string> closed = new System.Collections.Generic.List<string>();
+				game.Get<TallenorPopupClosedSignal>().AddListener(closed.Add);
+				game.Tap("Common_MainStore");
+				game.Wait(1);
+				Assert.Equal(TallenorStoreID.None, game.Find("MainStorePopup").GetComponent<GameMainStorePopManager>().MiniStoreID);
+				game.Tap("FullVersion");
+				string counters = ", Game_Duration=" + game.Get<TallenorGlobalRecordModel>().GameDuration + ", Session_Number=1}";
+				Assert.True(game.Back());
+				game.Wait(1);
+
+				Assert.Contains("Flurry: Customization_buttonStore {Clicks=FullVersion" + counters, game.Log);
+				Assert.Contains("Flurry: Customization_buttonStore {Clicks=Close" + counters, game.Log);
+				Assert.Equal(new[] { "MainStore" }, closed);
+				Assert.Null(game.Find("MainStorePopup"));
+			}
+		}
 	}
 }
