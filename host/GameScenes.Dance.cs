@@ -174,8 +174,8 @@ namespace Host
 
 			GameObject stageUI = Child(canvas, "StageUI");
 			GameDanceStageUIControl stageControl = stageUI.AddComponent<GameDanceStageUIControl>();
-			SetField(stageControl, "m_CategoryScroll", ScrollList(stageUI.transform, "StageCategories", -400f));
-			SetField(stageControl, "m_ItemScroll", ScrollList(stageUI.transform, "StageItems", 400f));
+			SetField(stageControl, "m_CategoryScroll", ScrollList(stageUI.transform, "StageCategories"));
+			SetField(stageControl, "m_ItemScroll", ScrollList(stageUI.transform, "StageItems"));
 			GameDanceNextButton stageDone = Child(stageUI.transform, "StageDone").AddComponent<GameDanceNextButton>();
 			stageDone.gameObject.SetActive(false);
 			SetField(stageControl, "m_NextButton", stageDone);
@@ -185,7 +185,7 @@ namespace Host
 
 			GameObject selectUI = Child(canvas, "SelectDanceUI");
 			GameDanceSelectDanceUIControl selectControl = selectUI.AddComponent<GameDanceSelectDanceUIControl>();
-			SetField(selectControl, "m_SkillScroll", ScrollList(selectUI.transform, "Moves", 400f));
+			SetField(selectControl, "m_SkillScroll", ScrollList(selectUI.transform, "Moves"));
 			Button(selectUI.transform, "BackStage", TallenorUIButtonID.None).UseButtonID = false;
 			GameObject skillDone = Child(selectUI.transform, "SkillDone");
 			skillDone.AddComponent<TallenorUINormalButton>();

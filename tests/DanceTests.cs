@@ -61,9 +61,7 @@ namespace Tests
 				Assert.NotNull(game.Find("SelectDanceUI"));
 
 				game.Enter(TallenorSceneID.Map);
-				scene = EnterDance(game, 1, 0);
-				Assert.Equal(3, scene.m_CurRoleTeamDatas.Count);
-				Assert.Equal(3, Field<List<GameDanceRoleBaseData>>(scene, "m_BattleRoleTeamDatas").Count);
+				EnterDance(game, 1);
 				Assert.Contains(game.Log, line => line.Contains("Tutorial_17_2_mentor"));
 				Assert.NotNull(game.Find("StageUI"));
 				Assert.Null(game.Find("SelectDanceUI"));

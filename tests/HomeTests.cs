@@ -1,5 +1,7 @@
 using Game;
+using TabTale.Plugins.PSDK;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ZenmeNia;
@@ -74,6 +76,67 @@ namespace Tests
 				game.ToStyleSelection();
 				Assert.Equal(9, game.Get<GameGlobalData>().roleInfos(GameRoleID.Ballet).eyebrow);
 				Assert.True(game.Find("ballet").GetComponent<TallenorRoleEntity>().Dress.ItemIsDressed("eyebrow_010"));
+			}
+		}
+		[Fact]
+		public void DraggingTheDancerSpinsHerButADragOnTheListsDoesNot()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				Transform ballet = game.Find("ballet").transform;
+				float start = ballet.eulerAngles.y;
+				PointerInput.Drag(ballet.gameObject, new Vector2(-40, 0));
+				float turned = Mathf.DeltaAngle(start, ballet.eulerAngles.y);
+				Assert.InRange(turned, 10, 20);
+
+				PointerInput.Drag(game.Find("Customization_eyeball_2"), new Vector2(-40, 0));
+				Assert.Equal(turned, Mathf.DeltaAngle(start, ballet.eulerAngles.y), 3);
+			}
+		}
+		[Fact]
+		public void ALockedItemOpensTheMiniStoreAndAppliesOnlyOnceAllItemsIsBought()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				GameGlobalData globalData = game.Get<GameGlobalData>();
+				game.Tap("EyeBrow");
+				game.Wait(1);
+				game.Tap("Customization_eyebrow_5");
+				game.Wait(1);
+				Assert.Equal(TallenorStoreID.AllItems, game.Find("MiniStorePopup").GetComponent<GameMiniStorePopManager>().MiniStoreID);
+				Assert.Equal(0, globalData.curRoleInfos.eyebrow);
+				Assert.False(globalData.DURVUsed);
+				game.Tap("Close");
+				game.Wait(1);
+
+				PsdkBilling.MarkPurchasedForTest("AllItems");
+				game.Tap("Customization_eyebrow_5");
+				Assert.Equal(4, globalData.curRoleInfos.eyebrow);
+				Assert.Null(game.Find("MiniStorePopup"));
+			}
+		}
+		[Fact]
+		public void TheMainStoreLogsEachTapAndBackAsCloseAndSaysMainStoreWhenClosed()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Home);
+				System.Collections.Generic.List<string> closed = new System.Collections.Generic.List<string>();
+				game.Get<TallenorPopupClosedSignal>().AddListener(closed.Add);
+				game.Tap("Common_MainStore");
+				game.Wait(1);
+				Assert.Equal(TallenorStoreID.None, game.Find("MainStorePopup").GetComponent<GameMainStorePopManager>().MiniStoreID);
+				game.Tap("FullVersion");
+				string counters = ", Game_Duration=" + game.Get<TallenorGlobalRecordModel>().GameDuration + ", Session_Number=1}";
+				Assert.True(game.Back());
+				game.Wait(1);
+
+				Assert.Contains("Flurry: Customization_buttonStore {Clicks=FullVersion" + counters, game.Log);
+				Assert.Contains("Flurry: Customization_buttonStore {Clicks=Close" + counters, game.Log);
+				Assert.Equal(new[] { "MainStore" }, closed);
+				Assert.Null(game.Find("MainStorePopup"));
 			}
 		}
 	}
