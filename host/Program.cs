@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -90,6 +90,12 @@ namespace Host
 					case "scene":
 						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;
 						output.WriteLine("scene " + SceneManager.GetActiveScene().name + ", CurSceneID " + (globalData != null ? globalData.CurSceneID.ToString() : "-"));
+						break;
+					case "pinch":
+						PointerInput.TwoFingers(Require(parts, 1), float.Parse(parts[2]), Vector2.zero);
+						break;
+					case "drag2":
+						PointerInput.TwoFingers(Require(parts, 1), 0, new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));
 						break;
 					case "quit":
 						return false;

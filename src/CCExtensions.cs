@@ -32,4 +32,16 @@ public static class CCExtensions
 		}
 		return null;
 	}
+
+	public static void AddLocal_Y(this Transform target, float y)
+	{
+		target.SetLocal_Y(target.localPosition.y + y);
+	}
+
+	public static void SetLocal_Y(this Transform target, float y)
+	{
+		Vector3 position = target.localPosition;
+		position.y = y;
+		target.localPosition = position;
+	}
 }

@@ -459,7 +459,7 @@ namespace Game
 
         void CheckCameraPosY()
         {
-            float t = (mMainCameraFarPos.z - Camera.main.transform.position.z) / (mMainCameraFarPos.z - mMainCameraFarPos.z);
+            float t = (mMainCameraFarPos.z - Camera.main.transform.position.z) / (mMainCameraFarPos.z - mMainCameraNearPos.z);
             float y = Camera.main.transform.position.y;
             float tDeltaY = Drag_Max_Y - Drag_Min_Y;
             float tMax = Drag_Max_Y - (1 - t) * (Drag_Max_Y - mMainCameraFarPos.y);
@@ -528,7 +528,7 @@ namespace Game
 
         /// <summary>
         /// The previous effect is removed by name as well as by reference, because only one named
-        /// effect should stay under the character. A category with no case leaves the path empty.
+        /// effect should stay under the character. A category with no case gets no new effect.
         /// </summary>
         void PlayDressEffect(string pCategoryID)
         {
@@ -560,7 +560,7 @@ namespace Game
                     break;
 
             }
-            if (string.IsNullOrEmpty(pCategoryID))
+            if (string.IsNullOrEmpty(tPath))
                 return;
 
             if (mEffectObject != null)

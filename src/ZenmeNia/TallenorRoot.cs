@@ -79,6 +79,8 @@ namespace ZenmeNia
 			binder.Bind<SwipeGestureSignal>().ToSingleton();
 			binder.Bind<DownEventSignal>().ToSingleton();
 			binder.Bind<UpEventSignal>().ToSingleton();
+			binder.Bind<ProcessBarAddSignal>().ToSingleton();
+			binder.Bind<ProcessBarFinishedSignal>().ToSingleton();
 
 			binder.Bind<TallenorRoleControl>().ToValue(CreateChild<TallenorRoleControl>(controller, "RoleControl"));
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");

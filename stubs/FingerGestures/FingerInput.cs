@@ -1,7 +1,8 @@
 // Part of the FingerGestures stand-in (no FingerGestures counterpart): turns one finger's down / move / up,
 // as fed by UnityEngine.EventSystems.PointerInput, into the recognizers' gestures and the detectors' events.
 // A tap is a press that moved at most MoveTolerance; a drag starts on the first move; a swipe is a release
-// after at least MinDistance pixels at MinVelocity pixels per second or more. Pinches never happen.
+// after at least MinDistance pixels at MinVelocity pixels per second or more. Two fingers (TwoFingers) give a
+// pinch (gap change in pixels) or a two-finger drag, each step one frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -76,5 +77,34 @@ internal static class FingerInput
         }
         foreach (FingerUpDetector d in Live<FingerUpDetector>()) d.Raise(new FingerUpEvent { Position = position, TimeHeldDown = held });
         s_Dragging = false;
+    }
+
+    /// <summary>Two fingers at a point: their gap changes by pinch pixels and both move by drag, in so many frames.</summary>
+    internal static void TwoFingers(Vector2 position, float pinch, Vector2 drag, int steps)
+    {
+        Input.Press(position);
+        Vector2 last = position;
+        for (int i = 0; i <= steps + 1; i++)
+        {
+            ContinuousGesturePhase phase = i == 0 ? ContinuousGesturePhase.Started : i > steps ? ContinuousGesturePhase.Ended : ContinuousGesturePhase.Updated;
+            bool move = phase == ContinuousGesturePhase.Updated;
+            Vector2 now = move ? last + drag / steps : last;
+            Input.Move(now);
+            if (pinch != 0f)
+            {
+                foreach (PinchRecognizer r in Live<PinchRecognizer>()) r.Raise(new PinchGesture { Phase = phase, Position = now, StartPosition = position, Delta = move ? pinch / steps : 0f });
+            }
+            if (drag != Vector2.zero)
+            {
+                foreach (DragRecognizer r in Live<DragRecognizer>())
+                {
+                    if (r.RequiredFingerCount != 2) continue;
+                    r.Raise(new DragGesture { Phase = phase, Position = now, StartPosition = position, DeltaMove = now - last });
+                }
+            }
+            last = now;
+            EngineLoop.Frame();
+        }
+        Input.Release(last);
     }
 }

@@ -28,6 +28,13 @@ namespace UnityEngine.EventSystems
             else Run(null, WorldScreenPoint(target), deltaPixels, Math.Max(1, steps));
         }
 
+        /// <summary>Two fingers on that object: a pinch by so many pixels of gap and a drag of both, in so many moves.</summary>
+        public static void TwoFingers(GameObject target, float pinch, Vector2 drag, int steps = 5)
+        {
+            if (target == null) throw new ArgumentNullException(nameof(target));
+            FingerInput.TwoFingers(IsUI(target) ? UIScreenPoint(target) : WorldScreenPoint(target), pinch, drag, Math.Max(1, steps));
+        }
+
         /// <summary>A tap at a screen point: on the topmost UI graphic there, else a finger on the world.</summary>
         public static void TapScreen(Vector2 screenPos)
         {
