@@ -1,4 +1,3 @@
-using System.Reflection;
 using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,13 +19,11 @@ namespace Host
 			SceneManager.Register((int)TallenorSceneID.DressupBallet, TallenorSceneID.DressupBallet.ToString(), () => BuildDressup(TallenorSceneID.DressupBallet));
 			SceneManager.Register((int)TallenorSceneID.DressupHiphop, TallenorSceneID.DressupHiphop.ToString(), () => BuildDressup(TallenorSceneID.DressupHiphop));
 
-			GameObject tab = UIPrefab("prefabs/Dressup_Category");
-			tab.AddComponent<Image>();
+			GameObject tab = Prefab("prefabs/Dressup_Category");
 			SetField(tab.AddComponent<TallenorDressupCategoryButton>(), "m_DragTrans", tab.transform);
 			SceneData.FillPlaceholders(tab);
 
-			GameObject item = UIPrefab("prefabs/Dressup_Item");
-			item.AddComponent<Image>();
+			GameObject item = Prefab("prefabs/Dressup_Item");
 			SetField(item.AddComponent<TallenorDressupItemButton>(), "m_DragTrans", item.transform);
 			Child(item.transform, "Lock").AddComponent<GameButtonStateControl>();
 			SceneData.FillPlaceholders(item);
@@ -68,8 +65,8 @@ namespace Host
 			camera.transform.localEulerAngles = new Vector3(0, 180, 0);
 
 			Transform canvas = Canvas(root);
-			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryList", new Vector2(-448, 0)));
-			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemList", new Vector2(400, 0)));
+			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryList", -448));
+			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemList", 384));
 			GameObject next = Button(canvas, "Common_Ok", TallenorUIButtonID.Common_Ok).gameObject;
 			SetField(scene, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>());
 			next.SetActive(false);
@@ -90,57 +87,11 @@ namespace Host
 			Activate(root);
 		}
 
-		/// <summary>
-		/// A TallenorScrollControl with its ScrollRect and a 256x768 grid, scrolling vertically.
-		/// </summary>
-		private static TallenorScrollControl ScrollList(Transform canvas, string name, Vector2 position)
-		{
-			GameObject list = Child(canvas, name);
-			((RectTransform)list.transform).anchoredPosition = position;
-			((RectTransform)list.transform).sizeDelta = new Vector2(224, 768);
-			list.AddComponent<Image>();
-			ScrollRect scrollRect = list.AddComponent<ScrollRect>();
-			GameObject grid = Child(list.transform, "Grid");
-			((RectTransform)grid.transform).sizeDelta = new Vector2(224, 768);
-			scrollRect.content = (RectTransform)grid.transform;
-			TallenorScrollControl scroll = list.AddComponent<TallenorScrollControl>();
-			SetField(scroll, "m_GridGroup", grid.AddComponent<GridLayoutGroup>());
-			SetField(scroll, "m_ScrollRect", scrollRect);
-			SetField(scroll, "m_DragRootObj", canvas.gameObject);
-			return scroll;
-		}
-
-		/// <summary>
-		/// A UI prefab asset: its scripts get no messages until it is instantiated.
-		/// </summary>
-		private static GameObject UIPrefab(string path)
-		{
-			GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform));
-			Resources.Register(path, prefab);
-			return prefab;
-		}
-
 		private static GameObject HairModel(string meshName)
 		{
 			GameObject model = GameObject.CreatePrefab(meshName);
 			model.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { name = meshName };
 			return model;
-		}
-
-		/// <summary>
-		/// Sets a serialized field of a script, as the scene data does.
-		/// </summary>
-		private static void SetField(object script, string field, object value)
-		{
-			for (System.Type type = script.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (info != null)
-				{
-					info.SetValue(script, value);
-					return;
-				}
-			}
 		}
 	}
 }
