@@ -187,6 +187,11 @@ namespace Host
 			{
 				shows += " \"" + text.text + "\"";
 			}
+			RawImage raw = item.GetComponent<RawImage>();
+			if (raw != null && raw.texture != null)
+			{
+				shows += " texture " + raw.texture.name;
+			}
 			Image image = item.GetComponent<Image>();
 			if (image != null && image.sprite != null)
 			{

@@ -61,4 +61,14 @@ public static class CCExtensions
 	{
 		return transform.rect.height;
 	}
+
+	public static void SetWidth(this RectTransform transform, float width)
+	{
+		transform.sizeDelta = new Vector2(width, transform.sizeDelta.y);
+	}
+
+	public static float GetWidth(this RectTransform transform)
+	{
+		return transform.rect.width;
+	}
 }

@@ -94,6 +94,7 @@ namespace Tests
 			Application.logMessageReceived -= OnLog;
 			EngineLoop.Reset();
 			PsdkBilling.ClearForTest();
+			AndroidPermissionsWrapper.GrantForTest(null);
 			Application.systemLanguage = SystemLanguage.English;
 			Directory.Delete(DataFolder, true);
 		}

@@ -529,7 +529,7 @@ namespace Game
 			for (int i = 0; i < tempArray.Length; i++)
 			{
 				PhotoAssetsData tempData = new PhotoAssetsData ();
-				tempData.type = PhotoAssetsType.Inner;
+				tempData.type = PhotoAssetsType.Image;
 				tempData.imgPath = tempArray [i];
 				tempList.Add (tempData);
 			}

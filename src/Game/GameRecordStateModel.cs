@@ -87,7 +87,7 @@ namespace Game
 
         public void SetFinishedPhotoGestureTips(string tips)
         {
-            this._data.finishedPhotoGestureTips = tips;
+            this._data.finishedPhotoGestureTips += tips + ";";
             Save();
         }
 

@@ -46,6 +46,7 @@ namespace ZenmeNia
 
 		public static TallenorMainController Instance { get; private set; }
 		public static TallenorAdsControl AdsControl = new TallenorAdsControl();
+		public static TallenorPluginManager PluginManager { get; private set; }
 
 		[SerializeField]
 		private Camera m_UICamera;
@@ -104,6 +105,7 @@ namespace ZenmeNia
 			}
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
+			PluginManager = gameObject.AddComponent<TallenorPluginManager>();
 			TallenorRoot.Init(this);
 		}
 

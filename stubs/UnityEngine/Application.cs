@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static string temporaryCachePath
         {
-            get { return Path.Combine(s_PersistentDataPath, "Cache"); }
+            get { return Directory.CreateDirectory(Path.Combine(s_PersistentDataPath, "Cache")).FullName; }
         }
 
         /// <summary>

@@ -35,6 +35,8 @@ namespace UnityEngine
 
         public bool useMipMap { get; set; }
 
+        public bool generateMips { get; set; }
+
         public int antiAliasing { get; set; } = 1;
 
         public bool Create()

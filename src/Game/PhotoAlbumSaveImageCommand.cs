@@ -1,0 +1,31 @@
+using System.Collections;
+using strange.extensions.command.impl;
+using UnityEngine;
+using ZenmeNia;
+
+namespace Game
+{
+	/// <summary>
+	/// Hands the photo at the signal's path to the device's photo album, then lets the studio
+	/// save again. No album hook exists off the device, so it only reports that.
+	/// </summary>
+	public class PhotoAlbumSaveImageCommand : Command
+	{
+		[Inject]
+		public string imagePath { get; set; }
+
+		public override void Execute()
+		{
+			Retain();
+			TallenorMainController.Instance.StartCoroutine(ProcessSaveImage());
+		}
+
+		private IEnumerator ProcessSaveImage()
+		{
+			yield return null;
+			Debug.Log("Photo album unavailable: " + imagePath + " not saved to the album");
+			GamePhotoStudioData.Instance.processSaveImage = false;
+			Release();
+		}
+	}
+}
