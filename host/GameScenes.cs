@@ -66,6 +66,12 @@ namespace Host
 			GameObject root = Inactive("TallenorMainController");
 			root.AddComponent<TallenorMainController>();
 			Activate(root);
+			// The UI camera sees the screen-space canvases one unit a pixel, the screen's centre at
+			// the origin.
+			Camera uiCamera = TallenorMainController.UICamera;
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = Screen.height * 0.5f;
+			uiCamera.transform.position = new Vector3(0, 0, -10);
 
 			GameObject cover = Inactive("CoverPage");
 			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();
@@ -82,18 +88,6 @@ namespace Host
 			scene.m_SceneID = TallenorSceneID.Intro;
 			Activate(intro);
 			scene.m_IntroCamera.tag = "MainCamera";
-		}
-
-		/// <summary>
-		/// The map's own manager comes with the map's issue; until then the scene is a plain
-		/// generic scene with the current dancer.
-		/// </summary>
-		private static void BuildMap()
-		{
-			GameObject map = Inactive("Map");
-			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
-			scene.m_SceneID = TallenorSceneID.Map;
-			Activate(map);
 		}
 
 		/// <summary>
