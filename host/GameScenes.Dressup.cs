@@ -8,8 +8,8 @@ namespace Host
 {
 	/// <summary>
 	/// The two dress-up scenes (ballet, hip-hop): the scene manager with its module and list UI,
-	/// the camera, the category and item lists, the next and home buttons and the list panel's
-	/// collider; plus the tab and item prefabs, the dress animators, the hip-hop hair meshes and
+	/// the camera, the category and item lists, the next and home buttons, the list panel's
+	/// collider and the progress bar; plus the tab and item prefabs, the dress animators, the hip-hop hair meshes and
 	/// cloth pants.
 	/// </summary>
 	public static partial class GameScenes
@@ -65,8 +65,10 @@ namespace Host
 			camera.transform.localEulerAngles = new Vector3(0, 180, 0);
 
 			Transform canvas = Canvas(root);
-			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryList", -448));
-			SetField(ui, "m_ItemScroll", ScrollList(canvas, "ItemList", 384));
+			SetField(ui, "m_CategoryScroll", ScrollList(canvas, "CategoryList"));
+			TallenorScrollControl items = ScrollList(canvas, "ItemList");
+			items.transform.localPosition = new Vector3(384, 0, 0);
+			SetField(ui, "m_ItemScroll", items);
 			GameObject next = Button(canvas, "Common_Ok", TallenorUIButtonID.Common_Ok).gameObject;
 			SetField(scene, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>());
 			next.SetActive(false);
@@ -85,6 +87,7 @@ namespace Host
 			box.size = new Vector3(Mathf.Abs(high.x - low.x), Mathf.Abs(high.y - low.y), 1);
 			SetField(scene, "m_UICollider", box);
 			Activate(root);
+			ProgressBar(root.transform);
 		}
 
 		private static GameObject HairModel(string meshName)

@@ -161,6 +161,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AtAHundredTheSkillPopupBringsTheNextButtonWhichLeavesForTheMapWithHerHidden()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.DressupBallet);
+				GameObject role = game.Find("ballet");
+				game.Tap(BalletItems + "ballerina_leotards_001_001");
+				game.Tap("tutus");
+				game.Wait(1);
+				game.Tap(BalletItems + "ballerina_tutus_003_001");
+				game.Tap("tights");
+				game.Wait(1);
+				game.Tap(BalletItems + "ballerina_tights_001_001");
+				game.Wait(25);
+
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				game.Tap("Common_Ok");
+				game.Wait(1);
+				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
+				Assert.False(role.activeSelf);
+				Assert.Null(role.GetComponent<CapsuleCollider>());
+			}
+		}
+
+		[Fact]
 		public void ClothPantsFollowTheClothSignalAndStopWhenTheSceneIsLeft()
 		{
 			using (TestGame game = new TestGame())
