@@ -89,12 +89,5 @@ namespace Host
 			Activate(root);
 			ProgressBar(root.transform);
 		}
-
-		private static GameObject HairModel(string meshName)
-		{
-			GameObject model = GameObject.CreatePrefab(meshName);
-			model.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { name = meshName };
-			return model;
-		}
 	}
 }

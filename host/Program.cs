@@ -73,10 +73,10 @@ namespace Host
 						List(parts.Length > 1 ? Find(parts[1]) : null, output);
 						break;
 					case "tap":
-						PointerInput.Tap(Require(parts, 1));
+						PointerInput.Tap(Require(parts, 1, parts.Length - 1));
 						break;
 					case "drag":
-						PointerInput.Drag(Require(parts, 1), new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));
+						PointerInput.Drag(Require(parts, 1, parts.Length - 3), new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
 						break;
 					case "wait":
 						EngineLoop.Seconds(float.Parse(parts[1]));
@@ -95,10 +95,10 @@ namespace Host
 						output.WriteLine("scene " + SceneManager.GetActiveScene().name + ", CurSceneID " + (globalData != null ? globalData.CurSceneID.ToString() : "-"));
 						break;
 					case "pinch":
-						PointerInput.TwoFingers(Require(parts, 1), float.Parse(parts[2]), Vector2.zero);
+						PointerInput.TwoFingers(Require(parts, 1, parts.Length - 2), float.Parse(parts[^1]), Vector2.zero);
 						break;
 					case "drag2":
-						PointerInput.TwoFingers(Require(parts, 1), 0, new Vector2(float.Parse(parts[2]), float.Parse(parts[3])));
+						PointerInput.TwoFingers(Require(parts, 1, parts.Length - 3), 0, new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
 						break;
 					case "quit":
 						return false;
@@ -150,12 +150,16 @@ namespace Host
 			return null;
 		}
 
-		private static GameObject Require(string[] parts, int index)
+		/// <summary>
+		/// The object at the path made of count words from index (names may hold spaces).
+		/// </summary>
+		private static GameObject Require(string[] parts, int index, int count)
 		{
-			GameObject target = Find(parts[index]);
+			string path = string.Join(" ", parts, index, Math.Max(1, count));
+			GameObject target = Find(path);
 			if (target == null)
 			{
-				throw new ArgumentException("no active object " + parts[index]);
+				throw new ArgumentException("no active object " + path);
 			}
 			return target;
 		}

@@ -85,6 +85,7 @@ namespace Tests
 				Assert.Null(role.transform.Find("DressParticlesystem"));
 				Assert.Equal("girl_hair_002_t", role.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].sharedMesh.name);
 				Assert.Equal(new[] { 35 }, points);
+				Assert.Contains("girl_hairdeco_001_001", game.Get<GameCenterRecordModel>().FashionDesignerAchievementsList);
 
 				game.Tap(HiphopItems + "girl_hairdeco_001_001");
 				game.Tap(HiphopItems + "girl_hairdeco_001_001");

@@ -42,6 +42,7 @@ namespace ZenmeNia
 			binder.Bind<GameRecordStateModel>().ToSingleton();
 			binder.Bind<GameAnimatorData>().ToSingleton();
 			binder.Bind<GameVideoRecordModel>().ToSingleton();
+			binder.Bind<GameCenterRecordModel>().ToSingleton();
 			binder.Bind<GameItemStateModel>().ToSingleton();
 			binder.Bind<TallenorDressStateModel>().ToSingleton();
 			binder.Bind<TallenorAssetControl>().ToSingleton();
@@ -71,6 +72,10 @@ namespace ZenmeNia
 			binder.Bind<TallenorPopupClosedSignal>().ToSingleton();
 			binder.Bind<TallenorRemovePopupSignal>().ToSingleton();
 			binder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
+			binder.Bind<HairSalonSwitchAnimationSignal>().ToSingleton();
+			binder.Bind<HairSalonPlayCompletePSSignal>().ToSingleton();
+			binder.Bind<HairSalonToNextStepSignal>().ToSingleton();
+			binder.Bind<HairSalonPutdownHairSignal>().ToSingleton();
 			binder.Bind<UpdateRvStatusSignal>().ToSingleton();
 			binder.Bind<TapGestureSignal>().ToSingleton();
 			binder.Bind<DragGestureSignal>().ToSingleton();
