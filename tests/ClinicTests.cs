@@ -162,7 +162,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ShelfSlidesBehindItsMaskAndSwitchesToTheHalfLeft()
+		public void ShelfSwitchesToTheHalfLeftAndAllEightFillTheBarToTheSkillPopup()
 		{
 			using (TestGame game = EnterPaid())
 			{
@@ -178,6 +178,27 @@ namespace Tests
 				Treat(game, new[] { GameClinicItemId.Spray, GameClinicItemId.Corron, GameClinicItemId.IceBag, GameClinicItemId.Perspective }, 400);
 				Assert.True(game.Get<GameClinicData>().AllItemFinish());
 				Assert.Equal(0, shelf.localPosition.y);
+
+				// Finish: 8 × 13 fill the bar; the skill popup adds fitness, a star and a finish.
+				GameGlobalData globalData = game.Get<GameGlobalData>();
+				GameRoleDB role = globalData.roleInfos(globalData.curRole);
+				float fitness = role.fitnesslevel;
+				bool finished = false;
+				game.Get<ProcessBarFinishedSignal>().AddListener(() => finished = true);
+				game.Wait(10);
+				Assert.Equal(100, game.Find("ProcessBar").GetComponent<GameProcessBarManager>().StatusValue);
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				game.Wait(8);
+				Assert.True(finished);
+				Assert.True(role.fitnesslevel > fitness);
+				Assert.Equal(1, role.curStarNum);
+				Assert.Equal(1, role.DoctorFinishCount);
+				game.Tap("Common_Ok");
+				game.Wait(1);
+				Assert.Equal(TallenorSceneID.Map, globalData.CurSceneID);
+				game.Restart();
+				globalData = game.Get<GameGlobalData>();
+				Assert.Equal(1, globalData.roleInfos(globalData.curRole).DoctorFinishCount);
 			}
 		}
 		[Fact]
