@@ -148,9 +148,11 @@ namespace Tests
 				game.Tap("Photo_SavePhoto");
 				game.Wait(1);
 				Assert.Null(game.Find("PhotoStudio_Photo_Prefab"));
+				Assert.Single(game.Log, line => line.StartsWith("Photo album unavailable"));
 				game.Tap("Photo_ScreenShot");
 				game.Wait(1);
 				game.Tap("Photo_SavePhoto");
+				game.Wait(1.5f);
 				Assert.Equal(2, game.Log.Count(line => line.StartsWith("Photo album unavailable")));
 			}
 		}

@@ -7,7 +7,8 @@ namespace Game
 {
 	/// <summary>
 	/// Hands the photo at the signal's path to the device's photo album, then lets the studio
-	/// save again. No album hook exists off the device, so it only reports that.
+	/// save again. No album hook exists off the device: as the album pick does there, it answers
+	/// after a second, and only reports that.
 	/// </summary>
 	public class PhotoAlbumSaveImageCommand : Command
 	{
@@ -22,7 +23,7 @@ namespace Game
 
 		private IEnumerator ProcessSaveImage()
 		{
-			yield return null;
+			yield return new WaitForSeconds(1);
 			Debug.Log("Photo album unavailable: " + imagePath + " not saved to the album");
 			GamePhotoStudioData.Instance.processSaveImage = false;
 			Release();
