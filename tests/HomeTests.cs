@@ -139,5 +139,24 @@ namespace Tests
 				Assert.Null(game.Find("MainStorePopup"));
 			}
 		}
+		[Fact]
+		public void ALockedSceneShowsTheLockPopupWhoseCloseUnlocksItOnlyOnceBought()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Clinic);
+				Assert.Equal(TallenorStoreID.Doctor, game.Find("SceneLockPopup").GetComponent<MiniStoreManager>().MiniStoreID);
+				Assert.Contains("Flurry: Scene_Entries_Ballerina {Scene=Doctor_locked}", game.Log);
+				game.Back();
+				game.Wait(1);
+				Assert.DoesNotContain("Flurry: Doctor_duration_unlocked started", game.Log);
+
+				game.Enter(TallenorSceneID.Clinic);
+				PsdkBilling.MarkPurchasedForTest("Doctor");
+				game.Back();
+				game.Wait(1);
+				Assert.Contains("Flurry: Doctor_duration_unlocked started", game.Log);
+			}
+		}
 	}
 }
