@@ -129,7 +129,72 @@ namespace Host
 			colorPlate.transform.localPosition = new Vector3(0f, -500f, 0f);
 			SetField(rotate, "m_ColorPlate", colorPlate);
 			SetField(ui, "m_RotateControl", rotate);
+			SalonTools(roleObject.transform, uiCamera);
 			Activate(salon);
+		}
+
+		/// <summary>
+		/// The wash and style tools on a shelf at the left, and three water spots before the face
+		/// (100 px apart) that a drag of 450 px to the right sweeps over.
+		/// </summary>
+		private static void SalonTools(Transform roleControl, Camera uiCamera)
+		{
+			GameObject water = Child(roleControl, "HairsalonWaterControl");
+			HairsalonWaterControl waterControl = water.AddComponent<HairsalonWaterControl>();
+			SetField(waterControl, "m_Radius", 40f);
+			SetField(waterControl, "m_Paos", Spots(water.transform, "Pao"));
+			SetField(waterControl, "m_Drops", Spots(water.transform, "Drop"));
+
+			SalonTool<HairSalonShampooView>(roleControl, "Shampoo", 50f, waterControl);
+			SalonTool<HairSalonShowerView>(roleControl, "Shower", 50f, waterControl);
+			SalonTool<HairSalonDirerView>(roleControl, "Dryer", 50f, waterControl);
+			SalonTool<HairSalonCombView>(roleControl, "Comb", 50f, null);
+			HairSalonCurlerView curler = SalonTool<HairSalonCurlerView>(roleControl, "Curler", 0f, null);
+			curler.m_UICamera = uiCamera;
+			SetField(curler, "mats", Enumerable.Range(0, 3).Select(i => new Material(Shader.Find("Standard"))).ToArray());
+			Image curlerImage = Child(curler.transform, "baseImg").AddComponent<Image>();
+			curlerImage.material = new Material(Shader.Find("Standard"));
+			SetField(curler, "baseImg", curlerImage);
+			HairSalonScissorsView scissors = SalonTool<HairSalonScissorsView>(roleControl, "Scissors", -50f, null);
+			scissors.m_UICamera = uiCamera;
+			scissors.m_3DItemName = "hair_scissors";
+			SetField(scissors, "tips", Enumerable.Range(0, 4).Select(i => Child(scissors.transform, "Tip" + i).AddComponent<Image>()).ToArray());
+
+			GameObject oil = new GameObject("salon_oil");
+			Resources.Register("salon_oil", oil);
+			oil.AddComponent<Animation>().clip = new AnimationClip { name = "salon_oil" };
+			GameObject shears = new GameObject("hair_scissors");
+			Resources.Register("hair_scissors", shears);
+			shears.AddComponent<Animation>().clip = new AnimationClip { name = "scissors" };
+			GameObject moveWater = new GameObject("moveDropWater");
+			Resources.Register("moveDropWater", moveWater);
+			moveWater.AddComponent<HairSalonDyeWaterHideControl>();
+			SetField(moveWater.AddComponent<HairMoveAnimationControl>(), "m_Animation", moveWater.AddComponent<Animation>());
+		}
+
+		private static T SalonTool<T>(Transform roleControl, string name, float y, HairsalonWaterControl water) where T : HairSalonBaseItem
+		{
+			GameObject tool = Child(roleControl, name);
+			tool.transform.localPosition = new Vector3(-350f, y, 0f);
+			tool.AddComponent<Image>();
+			T view = tool.AddComponent<T>();
+			SetField(view, "m_DragTrans", tool.transform);
+			if (water != null)
+			{
+				SetField(view, "m_WaterControl", water);
+			}
+			return view;
+		}
+
+		private static GameObject[] Spots(Transform water, string name)
+		{
+			return Enumerable.Range(0, 3).Select(i =>
+			{
+				GameObject spot = Child(water, name + i);
+				spot.transform.localPosition = new Vector3(-100f + 100f * i, 50f, 0f);
+				spot.SetActive(false);
+				return spot;
+			}).ToArray();
 		}
 
 		/// <summary>

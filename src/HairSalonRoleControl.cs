@@ -113,6 +113,7 @@ public class HairSalonRoleControl : GameView
         HideDeco();
         HideRoleHair();
         AddFakeHair();
+        AddMoveWater();
 
         var headRenderer = m_CurRole.Body.GetRenderer(Game.TallenorRoleRendererID.Head);
         // Mesh colliders are added at runtime for hit tests on head and body; RemoveTempObjs

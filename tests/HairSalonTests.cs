@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -155,6 +156,72 @@ namespace Tests
 				Assert.Equal(320f, role.transform.localEulerAngles.y, 1);
 				Assert.False(game.Find("RotateArea").GetComponent<UnityEngine.UI.Image>().enabled);
 				Assert.Null(game.Find("Finger"));
+			}
+		}
+
+		private static bool[] Active(TestGame game, string spot)
+		{
+			return new[] { 0, 1, 2 }.Select(i => game.Find("HairsalonWaterControl").transform.Find(spot + i).gameObject.activeSelf).ToArray();
+		}
+
+		[Fact]
+		public void ShampooShowerAndDryerFoamRinseAndDryTheSpotsEachEndingItsStep()
+		{
+			using (TestGame game = new TestGame())
+			{
+				EnterSalon(game, new List<int>());
+				List<HairsalonCategory> steps = new List<HairsalonCategory>();
+				game.Get<HairSalonToNextStepSignal>().AddListener(steps.Add);
+
+				Drag(game, "Shampoo", new Vector2(450f, 0f));
+				Assert.Equal(new[] { true, true, true }, Active(game, "Pao"));
+				Drag(game, "Shower", new Vector2(450f, 0f));
+				Assert.Equal(new[] { false, false, false }, Active(game, "Pao"));
+				Assert.Equal(new[] { true, true, true }, Active(game, "Drop"));
+				Drag(game, "Dryer", new Vector2(450f, 0f));
+				game.Wait(1);
+
+				Assert.Equal(new[] { false, false, false }, Active(game, "Drop"));
+				Assert.Equal(new[] { HairsalonCategory.Shampoo, HairsalonCategory.Shower, HairsalonCategory.Direr }, steps);
+
+				// A second visit counts its foams anew: one spot does not finish the shampoo.
+				game.Enter(TallenorSceneID.Hairsalon);
+				Drag(game, "Shampoo", new Vector2(270f, 0f));
+				Assert.Equal(new[] { true, false, false }, Active(game, "Pao"));
+				Assert.Equal(3, steps.Count);
+			}
+		}
+
+		[Fact]
+		public void TheCurlerCurlsThreeZonesThenOilsAndTheScissorsCutFour()
+		{
+			using (TestGame game = new TestGame())
+			{
+				EnterSalon(game, new List<int>());
+				List<HairsalonCategory> steps = new List<HairsalonCategory>();
+				List<int> cuts = new List<int>();
+				game.Get<HairSalonToNextStepSignal>().AddListener(steps.Add);
+				game.Get<HairSalonPutdownHairSignal>().AddListener(cuts.Add);
+
+				// Screen deltas from the shelf onto the zones seen by the camera at -0.88.
+				foreach (float dx in new[] { 328f, 394f, 443f })
+				{
+					Drag(game, "Curler", new Vector2(dx, 16f));
+					game.Wait(1.5f);
+				}
+				Assert.Empty(steps);
+				game.Wait(7);
+				Assert.Equal(new[] { HairsalonCategory.Curler }, steps);
+
+				foreach (Vector2 delta in new[] { new Vector2(368f, 58f), new Vector2(376f, -19f), new Vector2(495f, 1f), new Vector2(438f, -70f) })
+				{
+					Drag(game, "Scissors", delta);
+					game.Wait(0.3f);
+				}
+				game.Wait(2);
+
+				Assert.Equal(new[] { 1, 2, 3, 4 }, cuts.OrderBy(cut => cut));
+				Assert.Equal(new[] { HairsalonCategory.Curler, HairsalonCategory.Scissors }, steps);
 			}
 		}
 	}
