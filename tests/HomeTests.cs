@@ -103,6 +103,7 @@ namespace Tests
 				GameGlobalData globalData = game.Get<GameGlobalData>();
 				game.Tap("EyeBrow");
 				game.Wait(1);
+				Assert.NotNull(game.Find(Items + "/Customization_eyebrow_5/State/m_LockLabel"));
 				game.Tap("Customization_eyebrow_5");
 				game.Wait(1);
 				Assert.Equal(TallenorStoreID.AllItems, game.Find("MiniStorePopup").GetComponent<GameMiniStorePopManager>().MiniStoreID);

@@ -47,6 +47,9 @@ namespace ZenmeNia
 		[Inject]
 		public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
 
+		[Inject]
+		public UpdateRvStatusSignal updateRvStatusSignal { get; set; }
+
 		/// <summary>
 		/// Called when a rewarded video for this item finished. Reading it gives a handler that
 		/// first marks the item unlocked for this visit and updates the label, then runs the
@@ -117,6 +120,10 @@ namespace ZenmeNia
 			{
 				storeUpdateStateSignal.AddListener(UpdateState);
 			}
+			if (updateRvStatusSignal != null)
+			{
+				updateRvStatusSignal.AddListener(UpdateState);
+			}
 		}
 
 		protected override void RemoveListeners()
@@ -124,6 +131,10 @@ namespace ZenmeNia
 			if (storeUpdateStateSignal != null)
 			{
 				storeUpdateStateSignal.RemoveListener(UpdateState);
+			}
+			if (updateRvStatusSignal != null)
+			{
+				updateRvStatusSignal.RemoveListener(UpdateState);
 			}
 			base.RemoveListeners();
 		}
@@ -136,11 +147,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Sets the label from the lock type and price and shows it while the item is locked.
+		/// Sets the label from the lock type and price and shows it while the item is locked: GetFree
+		/// only while a rewarded video is ready (UpdateRvStatusSignal asks again), else Lock.
 		/// </summary>
 		public void UpdateState()
 		{
-			if (m_StateData != null && m_StateData.lockType == TallenorLockType.RV)
+			if (m_StateData != null && m_StateData.lockType == TallenorLockType.RV && TallenorMainController.AdsControl.RVReady)
 			{
 				m_LabelState = LabelState.GetFree;
 			}
