@@ -95,7 +95,7 @@ namespace Host
 			SetField(character, "m_PimpleEffect", pimpleEffects);
 
 			GameObject nozzle = Child3D(spa.transform, "Nozzle", new Vector3(-0.6f, 1.097f, 0.381f));
-			nozzle.AddComponent<BoxCollider>().size = Vector3.one * 0.05f;
+			nozzle.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
 			GameSpaNozzleItemView nozzleView = nozzle.AddComponent<GameSpaNozzleItemView>();
 			GameObject shower = Child3D(nozzle.transform, "Shower", Vector3.zero);
 			shower.transform.localEulerAngles = new Vector3(0f, 10f, 0f);
@@ -131,6 +131,7 @@ namespace Host
 			next.GetComponent<TallenorUINormalButton>().UseButtonID = true;
 			SetField(scene, "m_NextButton", next.AddComponent<TallenorUITweenScaleButton>());
 			next.SetActive(false);
+			ProgressBar(spa.transform);
 			Activate(spa);
 		}
 

@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy> [frames], wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -76,7 +76,9 @@ namespace Host
 						PointerInput.Tap(Require(parts, 1, parts.Length - 1));
 						break;
 					case "drag":
-						PointerInput.Drag(Require(parts, 1, parts.Length - 3), new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
+						bool withFrames = parts.Length > 4 && float.TryParse(parts[^3], out _);
+						int end = withFrames ? parts.Length - 1 : parts.Length;
+						PointerInput.Drag(Require(parts, 1, end - 3), new Vector2(float.Parse(parts[end - 2]), float.Parse(parts[end - 1])), withFrames ? int.Parse(parts[^1]) : 5);
 						break;
 					case "wait":
 						EngineLoop.Seconds(float.Parse(parts[1]));
@@ -110,10 +112,18 @@ namespace Host
 
 		/// <summary>
 		/// The active object at a path of names joined by '/', or the first active object with a
-		/// bare name.
+		/// bare name; name#n is the n-th (from 1) active object of that name.
 		/// </summary>
 		public static GameObject Find(string path)
 		{
+			int hash = path.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int nth))
+			{
+				string name = path.Substring(0, hash);
+				return EngineLoop.RootObjects().Where(root => root.activeInHierarchy)
+					.SelectMany(root => root.GetComponentsInChildren<Transform>())
+					.Where(t => t.name == name).Skip(nth - 1).Select(t => t.gameObject).FirstOrDefault();
+			}
 			foreach (GameObject root in EngineLoop.RootObjects())
 			{
 				if (!root.activeInHierarchy)

@@ -47,6 +47,20 @@ namespace Tests
 			PointerInput.Drag(target, screen - (Vector2)CCTool.GetUIToScreenPos(target.transform.position));
 		}
 
+		/// <summary>
+		/// Drags the nozzle so that its spray, straight ahead of it, meets the head at uv; then
+		/// lets it come back.
+		/// </summary>
+		private static void RinseAt(TestGame game, Vector2 uv)
+		{
+			Bounds b = SpaData.CharacterControl.HeadCollider.bounds;
+			Vector3 nozzle = new Vector3(b.min.x + uv.x * b.size.x, b.min.y + uv.y * b.size.y, Camera.main.transform.position.z - 0.42f);
+			GameObject target = game.Find("Nozzle");
+			Vector2 start = Camera.main.WorldToScreenPoint(target.GetComponent<Collider>().bounds.center);
+			PointerInput.Drag(target, (Vector2)Camera.main.WorldToScreenPoint(nozzle) - start, 10);
+			game.Wait(1);
+		}
+
 		[Fact]
 		public void EnteringTheSpaSetsUpTheClientAndTheCleanserStep()
 		{
@@ -63,6 +77,57 @@ namespace Tests
 				Assert.True(client.Dress.ItemIsDressed("towel"));
 				Assert.IsType<GameSpaAnimationData>(client.Animation.SceneAnimData);
 				Assert.DoesNotContain(game.Log, line => line.StartsWith("Exception"));
+			}
+		}
+	
+		[Fact]
+		public void PickingAStepSwapsTheTrayAndDraggingTheSceneTurnsTheClient()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				SpaCategoryButton[] steps = Steps(game);
+				PointerInput.Tap(steps[1].gameObject);
+				PointerInput.Tap(steps[2].gameObject);
+				game.Wait(1);
+				GameObject tray = game.Find("pimple");
+				PointerInput.Tap(steps[2].gameObject);
+				game.Wait(1);
+
+				Assert.True(steps[2].InSelected);
+				Assert.False(steps[1].InSelected);
+				Assert.Same(tray, game.Find("pimple"));
+				Assert.Null(game.Find("mask"));
+				Transform client = SpaData.CharacterControl.Character.transform;
+				float before = client.localEulerAngles.y;
+				PointerInput.Drag(game.Find("role"), new Vector2(100, 0));
+				Assert.Equal(-24f, Mathf.DeltaAngle(before, client.localEulerAngles.y), 3);
+				PointerInput.Drag(game.Find("CategoryPanel"), new Vector2(100, 0));
+				PointerInput.Drag(game.Find("PlantArea"), new Vector2(-100, 0));
+				Assert.Equal(-24f, Mathf.DeltaAngle(before, client.localEulerAngles.y), 3);
+			}
+		}
+	
+		[Fact]
+		public void TheCleanserClearsItsNineSpotsThenTheNozzleRinsesAndTheMaskStepFollows()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				foreach (Vector2 uv in SpaData.Instance.m_PaintPosList.ToArray())
+				{
+					DragTo(game, "Cleanser", Head(uv));
+				}
+				Assert.Empty(SpaData.Instance.m_PaintPosList);
+				Assert.NotNull(game.Find("particle_spa_face"));
+				game.Wait(1);
+				foreach (Vector2 uv in SpaData.Instance.m_NozzlePos.ToArray())
+				{
+					RinseAt(game, uv);
+				}
+
+				SpaCategoryButton[] steps = Steps(game);
+				Assert.True(steps[0].IsFinished);
+				Assert.True(steps[1].InSelected);
+				Assert.NotNull(game.Find("Spa/Canvas/Plant/mask/Mask"));
 			}
 		}
 	}
