@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Game;
 using Host;
 using TabTale;
@@ -29,6 +30,15 @@ namespace Tests
 		public TestGame(float seconds = 1)
 		{
 			Application.logMessageReceived += OnLog;
+			Boot(seconds);
+		}
+
+		/// <summary>
+		/// Starts the app anew: the achievements singleton made by an earlier game goes with it.
+		/// </summary>
+		private void Boot(float seconds)
+		{
+			typeof(GameCenterData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Program.Start(DataFolder, seconds);
 		}
 
@@ -38,7 +48,7 @@ namespace Tests
 		public void Restart(float seconds = 1)
 		{
 			Log.Clear();
-			Program.Start(DataFolder, seconds);
+			Boot(seconds);
 		}
 
 		public T Get<T>()

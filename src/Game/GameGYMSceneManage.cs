@@ -383,10 +383,8 @@ namespace Game
                 m_CurMissNum = 0;
                 gameGYMData.CurScore += score;
                 m_ScoreTxt.text = gameGYMData.CurScore.ToString();
-                // The label is updated before the increment, so the combo shown is one behind the
-                // stored value.
-                m_ComboTxt.text = gameGYMData.CurCombo.ToString();
                 gameGYMData.CurCombo++;
+                m_ComboTxt.text = gameGYMData.CurCombo.ToString();
                 if (score == GameGlobalData.CoinPerPerfect)
                 {
                     gameGYMData.CurPerfect++;

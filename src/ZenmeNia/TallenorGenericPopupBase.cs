@@ -9,9 +9,9 @@ namespace ZenmeNia
 	/// ShowPopup (m_ScaleParent scales in over mNormalAniTime) and OnShowFinished. Its own buttons
 	/// come in as OnButtonClickWithButtonId or OnButtonClickWithButtonName; the device back key
 	/// closes it. CloseBtnClick scales it out, then ClosePopup removes it and dispatches
-	/// TallenorPopupClosedSignal with m_PopupKey.
+	/// TallenorPopupClosedSignal with m_PopupKey. A popup with no script of its own uses it as is.
 	/// </summary>
-	public abstract class TallenorGenericPopupBase : GameView, IBackButtonListener
+	public class TallenorGenericPopupBase : GameView, IBackButtonListener
 	{
 		public GameObject m_ScaleParent;
 

@@ -139,11 +139,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// While a popup is open its own buttons are the popup's business.
+		/// While a popup is open the id buttons (Common_Ok, Popup_Close...) are the popup's
+		/// business; named ones reach the scene too (the gym hears its difficulty popup's Easy).
 		/// </summary>
 		private void OnUIButtonClick(TallenorUINormalButton button)
 		{
-			if (TallenorMainController.isPopupShowing)
+			if (TallenorMainController.isPopupShowing && button.UseButtonID)
 			{
 				return;
 			}
