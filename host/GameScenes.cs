@@ -66,6 +66,12 @@ namespace Host
 			GameObject root = Inactive("TallenorMainController");
 			root.AddComponent<TallenorMainController>();
 			Activate(root);
+			// The UI camera sees the overlay canvases as the pointer does: a world unit a pixel,
+			// the screen centre at the origin.
+			Camera uiCamera = TallenorMainController.UICamera;
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = Screen.height * 0.5f;
+			uiCamera.transform.position = new Vector3(0f, 0f, -10f);
 
 			GameObject cover = Inactive("CoverPage");
 			GameGenericSceneBase scene = cover.AddComponent<GameGenericSceneBase>();

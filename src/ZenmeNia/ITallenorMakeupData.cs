@@ -22,5 +22,11 @@ namespace ZenmeNia
 		/// The items of one category, or null when it has none.
 		/// </summary>
 		List<TallenorMakeupItemData> GetItemList(TallenorMakeupCategory pCategory);
+
+		/// <summary>
+		/// The head material's texture property a paint layer is shown in; empty for a layer
+		/// painted on its renderer's own main texture.
+		/// </summary>
+		string GetMaterialProperty(TallenorMakeupPaintLayer layer);
 	}
 }

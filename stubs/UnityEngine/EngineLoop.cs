@@ -61,8 +61,9 @@ namespace UnityEngine
                     if (!b.m_Started || b.m_Destroyed || !b.isActiveAndEnabled) continue;
                     Messages.Call(b, "LateUpdate");
                 }
-                Coroutines.TickEndOfFrame();
+                // As the engine: objects destroyed this frame are gone before end-of-frame coroutines resume.
                 RunDestroys();
+                Coroutines.TickEndOfFrame();
                 s_Behaviours.RemoveAll(b => b.m_Destroyed);
                 s_Objects.RemoveAll(g => g.m_Destroyed);
             }
