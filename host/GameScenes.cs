@@ -91,18 +91,6 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The map's own manager comes with the map's issue; until then the scene is a plain
-		/// generic scene with the current dancer.
-		/// </summary>
-		private static void BuildMap()
-		{
-			GameObject map = Inactive("Map");
-			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
-			scene.m_SceneID = TallenorSceneID.Map;
-			Activate(map);
-		}
-
-		/// <summary>
 		/// Story dialog boxes show their line in a Text child; the DJ's microphone plays three
 		/// legacy clips.
 		/// </summary>
@@ -158,6 +146,23 @@ namespace Host
 				controller.AddClip(new AnimationClip { name = clip });
 			}
 			return controller;
+		}
+
+		/// <summary>
+		/// Sets a serialized field the scene data would set, private ones included.
+		/// </summary>
+		private static void SetField(object target, string name, object value)
+		{
+			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return;
+				}
+			}
+			throw new System.ArgumentException("no field " + name + " on " + target.GetType().Name);
 		}
 
 		private static GameObject Inactive(string name)
