@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -62,10 +61,11 @@ namespace Host
 			GameMakeupUIControl ui = makeup.AddComponent<GameMakeupUIControl>();
 			MakeupGuideControl guide = makeup.AddComponent<MakeupGuideControl>();
 
-			// The head (a unit box at (0.315, 0, 0)) fills the left half of the screen.
+			// The head (a unit box at (0.315, 0, 0)) fills the left of the screen, left of the lists'
+			// buttons, which stay at the canvas centre where they are made (no layout runs).
 			GameObject camera = new GameObject("Main Camera");
 			camera.transform.SetParent(makeup.transform, false);
-			camera.transform.position = new Vector3(0.8f, 0f, -2f);
+			camera.transform.position = new Vector3(1.1f, 0f, -2f);
 			camera.AddComponent<Camera>();
 			camera.tag = "MainCamera";
 
@@ -73,18 +73,19 @@ namespace Host
 			regions.SetParent(makeup.transform, false);
 			regions.position = new Vector3(0.315f, 0f, -0.6f);
 			FaceRegion(regions, "Face", MakeupClearTag.face, Vector3.zero, new Vector3(1f, 1f, 0.02f));
-			FaceRegion(regions, "Eyes", MakeupClearTag.Eye, new Vector3(0f, 0.15f, -0.01f), new Vector3(0.8f, 0.15f, 0.02f));
+			FaceRegion(regions, "EyeLeft", MakeupClearTag.Eye, new Vector3(0.2f, 0.15f, -0.01f), new Vector3(0.4f, 0.15f, 0.02f));
+			FaceRegion(regions, "EyeRight", MakeupClearTag.Eye, new Vector3(-0.2f, 0.15f, -0.01f), new Vector3(0.4f, 0.15f, 0.02f));
 			FaceRegion(regions, "Cheeks", MakeupClearTag.Cheek, new Vector3(0f, -0.05f, -0.01f), new Vector3(0.9f, 0.15f, 0.02f));
 			FaceRegion(regions, "Mouth", MakeupClearTag.Mouth, new Vector3(0f, -0.25f, -0.01f), new Vector3(0.4f, 0.1f, 0.02f));
 			GameObject eyelashes = new GameObject("EyelashColliders");
 			eyelashes.transform.SetParent(regions, false);
-			FaceRegion(eyelashes.transform, "EyelashLeft", MakeupClearTag.Eye, new Vector3(0.2f, 0.15f, -0.05f), new Vector3(0.3f, 0.1f, 0.02f));
-			FaceRegion(eyelashes.transform, "EyelashRight", MakeupClearTag.Eye, new Vector3(-0.2f, 0.15f, -0.05f), new Vector3(0.3f, 0.1f, 0.02f));
+			FaceRegion(eyelashes.transform, "EyelashLeft", MakeupClearTag.Eye, new Vector3(0.2f, 0.15f, -0.05f), new Vector3(0.4f, 0.15f, 0.02f));
+			FaceRegion(eyelashes.transform, "EyelashRight", MakeupClearTag.Eye, new Vector3(-0.2f, 0.15f, -0.05f), new Vector3(0.4f, 0.15f, 0.02f));
 			SetField(scene, "mEyelashCollordParent", eyelashes);
 
 			Transform canvas = Canvas(makeup);
-			TallenorScrollControl categories = ScrollList(canvas, "CategoryList", new Vector2(-100f, 330f), new Vector2(800f, 100f), DragMoveType.Horizontal);
-			TallenorScrollControl items = ScrollList(canvas, "ItemList", new Vector2(400f, -50f), new Vector2(200f, 660f), DragMoveType.Vertical);
+			TallenorScrollControl categories = MakeupList(canvas, "CategoryList", new Vector2(-100f, 330f), new Vector2(800f, 100f), DragMoveType.Horizontal);
+			TallenorScrollControl items = MakeupList(canvas, "ItemList", Vector2.zero, new Vector2(200f, 660f), DragMoveType.Vertical);
 			BoxCollider panel = items.gameObject.AddComponent<BoxCollider>();
 			panel.size = new Vector3(200f, 660f, 10f);
 			SetField(scene, "m_UICollider", panel);
@@ -114,17 +115,13 @@ namespace Host
 			next.transform.localPosition = new Vector3(430f, 330f, 0f);
 			SetField(scene, "m_NextButton", next.gameObject.AddComponent<TallenorUITweenScaleButton>());
 			next.gameObject.SetActive(false);
+			ProgressBar(makeup.transform);
 			Activate(makeup);
 		}
 
-		/// <summary>
-		/// A button prefab (registered first, so its scripts wake only in its copies).
-		/// </summary>
 		private static T MakeupButton<T>(string path) where T : TallenorScrollDragButton
 		{
-			GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform));
-			Resources.Register(path, prefab);
-			prefab.AddComponent<Image>();
+			GameObject prefab = Prefab(path);
 			T button = prefab.AddComponent<T>();
 			SetField(button, "m_DragTrans", prefab.transform);
 			return button;
@@ -153,7 +150,7 @@ namespace Host
 		/// <summary>
 		/// A list at a canvas position: a ScrollRect with a grid child holding the buttons.
 		/// </summary>
-		private static TallenorScrollControl ScrollList(Transform canvas, string name, Vector2 position, Vector2 size, DragMoveType dragType)
+		private static TallenorScrollControl MakeupList(Transform canvas, string name, Vector2 position, Vector2 size, DragMoveType dragType)
 		{
 			GameObject list = Child(canvas, name);
 			list.transform.localPosition = position;
@@ -167,23 +164,6 @@ namespace Host
 			SetField(scroll, "m_ScrollRect", list.GetComponent<ScrollRect>());
 			SetField(scroll, "m_DragRootObj", canvas.gameObject);
 			return scroll;
-		}
-
-		/// <summary>
-		/// Sets a serialized field (private or inherited) as scene data does.
-		/// </summary>
-		private static void SetField(object target, string field, object value)
-		{
-			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new System.MissingFieldException(target.GetType().Name, field);
 		}
 	}
 }

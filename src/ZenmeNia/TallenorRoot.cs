@@ -81,6 +81,7 @@ namespace ZenmeNia
 			binder.Bind<UpEventSignal>().ToSingleton();
 			binder.Bind<ProcessBarAddSignal>().ToSingleton();
 			binder.Bind<ProcessBarFinishedSignal>().ToSingleton();
+			binder.Bind<GameCenterRecordModel>().ToSingleton();
 
 			binder.Bind<TallenorRoleControl>().ToValue(CreateChild<TallenorRoleControl>(controller, "RoleControl"));
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");
