@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -93,6 +93,12 @@ namespace Host
 					case "scene":
 						TallenorGlobalData globalData = TallenorMainController.Instance != null ? TallenorRoot.GetInstance<TallenorGlobalData>() : null;
 						output.WriteLine("scene " + SceneManager.GetActiveScene().name + ", CurSceneID " + (globalData != null ? globalData.CurSceneID.ToString() : "-"));
+						break;
+					case "pinch":
+						PointerInput.TwoFingers(Require(parts, 1, parts.Length - 2), float.Parse(parts[^1]), Vector2.zero);
+						break;
+					case "drag2":
+						PointerInput.TwoFingers(Require(parts, 1, parts.Length - 3), 0, new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
 						break;
 					case "quit":
 						return false;
@@ -184,6 +190,11 @@ namespace Host
 			if (text != null && !string.IsNullOrEmpty(text.text))
 			{
 				shows += " \"" + text.text + "\"";
+			}
+			RawImage raw = item.GetComponent<RawImage>();
+			if (raw != null && raw.texture != null)
+			{
+				shows += " texture " + raw.texture.name;
 			}
 			Image image = item.GetComponent<Image>();
 			if (image != null && image.sprite != null)

@@ -33,6 +33,11 @@ public static class CCExtensions
 		return null;
 	}
 
+	public static void AddLocal_Y(this Transform target, float y)
+	{
+		target.SetLocal_Y(target.localPosition.y + y);
+	}
+
 	public static void SetLocal_X(this Transform transform, float x)
 	{
 		Vector3 position = transform.localPosition;
@@ -55,6 +60,16 @@ public static class CCExtensions
 	public static float GetHeight(this RectTransform transform)
 	{
 		return transform.rect.height;
+	}
+
+	public static void SetWidth(this RectTransform transform, float width)
+	{
+		transform.sizeDelta = new Vector2(width, transform.sizeDelta.y);
+	}
+
+	public static float GetWidth(this RectTransform transform)
+	{
+		return transform.rect.width;
 	}
 
 	/// <summary>

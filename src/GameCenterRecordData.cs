@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using TabTale;
 
 /// <summary>
-/// The saved achievement counters: gym completions and the distinct outfit, makeup, crew, dance
-/// move and league ids met so far.
+/// Saved achievement counters: gym completions and the distinct ids counted per achievement,
+/// stored under the state name "GameCenterState".
 /// </summary>
 public class GameCenterRecordData : IStateData
 {

@@ -42,6 +42,7 @@ namespace ZenmeNia
 			binder.Bind<GameRecordStateModel>().ToSingleton();
 			binder.Bind<GameAnimatorData>().ToSingleton();
 			binder.Bind<GameVideoRecordModel>().ToSingleton();
+			binder.Bind<GameCenterRecordModel>().ToSingleton();
 			binder.Bind<GameItemStateModel>().ToSingleton();
 			binder.Bind<TallenorDressStateModel>().ToSingleton();
 			binder.Bind<TallenorAssetControl>().ToSingleton();
@@ -85,7 +86,6 @@ namespace ZenmeNia
 			binder.Bind<UpEventSignal>().ToSingleton();
 			binder.Bind<ProcessBarAddSignal>().ToSingleton();
 			binder.Bind<ProcessBarFinishedSignal>().ToSingleton();
-			binder.Bind<GameCenterRecordModel>().ToSingleton();
 
 			binder.Bind<TallenorRoleControl>().ToValue(CreateChild<TallenorRoleControl>(controller, "RoleControl"));
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");
