@@ -25,9 +25,9 @@ namespace Host
 			Child(item.transform, "State").AddComponent<GameButtonStateControl>();
 			SceneData.FillPlaceholders(item);
 
-			StorePopup<GameMainStorePopManager>(TallenorMainController.MainStorePopupPath, "MainStore");
-			StorePopup<GameMiniStorePopManager>(TallenorMainController.MiniStorePopupPath, "MiniStore");
-			StorePopup<MiniStoreManager>(TallenorMainController.SceneLockPopupPath, "SceneLock");
+			Popup<GameMainStorePopManager>(TallenorMainController.MainStorePopupPath, "MainStore", "FullVersion");
+			Popup<GameMiniStorePopManager>(TallenorMainController.MiniStorePopupPath, "MiniStore", "FullVersion");
+			Popup<MiniStoreManager>(TallenorMainController.SceneLockPopupPath, "SceneLock", "FullVersion");
 		}
 
 		/// <summary>
@@ -76,17 +76,21 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A store popup whose buttons are Close (Popup_Close) and one product, closing with key.
+		/// A popup prefab closing with key: a Close button (Popup_Close) and buttons by name.
 		/// </summary>
-		private static void StorePopup<T>(string path, string key) where T : MiniStoreManager
+		private static T Popup<T>(string path, string key, params string[] buttons) where T : TallenorGenericPopupBase
 		{
 			GameObject popup = Prefab(path);
-			T store = popup.AddComponent<T>();
-			store.m_PopupKey = key;
-			store.m_ScaleParent = Child(popup.transform, "Panel");
-			Button(store.m_ScaleParent.transform, "Close", TallenorUIButtonID.Popup_Close);
-			Button(store.m_ScaleParent.transform, "FullVersion", TallenorUIButtonID.None).UseButtonID = false;
+			T view = popup.AddComponent<T>();
+			view.m_PopupKey = key;
+			view.m_ScaleParent = Child(popup.transform, "Panel");
+			Button(view.m_ScaleParent.transform, "Close", TallenorUIButtonID.Popup_Close);
+			foreach (string name in buttons)
+			{
+				Button(view.m_ScaleParent.transform, name, TallenorUIButtonID.None).UseButtonID = false;
+			}
 			SceneData.FillPlaceholders(popup);
+			return view;
 		}
 
 		/// <summary>

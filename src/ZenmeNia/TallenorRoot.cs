@@ -60,6 +60,9 @@ namespace ZenmeNia
 			binder.Bind<IRateUsService>().To<RateUsService>().ToSingleton();
 			binder.Bind<LocationClosedSignal>().ToSingleton();
 			binder.Bind<IAPPurchaseDoneSignal>().ToSingleton();
+			binder.Bind<NetworkCheck>().ToSingleton();
+			binder.Bind<MusicButtonSignal>().ToSingleton();
+			binder.Bind<MusicSuccessPlaySignal>().ToSingleton();
 			binder.Bind<MusicPickedSongSignal>().ToSingleton();
 			binder.Bind<MusicUserDidCancelPickingSignal>().ToSingleton();
 			binder.Bind<MusicReceivedMusicStatusSignal>().ToSingleton();

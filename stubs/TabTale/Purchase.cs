@@ -9,6 +9,7 @@ namespace TabTale
         public enum PurchaseResult
         {
             COMPLETED,
+            FAILED,
         }
     }
 

@@ -18,7 +18,7 @@ namespace TabTale
 
     /// <summary>
     /// NeverShow is false (so the game shows its rate-us pop-up); the dialog result is only kept
-    /// as the last answer, no store page opens.
+    /// as the last answer and logged, no store page opens.
     /// </summary>
     public class RateUsService : IRateUsService
     {
@@ -35,6 +35,7 @@ namespace TabTale
         public void DialogResultEvent(RateUsDialogResult result, bool askAgain)
         {
             LastResult = result;
+            UnityEngine.Debug.Log("RateUs: " + result + ", ask again " + askAgain);
         }
     }
 }

@@ -1,0 +1,23 @@
+using Game;
+using ZenmeNia;
+
+namespace Host
+{
+	public static partial class GameScenes
+	{
+		/// <summary>
+		/// The music pop-ups, rate-us, the special offer and the not-enough-stars store.
+		/// </summary>
+		static partial void RegisterMusic()
+		{
+			GmaeRateUS rateUs = Popup<GmaeRateUS>("Panel_RateUSPop", "Rateus", "RateNow", "AskMe", "Later");
+			Child(rateUs.m_ScaleParent.transform, "Character").AddComponent<GameRateusCharacter>();
+			UnityEngine.SceneData.FillPlaceholders(rateUs.gameObject);
+			Popup<GameSpecialOfferPopup>("Panel_SpecialOffer", "SpecialOffer", "Full Version");
+			Popup<GameNoEnoughStarPopup>("NoEnoughStarPopup", "NoEnoughStar", "FullVersion");
+			Popup<TallenorUIPopupView>("UIPrefabs/SelectMusicMutePopup", "SelectMusicMute");
+			Popup<GameMusicPopupView>("UIPrefabs/SelectMusicByPluginPopup", "SelectMusic", "PickMusicByDevice", "PickMusicByAppleMusic", "PickMusicClose");
+			Popup<GameMusicPermissionPopupView>("UIPrefabs/SelectMusicAppleMusicPermissionPopup", "MusicPermission", "PickMusicRequestPermission");
+		}
+	}
+}
