@@ -56,6 +56,7 @@ namespace Host
 		private static void BuildHairSalon()
 		{
 			GameObject salon = Inactive("Hairsalon");
+			salon.AddComponent<TallenorSceneModuleBase>();
 			GameHairSalonScenceManager scene = salon.AddComponent<GameHairSalonScenceManager>();
 			scene.m_SceneID = TallenorSceneID.Hairsalon;
 			scene.m_NextSceneID = TallenorSceneID.Map;
@@ -130,6 +131,7 @@ namespace Host
 			SetField(rotate, "m_ColorPlate", colorPlate);
 			SetField(ui, "m_RotateControl", rotate);
 			SalonTools(roleObject.transform, uiCamera);
+			ProgressBar(salon.transform);
 			Activate(salon);
 		}
 

@@ -224,5 +224,40 @@ namespace Tests
 				Assert.Equal(new[] { HairsalonCategory.Curler, HairsalonCategory.Scissors }, steps);
 			}
 		}
+
+		[Fact]
+		public void AFullBarSavesTheStyleLevelShowsNextAndLeavingGivesTheHairBack()
+		{
+			using (TestGame game = new TestGame())
+			{
+				List<int> added = new List<int>();
+				TallenorRoleEntity role = EnterSalon(game, added);
+				GameRoleDB roleDB = game.Get<GameGlobalData>().curRoleInfos;
+				float level = roleDB.stylelevel;
+				bool finished = false;
+				game.Get<ProcessBarFinishedSignal>().AddListener(() => finished = true);
+				game.Tap("Hair salon_Hair_004");
+				game.Tap("HairColorAuto");
+				game.Wait(1);
+				game.Tap("Hair salon_button_color_auto_007");
+				game.Tap("HairColor");
+				game.Wait(1);
+				Drag(game, "ballerina_hair_003_001", new Vector2(30f, 0f));
+				Assert.Equal(new[] { 15, 15, 15 }, added);
+
+				game.Get<ProcessBarAddSignal>().Dispatch(55);
+				game.Wait(12);
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				game.Wait(8);
+
+				Assert.True(finished);
+				Assert.True(roleDB.stylelevel > level);
+				game.Tap("Next");
+				game.Wait(1);
+				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
+				Assert.All(role.Dress.GetDressItemsByCategory("hair"), item => Assert.True(item.IsActive));
+				Assert.All(role.Dress.GetDressItemsByCategory("hairdeco"), item => Assert.True(item.IsActive));
+			}
+		}
 	}
 }
