@@ -259,5 +259,31 @@ namespace Tests
 				Assert.All(role.Dress.GetDressItemsByCategory("hairdeco"), item => Assert.True(item.IsActive));
 			}
 		}
+
+		[Fact]
+		public void ADragBegunOnTheUiOrTouchingTheHeadNeverPaintsAndALockedColourOpensTheStore()
+		{
+			using (TestGame game = new TestGame())
+			{
+				TallenorRoleEntity role = EnterSalon(game, new List<int>());
+				game.Tap("HairColor");
+				game.Wait(1);
+				game.Tap("Hair salon_button_color_002");
+				Assert.Contains("Store: mini store for AllItems (ItemClickMiniStore)", game.Log);
+				Assert.Equal(1, game.Find("HairSalonUIControl").GetComponent<HairSalonUIControl>().PaintData.index);
+				game.Back();
+
+				Vector2 hair = Camera.main.WorldToScreenPoint(game.Find("hairforsalon").GetComponent<Collider>().bounds.center);
+				Drag(game, "HairColor", hair - (Vector2)game.Find("HairColor").transform.position - new Vector2(Screen.width, Screen.height) / 2);
+				Assert.Same(game.Find("hairforsalon").GetComponent<Collider>(), CCCollider.GetTouchHit().collider);
+				Assert.Equal(new Color32(255, 255, 255, 255), HairPixel(game, 0.5f, 0.5f));
+
+				// The head in front of the hair: the stroke ends where it is touched.
+				role.Body.GetRenderer(TallenorRoleRendererID.Head).sharedMesh.bounds = new Bounds(new Vector3(0f, 1.05f, -0.3f), new Vector3(0.4f, 0.4f, 0.1f));
+				Drag(game, "hairforsalon", new Vector2(30f, 0f));
+				Assert.Equal(new Color32(255, 255, 255, 255), HairPixel(game, 0.5f, 0.5f));
+				Assert.Equal(4, game.Get<GameGlobalData>().curRoleInfos.hairColorIndex);
+			}
+		}
 	}
 }
