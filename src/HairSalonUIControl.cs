@@ -258,8 +258,8 @@ public class HairSalonUIControl : GameView {
         button.SetUnSelected();
         button.onHairColorClick = OnColorButtonClick;
 
-		// With no colour chosen yet, every new button calls the click handler, so the last one in
-		// the list ends up selected; with a colour already chosen, only its button is reselected.
+		// With no colour chosen yet, the first button is clicked, which sets m_PaintData, so colour
+		// 1 ends up selected; with a colour already chosen, only its button is reselected.
 		if(m_PaintData != null)
 		{
 			if(m_PaintData.index == texture_index)

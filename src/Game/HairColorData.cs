@@ -78,7 +78,7 @@ namespace Game
             pData.replaceHue = true;
             pData.hue = 36f;
             pData.saturationFix = new Vector3(1.1f,1f,-0.44f);
-            // Presets without lightFix leave it at Vector3.zero.
+            // Presets without lightFix keep the default (2, 0.5, 3).
             pData.lightFix = new Vector3(0.4f,1,0.01f);
             pData.index = 4;
             paintingDatas.Add(pData);
