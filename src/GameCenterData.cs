@@ -245,7 +245,6 @@ public class GameCenterData
             {
                 if (!recordModel.LeagueAchievementList.Contains("LeagueAchievements_1"))
                 {
-                    // This list has no self-assignment after Add, unlike the other lists.
                     recordModel.LeagueAchievementList.Add("LeagueAchievements_1");
                     achievementId = ACHIEVEMENT_SUPERSTAR;
                     TallenorFlurry.LogEvent("Achievement_18_Reached");	
@@ -271,6 +270,7 @@ public class GameCenterData
             }
             if (!string.IsNullOrEmpty(achievementId))
             {
+                recordModel.LeagueAchievementList = recordModel.LeagueAchievementList;
                 TallenorGcGpgsService.Instance.SetAchievementProgressByName(achievementId, 100);
 				UnityEngine.Debug.LogError("Achievement " + achievementId);
             }

@@ -58,5 +58,39 @@ namespace Tests
 				Assert.Contains(game.Log, line => line.StartsWith("Flurry: Cover Page_notEnoughStarStore {Clicks=FullVersion, Game_Duration="));
 			}
 		}
+		[Fact]
+		public void AchievementTiersCountDistinctIdsOnceAndStayReachedAfterARestart()
+		{
+			using (TestGame game = new TestGame())
+			{
+				for (int i = 0; i < 10; i++)
+				{
+					GameCenterData.Instance.SetFashionDesignerAchievements("item_" + i % 9);
+				}
+				GameCenterData.Instance.SetLeagueAchievements(-1);
+				Assert.DoesNotContain(game.Log, line => line.StartsWith("Flurry: Achievement_"));
+				GameCenterData.Instance.SetFashionDesignerAchievements("item_9");
+				GameCenterData.Instance.SetLeagueAchievements(15);
+				Assert.Contains("Flurry: Achievement_10_Reached", game.Log);
+				Assert.Contains("Flurry: Achievement_18_Reached", game.Log);
+
+				game.Restart();
+				GameCenterData.Instance.SetFashionDesignerAchievements("item_9");
+				GameCenterData.Instance.SetLeagueAchievements(15);
+				Assert.DoesNotContain(game.Log, line => line.StartsWith("Flurry: Achievement_"));
+				Assert.Equal(10, game.Get<GameCenterRecordModel>().FashionDesignerAchievementsList.Count);
+			}
+		}
+		[Fact]
+		public void EnteringThePhotoStudioUnpaidLogsItsEntriesAsLocked()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Photo);
+				Assert.Contains("Flurry: Scene_Entries_Ballerina {Scene=Photobooth_locked}", game.Log);
+				Assert.Contains("Flurry: Photobooth_entry_locked {Game_Duration=0, Session_Number=1, Progress=0}", game.Log);
+				Assert.Contains("Flurry: Scene_Entry {From_Other=Photobooth_locked, 1_Progress=0}", game.Log);
+			}
+		}
 	}
 }
