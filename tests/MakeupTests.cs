@@ -215,7 +215,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ThreeNewItemsFillTheBarAndTheNextButtonLeavesForTheMap()
+		public void ThreeNewItemsFillTheBarTheNextButtonLeavesForTheMapAndLaterRunsScoreLess()
 		{
 			using (TestGame game = EnterMakeup())
 			{
@@ -225,9 +225,17 @@ namespace Tests
 				game.Wait(25);
 
 				Assert.Equal(100, game.Find("ProcessBar").GetComponent<GameProcessBarManager>().StatusValue);
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
 				game.Tap("Common_Ok");
 				game.Wait(2);
 				Assert.Equal("Map", SceneManager.GetActiveScene().name);
+
+				// Once the table was finished, a new item in place 0, 1, 4, 7 ... gives 25.
+				game.Enter(TallenorSceneID.Makeup, 3);
+				List<int> points = new List<int>();
+				game.Get<ProcessBarAddSignal>().AddListener(points.Add);
+				Drag(game, "MU_Eyeshadow_001", OntoTheFace);
+				Assert.Equal(new[] { 25 }, points);
 			}
 		}
 	}
