@@ -49,12 +49,12 @@ namespace Host
 
 			GameObject nosestrip = SpaPrefab(SpaCategory.Nosestrip.GetPlantName(), Vector2.zero);
 			SetField(nosestrip.AddComponent<SpaNosestripControl>(), "m_TrayPrefab", trayView);
-			SpaTool<SpaNosestripButton>(nosestrip, "Nosestrip", 0f, SpaCategory.Nosestrip);
+			SpaBar(SpaTool<SpaNosestripButton>(nosestrip, "Nosestrip", 0f, SpaCategory.Nosestrip), "m_ProcessImage");
 
-			SpaTool<SpaSteamButton>(SpaPrefab(SpaCategory.Steam.GetPlantName(), Vector2.zero), "Steam", 0f, SpaCategory.Steam);
+			SpaBar(SpaTool<SpaSteamButton>(SpaPrefab(SpaCategory.Steam.GetPlantName(), Vector2.zero), "Steam", 0f, SpaCategory.Steam), "m_Progress");
 			SpaTool<SpaPouchButton>(SpaPrefab(SpaCategory.Pouch.GetPlantName(), Vector2.zero), "Pouch", 0f, SpaCategory.Pouch);
 			SpaTool<SpaConcealerButton>(SpaPrefab(SpaCategory.Concealer.GetPlantName(), Vector2.zero), "Concealer", 0f, SpaCategory.Concealer);
-			SpaTool<SpaPerfumeButton>(SpaPrefab(SpaCategory.Perfume.GetPlantName(), Vector2.zero), "Perfume", 0f, SpaCategory.Perfume);
+			SpaBar(SpaTool<SpaPerfumeButton>(SpaPrefab(SpaCategory.Perfume.GetPlantName(), Vector2.zero), "Perfume", 0f, SpaCategory.Perfume), "m_Progress");
 			foreach (SpaCategory step in SpaData.GetCategory())
 			{
 				SceneData.FillPlaceholders(Resources.Load<GameObject>(step.GetPlantName()));
@@ -177,6 +177,17 @@ namespace Host
 			((RectTransform)prefab.transform).sizeDelta = size;
 			Resources.Register(path, prefab);
 			return prefab;
+		}
+
+		/// <summary>
+		/// A tool's progress bar, hidden and empty until a drag shows it.
+		/// </summary>
+		private static void SpaBar(SpaDragButton tool, string field)
+		{
+			GameObject bar = Child(tool.transform, "Bar");
+			bar.AddComponent<Image>().fillAmount = 0f;
+			bar.SetActive(false);
+			SetField(tool, field, bar.GetComponent<Image>());
 		}
 
 		/// <summary>

@@ -130,5 +130,93 @@ namespace Tests
 				Assert.NotNull(game.Find("Spa/Canvas/Plant/mask/Mask"));
 			}
 		}
+	
+		[Fact]
+		public void TheMaskWantsTwoCucumbersWhichTheTrayTakesBackBeforeTheRinse()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				PointerInput.Tap(Steps(game)[1].gameObject);
+				game.Wait(1);
+				foreach (Vector2 uv in SpaData.Instance.m_PaintPosList.ToArray())
+				{
+					DragTo(game, "Mask", Head(uv));
+				}
+				GameObject[] cucumbers = { game.Find("Cucumber0"), game.Find("Cucumber1") };
+				PointerInput.Tap(cucumbers[0]);
+				game.Wait(1);
+				Assert.Null(Object.FindObjectOfType<SpaTrayView>());
+				PointerInput.Tap(cucumbers[1]);
+				game.Wait(1.5f);
+
+				SpaTrayView tray = Object.FindObjectOfType<SpaTrayView>();
+				Assert.NotNull(tray);
+				Transform client = SpaData.CharacterControl.Character.transform;
+				float before = client.localEulerAngles.y;
+				PointerInput.Drag(game.Find("role"), new Vector2(100, 0));
+				Assert.Equal(before, client.localEulerAngles.y);
+				PointerInput.Tap(cucumbers[0]);
+				game.Wait(1);
+				Assert.Same(tray.GetIconPosTrans(0), cucumbers[0].transform.parent);
+				PointerInput.Tap(cucumbers[1]);
+				game.Wait(1);
+				Assert.True(SpaData.Instance.canDrag);
+				foreach (Vector2 uv in SpaData.Instance.m_NozzlePos.ToArray())
+				{
+					RinseAt(game, uv);
+				}
+				Assert.True(Steps(game)[1].IsFinished);
+				Assert.True(Steps(game)[2].InSelected);
+			}
+		}
+	
+		[Fact]
+		public void NeedleAndSwabThenTheNoseStripThenEyeBagsAndConcealerEachLeadToTheNextStep()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				SpaCategoryButton[] steps = Steps(game);
+				PointerInput.Tap(steps[2].gameObject);
+				game.Wait(1);
+				foreach (string tool in new[] { "Needle", "Swab" })
+				{
+					foreach (Vector2 uv in SpaData.Instance.m_PimplePos)
+					{
+						DragTo(game, tool, Head(uv));
+					}
+				}
+				Assert.Equal(7, SpaData.CharacterControl.m_PimpleData.Count);
+				Assert.Equal(7, SpaData.CharacterControl.m_PimpleSwabData.Count);
+				game.Wait(1);
+				Assert.True(steps[2].IsFinished);
+
+				DragTo(game, "Nosestrip", Head(new Vector2(0.5f, 0.5f)));
+				game.Wait(1);
+				Assert.Equal(new Vector3(-44, 337, 0), game.Find("Nosestrip").transform.localPosition);
+				DragTo(game, "Nosestrip", new Vector2(900, 100));
+				game.Wait(1);
+				Assert.False(steps[3].IsFinished);
+				DragTo(game, "Nosestrip", new Vector2(900, 100));
+				game.Wait(2);
+				Assert.True(steps[3].IsFinished);
+				Assert.True(steps[4].InSelected);
+
+				PointerInput.Tap(steps[5].gameObject);
+				game.Wait(1);
+				foreach (Vector2 uv in SpaData.Instance.m_PouchData.m_PosData)
+				{
+					DragTo(game, "Pouch", Head(uv));
+				}
+				game.Wait(1);
+				foreach (Vector2 uv in SpaData.Instance.m_ConcealerData.m_PosData)
+				{
+					DragTo(game, "Concealer", Head(uv));
+				}
+				game.Wait(1);
+				Assert.True(steps[5].IsFinished);
+				Assert.True(steps[6].IsFinished);
+				Assert.True(steps[7].InSelected);
+			}
+		}
 	}
 }
