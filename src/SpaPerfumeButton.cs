@@ -43,6 +43,7 @@ public class SpaPerfumeButton : SpaDragButton {
 			m_Shadow.SetActive(true);
 		}
 		m_Progress.gameObject.SetActive (false);
+		SpaData.Particle.HidePerfume ();
 		SpaData.CharacterControl.SetEyeOpenEnable (true);
 		// An exact comparison works because the clamp sets the amount to exactly 1.
 		if (m_Amount == 1f) {

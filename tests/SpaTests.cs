@@ -41,10 +41,10 @@ namespace Tests
 		/// <summary>
 		/// Drags a tool from where it stands to a screen point.
 		/// </summary>
-		private static void DragTo(TestGame game, string tool, Vector2 screen)
+		private static void DragTo(TestGame game, string tool, Vector2 screen, int frames = 5)
 		{
 			GameObject target = game.Find(tool);
-			PointerInput.Drag(target, screen - (Vector2)CCTool.GetUIToScreenPos(target.transform.position));
+			PointerInput.Drag(target, screen - (Vector2)CCTool.GetUIToScreenPos(target.transform.position), frames);
 		}
 
 		/// <summary>
@@ -215,6 +215,34 @@ namespace Tests
 				game.Wait(1);
 				Assert.True(steps[5].IsFinished);
 				Assert.True(steps[6].IsFinished);
+				Assert.True(steps[7].InSelected);
+			}
+		}
+	
+		[Fact]
+		public void SteamFillsOnlyOverTheFaceAndPerfumeOnlyWhenHeldLongEnough()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				SpaCategoryButton[] steps = Steps(game);
+				PointerInput.Tap(steps[4].gameObject);
+				game.Wait(1);
+				PointerInput.Drag(game.Find("Steam"), new Vector2(0, 200), 90);
+				game.Wait(1);
+				Assert.False(steps[4].IsFinished);
+				DragTo(game, "Steam", Head(new Vector2(0.5f, 0.5f)), 200);
+				game.Wait(1);
+				Assert.True(steps[4].IsFinished);
+
+				PointerInput.Tap(steps[7].gameObject);
+				game.Wait(1);
+				DragTo(game, "Perfume", new Vector2(600, 400), 30);
+				game.Wait(1);
+				Assert.False(steps[7].IsFinished);
+				DragTo(game, "Perfume", new Vector2(600, 400), 90);
+				game.Wait(1);
+				Assert.True(steps[7].IsFinished);
+				Assert.False(game.Find("m_Perfume").GetComponent<ParticleSystem>().isPlaying);
 				Assert.True(steps[7].InSelected);
 			}
 		}
