@@ -9,9 +9,8 @@ namespace Host
 {
 	/// <summary>
 	/// The makeup table: the dancer's face seen by the main camera (face regions for the clear
-	/// tool and the eyelash turn in front of it), the category tabs along the top and the item
-	/// list on the right, and the item, tab and clear-tool prefabs with generated brush, mask and
-	/// pattern textures.
+	/// tool and the eyelash turn in front of it), the category tabs and the item list, and the
+	/// item, tab and clear-tool prefabs with generated brush, mask and pattern textures.
 	/// </summary>
 	public static partial class GameScenes
 	{
