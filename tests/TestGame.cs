@@ -106,6 +106,8 @@ namespace Tests
 			PsdkBilling.ClearForTest();
 			AndroidPermissionsWrapper.GrantForTest(null);
 			Application.systemLanguage = SystemLanguage.English;
+			// The analytics entry source is app-wide state: a new app starts without one.
+			GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.None;
 			Directory.Delete(DataFolder, true);
 		}
 
