@@ -246,5 +246,38 @@ namespace Tests
 				Assert.True(steps[7].InSelected);
 			}
 		}
+	
+		[Fact]
+		public void EightFinishedStepsFillTheBarAndTheFinishPopupShowsNextWhichLeavesWithTheDancerBack()
+		{
+			using (TestGame game = EnterSpa())
+			{
+				GameRoleDB role = game.Get<GameGlobalData>().curRoleInfos;
+				float level = role.stylelevel;
+				SpaNextSignal next = game.Get<SpaNextSignal>();
+				GameProcessBarManager bar = Object.FindObjectOfType<GameProcessBarManager>();
+				next.Dispatch(SpaCategory.Cleanser);
+				next.Dispatch(SpaCategory.Cleanser);
+				game.Wait(2);
+				Assert.Equal(13, bar.StarTempRoot.GetComponentsInChildren<GameMoveStar>().Sum(star => star.m_StatusValue));
+				foreach (SpaCategory step in SpaData.GetCategory().Skip(1))
+				{
+					next.Dispatch(step);
+					game.Wait(1);
+				}
+				Assert.All(Steps(game), step => Assert.True(step.IsFinished));
+				game.Wait(10);
+				Assert.Equal(100, bar.StatusValue);
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				Assert.True(role.stylelevel > level);
+				Assert.Null(game.Find("Next"));
+				game.Wait(10);
+
+				game.Tap("Next");
+				game.Wait(1);
+				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
+				Assert.True(game.Get<TallenorRoleControl>().gameObject.activeSelf);
+			}
+		}
 	}
 }
