@@ -957,8 +957,6 @@ namespace Game
 
             GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.From_Other;
             ChangeMapSceneStatus(MapSceneStatus.MapScene_Map);
-
-            ChangeMapSceneStatus(MapSceneStatus.MapScene_Map);
             GlobalData.ActivityOpen = false;
             StartCoroutine(HideSceneEnterBtn());
         }

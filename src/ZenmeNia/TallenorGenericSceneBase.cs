@@ -139,11 +139,12 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// While a popup is open its own buttons are the popup's business.
+		/// While a popup is open its mask keeps the scene's own buttons from being pressed; the
+		/// popup's buttons reach the scene too (the profile card's "switchrole" switches the map).
 		/// </summary>
 		private void OnUIButtonClick(TallenorUINormalButton button)
 		{
-			if (TallenorMainController.isPopupShowing)
+			if (TallenorMainController.isPopupShowing && button.GetComponentInParent<AppModalView>() == null)
 			{
 				return;
 			}

@@ -49,6 +49,7 @@ namespace ZenmeNia
 			binder.Bind<GameHomeData>().ToSingleton();
 			binder.Bind<ITallenorMakeupData>().To<GameMakeupData>().ToSingleton();
 			binder.Bind<GameIntroData>().ToSingleton();
+			binder.Bind<GameCrewRoleData>().ToSingleton();
 
 			binder.Bind<MusicManager>().ToSingleton();
 			binder.Bind<SoundManager>().ToSingleton();
@@ -85,6 +86,8 @@ namespace ZenmeNia
 			binder.Bind<UpEventSignal>().ToSingleton();
 			binder.Bind<ProcessBarAddSignal>().ToSingleton();
 			binder.Bind<ProcessBarFinishedSignal>().ToSingleton();
+			binder.Bind<RoleNameClickSignal>().ToSingleton();
+			binder.Bind<RoleNameChangeSignal>().ToSingleton();
 
 			binder.Bind<TallenorRoleControl>().ToValue(CreateChild<TallenorRoleControl>(controller, "RoleControl"));
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");

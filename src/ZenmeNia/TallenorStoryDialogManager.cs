@@ -40,6 +40,29 @@ namespace ZenmeNia
 
 		public IEnumerator ShowDialog(TallenorStoryDialogDataModel model, Action onDone = null)
 		{
+			return ShowLines(model, model.contentTexts, onDone);
+		}
+
+		/// <summary>
+		/// A conversation of two boxes: their lines take turns, first's line i before second's;
+		/// an empty line is skipped.
+		/// </summary>
+		public IEnumerator ShowChatDialog(TallenorStoryDialogDataModel first, TallenorStoryDialogDataModel second)
+		{
+			for (int i = 0; i < Mathf.Max(first.contentTexts.Length, second.contentTexts.Length); i++)
+			{
+				foreach (TallenorStoryDialogDataModel model in new[] { first, second })
+				{
+					if (i < model.contentTexts.Length && !string.IsNullOrEmpty(model.contentTexts[i]))
+					{
+						yield return ShowLines(model, new[] { model.contentTexts[i] }, null);
+					}
+				}
+			}
+		}
+
+		private IEnumerator ShowLines(TallenorStoryDialogDataModel model, IEnumerable<string> lines, Action onDone)
+		{
 			GameObject dialog = TallenorLoad.Instantiate(model.ItemPerfabPath, transform, TallenorLoad.TransStayOption.Local);
 			dialog.transform.localPosition = model.itemRootPosition;
 			m_OpenDialogs.Add(dialog);
@@ -61,7 +84,7 @@ namespace ZenmeNia
 			Text content = dialog.GetComponentInChildren<Text>(true);
 			Transform tip = dialog.transform.Find("Tip");
 
-			foreach (string key in model.contentTexts)
+			foreach (string key in lines)
 			{
 				string line = GameLocalization.Get(key);
 				if (content != null)
