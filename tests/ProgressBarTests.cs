@@ -1,5 +1,4 @@
 using Game;
-using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,18 +7,19 @@ using ZenmeNia;
 namespace Tests
 {
 	/// <summary>
-	/// Reward stars filling an activity's progress bar.
+	/// Reward stars filling an activity's progress bar, and the finish popup at 100.
 	/// </summary>
 	public class ProgressBarTests
 	{
 		[Fact]
-		public void StarsShareTheValueAndFlyToTheBarWhenTappedOrAfterEightSeconds()
+		public void StarsFlyToTheBarOnATapOrAfterEightSecondsAndAFullBarAwardsAStarAndASkillLevel()
 		{
 			using (TestGame game = new TestGame())
 			{
-				game.Enter(TallenorSceneID.Map);
-				GameProcessBarManager bar = GameScenes.ProgressBar(game.Find("Map").transform);
-				game.Wait(0.1f);
+				game.Enter(TallenorSceneID.DressupBallet);
+				GameProcessBarManager bar = Object.FindObjectOfType<GameProcessBarManager>();
+				bool finished = false;
+				game.Get<ProcessBarFinishedSignal>().AddListener(() => finished = true);
 
 				game.Get<ProcessBarAddSignal>().Dispatch(30);
 				game.Wait(2);
@@ -31,6 +31,18 @@ namespace Tests
 				Assert.Equal("10/100", game.Find("m_ValueText").GetComponent<Text>().text);
 				game.Wait(7);
 				Assert.Equal(30, bar.StatusValue);
+
+				game.Get<ProcessBarAddSignal>().Dispatch(90);
+				game.Wait(20);
+				Assert.Equal(100, bar.StatusValue);
+				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				Assert.True(finished);
+				Assert.Null(game.Find("PopupRoot/SkillLevelPopup"));
+				GameRoleDB role = game.Get<GameGlobalData>().curRoleInfos;
+				Assert.Equal(1, role.curStarNum);
+				Assert.Equal(1, role.GetSceneStar(TallenorSceneID.Dressup));
+				Assert.Equal(1.9f, role.stylelevel, 3);
+				Assert.Equal(1, game.Get<GameRecordStateModel>().FlowStep);
 			}
 		}
 	}

@@ -38,6 +38,9 @@ namespace UnityEngine
             s_InFrame = true;
             try
             {
+                // What input between frames destroyed goes before the next scene loads, as the
+                // engine ends the input's frame before loading.
+                RunDestroys();
                 SceneManager.ApplyPending();
                 BeforeFrame?.Invoke();
 
