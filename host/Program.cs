@@ -78,6 +78,9 @@ namespace Host
 					case "drag":
 						PointerInput.Drag(Require(parts, 1, parts.Length - 3), new Vector2(float.Parse(parts[^2]), float.Parse(parts[^1])));
 						break;
+					case "type":
+						Require(parts, 1, 1).GetComponent<InputField>().text = string.Join(" ", parts.Skip(2));
+						break;
 					case "wait":
 						EngineLoop.Seconds(float.Parse(parts[1]));
 						break;
