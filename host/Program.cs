@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy>, type <path> <text>, pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
