@@ -162,7 +162,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AtAHundredTheSkillPopupBringsTheNextButtonWhichLeavesForTheMapWithoutHerDressUpCollider()
+		public void AtAHundredTheSkillPopupBringsTheNextButtonWhichLeavesForTheMapWithHerHidden()
 		{
 			using (TestGame game = new TestGame())
 			{
@@ -181,7 +181,8 @@ namespace Tests
 				game.Tap("Common_Ok");
 				game.Wait(1);
 				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
-				Assert.Single(role.GetComponents<CapsuleCollider>());
+				Assert.False(role.activeSelf);
+				Assert.Null(role.GetComponent<CapsuleCollider>());
 			}
 		}
 
