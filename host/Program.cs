@@ -28,7 +28,7 @@ namespace Host
 				}
 			}
 			Start(data);
-			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy> [frames], pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
+			Console.WriteLine("Commands: ls [path], tap <path>, drag <path> <dx> <dy> [frames], type <path> <text>, pinch <path> <pixels>, drag2 <path> <dx> <dy>, wait <seconds>, frames <n>, back, scene [id], quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
@@ -79,6 +79,9 @@ namespace Host
 						bool withFrames = parts.Length > 4 && float.TryParse(parts[^3], out _);
 						int end = withFrames ? parts.Length - 1 : parts.Length;
 						PointerInput.Drag(Require(parts, 1, end - 3), new Vector2(float.Parse(parts[end - 2]), float.Parse(parts[end - 1])), withFrames ? int.Parse(parts[^1]) : 5);
+						break;
+					case "type":
+						Require(parts, 1, 1).GetComponent<InputField>().text = string.Join(" ", parts.Skip(2));
 						break;
 					case "wait":
 						EngineLoop.Seconds(float.Parse(parts[1]));

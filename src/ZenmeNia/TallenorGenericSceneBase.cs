@@ -139,12 +139,14 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// While a popup is open the id buttons (Common_Ok, Popup_Close...) are the popup's
-		/// business; named ones reach the scene too (the gym hears its difficulty popup's Easy).
+		/// While a popup is open its mask keeps the scene's own buttons from being pressed, and
+		/// its id buttons (Common_Ok, Popup_Close...) are the popup's business; its named ones
+		/// reach the scene too (the gym hears its difficulty popup's Easy, the map the profile
+		/// card's switchrole).
 		/// </summary>
 		private void OnUIButtonClick(TallenorUINormalButton button)
 		{
-			if (TallenorMainController.isPopupShowing && button.UseButtonID)
+			if (TallenorMainController.isPopupShowing && (button.UseButtonID || button.GetComponentInParent<AppModalView>() == null))
 			{
 				return;
 			}
