@@ -106,6 +106,7 @@ namespace Tests
 			PsdkBilling.ClearForTest();
 			AndroidPermissionsWrapper.GrantForTest(null);
 			Application.systemLanguage = SystemLanguage.English;
+			GameFlurry.m_SpecialSceneEntryFrom = SceneEntryFrom.None;
 			Directory.Delete(DataFolder, true);
 		}
 
