@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Game;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,53 @@ namespace Host
 	{
 		static partial void RegisterMap()
 		{
+			foreach (string controller in new[] { "map_ballet_animator", "map_hiphop_animator", "crew_ballet_animator", "crew_hiphop_animator", "crew_boy_animator" })
+			{
+				Resources.Register(controller, AnimatorController(controller));
+			}
+			// The hip-hop crews' hair, plain and short ("_t", under a hair decoration).
+			foreach (string hair in new[] { "girl_hair_002", "girl_hair_004", "girl_hair_005", "girl_hair_006", "girl_hair_007", "girl_hair_008", "girl_hair_009" })
+			{
+				Resources.Register("role/hair/hiphop/models/" + hair, HairModel(hair));
+				Resources.Register("hair_t/" + hair + "_t", HairModel(hair + "_t"));
+			}
+
+			GameObject lockButton = Prefab("crew_lock_button");
+			GameCrewLockControl lockControl = lockButton.AddComponent<GameCrewLockControl>();
+			SceneData.FillPlaceholders(lockButton);
+			Object.DestroyImmediate(lockControl.crewCamera.gameObject);
+			Object.DestroyImmediate(lockControl.followObject);
+
+			GameObject profile = Prefab("PopupRoleProfile");
+			GameRoleProfilePopup card = profile.AddComponent<GameRoleProfilePopup>();
+			card.m_PopupKey = "RoleProfile";
+			card.m_ScaleParent = Child(profile.transform, "Panel");
+			Transform panel = card.m_ScaleParent.transform;
+			Button(panel, "Close", TallenorUIButtonID.Popup_Close);
+			NamedButton(panel, "gohome");
+			SetField(card, "m_SwitchRoleBtn", NamedButton(panel, "switchrole"));
+			SetField(card, "m_SwitchRoleSpriteMaping", new List<SwitchRoleSpriteMaping>());
+			Text roleName = Child(panel, "m_RoleName").AddComponent<Text>();
+			SetField(card, "m_RoleName", roleName);
+			GameObject nameButton = Child(panel, "RoleName");
+			nameButton.AddComponent<Image>();
+			SetField(nameButton.AddComponent<GameRoleNameButton>(), "m_NameText", roleName);
+			SetField(card, "m_LoadingObject", Hidden(panel, "Loading"));
+			SetField(card, "m_SwitchRoleTip", Hidden(panel, "SwitchRoleTip"));
+			SceneData.FillPlaceholders(profile);
+
+			GameObject namePopup = Prefab("RoleNamePopup");
+			GameRoleNamePopup rename = namePopup.AddComponent<GameRoleNamePopup>();
+			rename.m_PopupKey = "RoleName";
+			rename.m_ScaleParent = Child(namePopup.transform, "Panel");
+			Button(rename.m_ScaleParent.transform, "Save", TallenorUIButtonID.Popup_Save);
+			Button(rename.m_ScaleParent.transform, "Close", TallenorUIButtonID.Popup_Close);
+			InputField input = Child(rename.m_ScaleParent.transform, "InputField").AddComponent<InputField>();
+			input.textComponent = Child(input.transform, "Text").AddComponent<Text>();
+			SetField(rename, "m_InputField", input);
+			SetField(rename, "m_Text", input.textComponent);
+			SceneData.FillPlaceholders(namePopup);
+
 			GameObject star = GameObject.CreatePrefab("processbar_movestar");
 			star.AddComponent<RectTransform>();
 			GameObject moveStar = Child(star.transform, "star");
@@ -31,8 +79,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The map: its scene manager and module come with the map's jobs; until then a generic
-		/// scene with the current dancer and a plain module.
+		/// The map: its scene manager and module come once the record player compiles; until then
+		/// a generic scene with the current dancer and a plain module.
 		/// </summary>
 		private static void BuildMap()
 		{
@@ -41,6 +89,20 @@ namespace Host
 			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
 			scene.m_SceneID = TallenorSceneID.Map;
 			Activate(map);
+		}
+
+		private static TallenorUINormalButton NamedButton(Transform parent, string name)
+		{
+			TallenorUINormalButton button = Button(parent, name, TallenorUIButtonID.None);
+			button.UseButtonID = false;
+			return button;
+		}
+
+		private static GameObject Hidden(Transform parent, string name)
+		{
+			GameObject go = Child(parent, name);
+			go.SetActive(false);
+			return go;
 		}
 
 		/// <summary>
