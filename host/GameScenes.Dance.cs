@@ -267,6 +267,7 @@ namespace Host
 				label.AddComponent<Text>();
 				SetField(scene, name, label.AddComponent<GameFollowBone>());
 			}
+			MusicControl(dance.transform);
 			Activate(dance);
 		}
 

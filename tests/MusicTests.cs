@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Game;
 using TabTale;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -12,14 +13,86 @@ namespace Tests
 	/// </summary>
 	public class MusicTests
 	{
+		/// <summary>
+		/// A dancer back for her third dance taps the stage panel's first music item.
+		/// </summary>
+		private static void TapOwnSong(TestGame game)
+		{
+			game.Get<GameRecordStateModel>().EnterDanceTime = 2;
+			game.Enter(TallenorSceneID.Dance, 3);
+			game.Tap("DanceStage_Musics");
+			game.Wait(1);
+			game.Tap("Ballet_DanceStage_Musics_001");
+			game.Wait(1);
+		}
+
 		[Fact]
-		public void RateUsTogglesAskMeReportsRateStaysOpenAndLaterClosesItWithItsKey()
+		public void TheOwnSongItemOpensTheSourcePopupOfflineWithoutPluginOrOnlyTheMutePopupWhenMuted()
 		{
 			using (TestGame game = new TestGame())
 			{
-				List<string> closed = new List<string>();
-				game.Get<TallenorPopupClosedSignal>().AddListener(closed.Add);
-				TallenorMainController.ShowPopup("Panel_RateUSPop", IModalMaskType.NonMasked);
+				TapOwnSong(game);
+				Assert.Contains("Flurry: UM_Upload_Music_Button_Clicked", game.Log);
+				Assert.NotNull(game.Find("PopupRoot/SelectMusicByPluginPopup/m_NoInternetTip"));
+				Assert.NotNull(game.Find("PopupRoot/SelectMusicByPluginPopup/m_NoAppleMusicTip"));
+				game.Back();
+				game.Wait(1);
+
+				game.Get<SoundManager>().MuteSoundLayer(SoundLayer.Music);
+				game.Tap("Ballet_DanceStage_Musics_001");
+				game.Wait(1);
+				Assert.NotNull(game.Find("SelectMusicMutePopup"));
+				Assert.Null(game.Find("SelectMusicByPluginPopup"));
+			}
+		}
+
+		[Fact]
+		public void TheSourceButtonsAskForLibraryAccessOpenTheMusicAppAndClose()
+		{
+			using (TestGame game = new TestGame())
+			{
+				TapOwnSong(game);
+				game.Tap("PickMusicByDevice");
+				game.Wait(1);
+				Assert.NotNull(game.Find("PopupRoot/SelectMusicAppleMusicPermissionPopup/m_LibraryMessage"));
+				Assert.Null(game.Find("PopupRoot/SelectMusicAppleMusicPermissionPopup/m_AppleMusicMessage"));
+				game.Tap("PickMusicByAppleMusic");
+				Assert.Contains("Application.OpenURL music://", game.Log);
+				game.Tap("PickMusicClose");
+				game.Wait(1);
+				Assert.Contains("Flurry: UM_Song_list_poup_click_close {Status=offline}", game.Log);
+				Assert.Null(game.Find("SelectMusicByPluginPopup"));
+			}
+		}
+
+		[Fact]
+		public void APickedAppleSongThatCannotBePreparedFallsBackToTheStageMusic()
+		{
+			using (TestGame game = new TestGame())
+			{
+				TapOwnSong(game);
+				GameDanceData danceData = game.Get<GameDanceData>();
+				game.Get<MusicPickedSongSignal>().Dispatch(MusicSongInfo.Create("song", true));
+				Assert.True(danceData.havePickedSong);
+				Assert.Contains("Flurry: UM_Song_Selected {Source=Apple}", game.Log);
+				game.Wait(1);
+				Assert.Null(game.Find("SelectMusicByPluginPopup"));
+
+				GameMusicControl.Instance.PlayRecordMusic();
+				Assert.False(danceData.havePickedSong);
+				Assert.Equal("opera_stage_music_01", danceData.currMusicModelName);
+			}
+		}
+
+		[Fact]
+		public void AfterTheDancesOfferRateUsTogglesAskMeReportsRateStaysOpenAndLaterEntersTheMap()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Dance, 3);
+				TallenorMainController.ShowPopup("Panel_SpecialOffer", IModalMaskType.Masked);
+				game.Wait(1);
+				game.Back();
 				game.Wait(1);
 				Assert.Equal("m_BattletSpr", game.Find("m_Character").GetComponent<Image>().sprite.name);
 				Assert.Null(game.Find("m_AskTrue"));
@@ -29,9 +102,9 @@ namespace Tests
 				Assert.Contains("RateUs: Rate, ask again True", game.Log);
 				Assert.NotNull(game.Find("Panel_RateUSPop"));
 				game.Tap("Later");
-				game.Wait(1);
+				game.Wait(2);
 				Assert.Contains("RateUs: Close, ask again True", game.Log);
-				Assert.Equal(new[] { "Rateus" }, closed);
+				Assert.Equal("Map", SceneManager.GetActiveScene().name);
 			}
 		}
 

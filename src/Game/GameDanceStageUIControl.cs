@@ -111,13 +111,20 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Only a player's pick changes the stage; a button showing its saved pick does not.
+		/// Only a player's pick changes the stage; a button showing its saved pick does not. The first
+		/// music item opens the song picker instead.
 		/// </summary>
 		private void OnItemBtnClick(GameDanceStageItemButton button, bool isClick)
 		{
 			GameDanceStageItemData item = button.DanceStageItemData;
-			if (!isClick || item.m_Index == 0 && item.CategoryID == DanceStageCategory.DanceStage_Musics)
+			if (!isClick)
 			{
+				return;
+			}
+			if (item.m_Index == 0 && item.CategoryID == DanceStageCategory.DanceStage_Musics)
+			{
+				// The first music item is the player's own song.
+				GameMusicControl.Instance.OnClickPickMusicButton();
 				return;
 			}
 			int slot = danceData.StageCategoryList.FindIndex(category => category.CategoryID == item.CategoryID);

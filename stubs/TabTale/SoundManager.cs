@@ -28,6 +28,14 @@ namespace TabTale
             return m_Muted.Contains(layer);
         }
 
+        /// <summary>
+        /// The player's sound setting: nothing in the game mutes a layer itself.
+        /// </summary>
+        public void MuteSoundLayer(SoundLayer layer)
+        {
+            m_Muted.Add(layer);
+        }
+
         public void UnMuteSoundLayer(SoundLayer layer)
         {
             m_Muted.Remove(layer);
