@@ -79,15 +79,106 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The map: its scene manager and module come once the record player compiles; until then
-		/// a generic scene with the current dancer and a plain module.
+		/// The map: the dancer before the main camera at +z, the crew far off at x 1000 (out of the UI camera's view) before its
+		/// own camera (so the two cameras' taps never meet), the door, and on the canvas the star
+		/// bar, the seven scene doors (named after their scenes), the avatar bar, the fan panels,
+		/// the crew panel, the story hint and "RecordVideo" for the record player. Buttons sit
+		/// where a tap on them passes beside the dancer and the crews.
 		/// </summary>
 		private static void BuildMap()
 		{
 			GameObject map = Inactive("Map");
-			map.AddComponent<TallenorSceneModuleBase>();
-			GameGenericSceneBase scene = map.AddComponent<GameGenericSceneBase>();
+			map.AddComponent<GameMapSceneModule>();
+			GameMapSceneManage scene = map.AddComponent<GameMapSceneManage>();
 			scene.m_SceneID = TallenorSceneID.Map;
+
+			GameObject camera = new GameObject("Camera");
+			camera.transform.SetParent(map.transform, false);
+			camera.transform.localPosition = new Vector3(0f, 1f, 3f);
+			camera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			camera.AddComponent<Camera>().tag = "MainCamera";
+			GameObject crewCamera = new GameObject("CrewCamera");
+			crewCamera.transform.SetParent(map.transform, false);
+			crewCamera.transform.localPosition = new Vector3(1000f, 1f, 4f);
+			crewCamera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			SetField(scene, "m_CrewCamera", crewCamera.AddComponent<Camera>());
+			GameObject crew = new GameObject("Crew");
+			crew.transform.SetParent(map.transform, false);
+			crew.transform.localPosition = new Vector3(1000f, 0f, 0f);
+			SetField(scene, "m_CrewParent", crew.transform);
+			GameObject door = new GameObject("Door");
+			door.transform.SetParent(map.transform, false);
+			SetField(scene, "mDoor", door);
+
+			Transform canvas = Canvas(map);
+			GameMapProgressBarControl bar = Child(canvas, "MapProgressBar").AddComponent<GameMapProgressBarControl>();
+			SceneData.FillPlaceholders(bar.gameObject);
+			scene.m_MapProcressBar = bar;
+			Transform barStar = bar.transform.Find("m_StarObject");
+			TallenorSceneID[] targets = { TallenorSceneID.Dressup, TallenorSceneID.Makeup, TallenorSceneID.Hairsalon,
+				TallenorSceneID.Spa, TallenorSceneID.GYM, TallenorSceneID.Clinic, TallenorSceneID.Photo };
+			for (int i = 0; i < targets.Length; i++)
+			{
+				TallenorSceneID target = targets[i];
+				GameObject enter = Child(canvas, target.ToString());
+				enter.transform.localPosition = new Vector3(-300 + 100 * i, 250, 0);
+				Child(enter.transform, "line").AddComponent<Image>();
+				Transform icon = NamedButton(enter.transform, "icon").transform;
+				Child(icon, "star");
+				Child(icon, "multistar");
+				Child(enter.transform, "title").AddComponent<Image>();
+				Child(enter.transform, "lock");
+				GameSceneEnterBtnControl control = enter.AddComponent<GameSceneEnterBtnControl>();
+				control.targetSceneId = target;
+				SetField(control, "m_SpriteMaping", new List<SceneEnterSpriteMaping>());
+				SetField(control, "m_FlyStarTargetTrans", barStar);
+			}
+
+			GameMapDoorControl doorControl = Child(canvas, "DoorButtons").AddComponent<GameMapDoorControl>();
+			doorControl.transform.localPosition = new Vector3(-400, -300, 0);
+			SetField(doorControl, "m_DoorOpenButton", NamedButton(doorControl.transform, "enterStageBtn").gameObject);
+			SetField(doorControl, "m_DoorCloseButton", NamedButton(doorControl.transform, "enterStageGreyBtn").gameObject);
+			SetField(doorControl, "m_Door", door);
+			GameObject closeRole = NamedButton(canvas, "closerole").gameObject;
+			closeRole.SetActive(false);
+			closeRole.transform.localPosition = new Vector3(400, 300, 0);
+			SetField(scene, "m_RoleCloseBtn", closeRole);
+			GameObject video = NamedButton(canvas, "MapVideo").gameObject;
+			video.transform.localPosition = new Vector3(450, -300, 0);
+			SetField(scene, "m_VideoButton", video);
+
+			GameObject avatarBar = Child(canvas, "AvatarBar");
+			avatarBar.transform.localPosition = new Vector3(-430, 330, 0);
+			NamedButton(avatarBar.transform, "profilepopup");
+			scene.mHeadCtrl = avatarBar.AddComponent<CharacterInfoBarHeadImageControl>();
+			SetField(scene, "m_AvatarBar", avatarBar);
+			SetField(scene, "m_AvatarBarTip", Hidden(avatarBar.transform, "AvatarBarTip"));
+			SetField(scene, "m_FirstFlowHideObject", new[] { avatarBar, doorControl.gameObject });
+			SetField(scene, "m_SecondFlowHideObject", new[] { avatarBar });
+			scene.m_HeadTip = Child(canvas, "HeadTip").AddComponent<GameMapHeadTipView>();
+			foreach (GameRoleID role in new[] { GameRoleID.Ballet, GameRoleID.HipHop })
+			{
+				GameMapGlobalResultsControl results = Child(canvas, role + "Results").AddComponent<GameMapGlobalResultsControl>();
+				SetField(results, "m_RoleID", role);
+				GameObject vs = Child(results.transform, "m_VSImage");
+				SetField(results, "m_VSImage", vs.AddComponent<Image>());
+				vs.AddComponent<ParticleSystem>();
+			}
+			SetField(scene, "m_Mask", Hidden(canvas, "Mask"));
+			GameObject story = Hidden(canvas, "StoryMask");
+			SetField(scene, "m_StoryMaskRoot", story);
+			SetField(scene, "m_StoryMaskButton", NamedButton(story.transform, "storybutton").gameObject);
+
+			GameObject crewUI = Child(canvas, "CrewUI");
+			SetField(scene, "m_CrewUI", crewUI);
+			NamedButton(crewUI.transform, "crewleft").transform.localPosition = new Vector3(-500, 0, 0);
+			NamedButton(crewUI.transform, "crewright").transform.localPosition = new Vector3(500, 0, 0);
+			NamedButton(crewUI.transform, "crewselect").transform.localPosition = new Vector3(0, -350, 0);
+			SetField(scene, "m_CrewGrayButton", Hidden(crewUI.transform, "CrewGrayButton"));
+			SetField(scene, "mCrewFingerTip", Hidden(crewUI.transform, "CrewFingerTip"));
+			SetField(scene, "m_CrewMask", Child(crewUI.transform, "CrewMask"));
+			SetField(scene, "m_CrewUIParent", Child(canvas, "CrewLocks").transform);
+			SetField(scene, "m_RecordVideoParent", Child(canvas, "RecordVideo").transform);
 			Activate(map);
 		}
 

@@ -162,7 +162,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AtAHundredTheSkillPopupBringsTheNextButtonWhichLeavesForTheMapWithHerHidden()
+		public void AtAHundredTheSkillPopupBringsTheNextButtonWhichLeavesForTheMapWithoutHerDressUpCollider()
 		{
 			using (TestGame game = new TestGame())
 			{
@@ -181,8 +181,7 @@ namespace Tests
 				game.Tap("Common_Ok");
 				game.Wait(1);
 				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
-				Assert.False(role.activeSelf);
-				Assert.Null(role.GetComponent<CapsuleCollider>());
+				Assert.Single(role.GetComponents<CapsuleCollider>());
 			}
 		}
 
