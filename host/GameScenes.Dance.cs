@@ -147,6 +147,7 @@ namespace Host
 			camera.transform.localEulerAngles = new Vector3(6.93f, 180f, 0f);
 			camera.AddComponent<Camera>().tag = "MainCamera";
 
+			MusicControl(dance.transform);
 			Transform stage = Child(dance.transform, "Stage").transform;
 			Transform[] stageParents = new[] { "BG", "Floor", "Audio", "Lights" }.Select(name => Child(stage, name).transform).ToArray();
 			string[] defaults = { "dance_background_01", "dance_floor_01", "dance_decoration_01", "light_01" };

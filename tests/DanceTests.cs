@@ -61,7 +61,9 @@ namespace Tests
 				Assert.NotNull(game.Find("SelectDanceUI"));
 
 				game.Enter(TallenorSceneID.Map);
-				EnterDance(game, 1);
+				scene = EnterDance(game, 1, 0);
+				Assert.Equal(3, scene.m_CurRoleTeamDatas.Count);
+				Assert.Equal(3, Field<List<GameDanceRoleBaseData>>(scene, "m_BattleRoleTeamDatas").Count);
 				Assert.Contains(game.Log, line => line.Contains("Tutorial_17_2_mentor"));
 				Assert.NotNull(game.Find("StageUI"));
 				Assert.Null(game.Find("SelectDanceUI"));

@@ -10,7 +10,7 @@ namespace Game
 	/// The stage design panel: a category strip (BG, Floor, Audio, Lights, Musics), the items of
 	/// the chosen category, and the "StageDone" button. A picked item goes onto the stage under
 	/// its slot's parent (the old one removed) and into danceData.m_CurDanceStageData by slot; a
-	/// picked track (1 to 5) becomes DanceMusicIndex, slot 4, and plays.
+	/// picked track (1 to 5) becomes DanceMusicIndex, slot 4, and plays; track 0 picks an own song.
 	/// </summary>
 	public class GameDanceStageUIControl : GameView
 	{
@@ -116,8 +116,13 @@ namespace Game
 		private void OnItemBtnClick(GameDanceStageItemButton button, bool isClick)
 		{
 			GameDanceStageItemData item = button.DanceStageItemData;
-			if (!isClick || item.m_Index == 0 && item.CategoryID == DanceStageCategory.DanceStage_Musics)
+			if (!isClick)
 			{
+				return;
+			}
+			if (item.m_Index == 0 && item.CategoryID == DanceStageCategory.DanceStage_Musics)
+			{
+				GameMusicControl.Instance.OnClickPickMusicButton();
 				return;
 			}
 			int slot = danceData.StageCategoryList.FindIndex(category => category.CategoryID == item.CategoryID);
