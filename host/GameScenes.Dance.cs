@@ -16,7 +16,7 @@ namespace Host
 		static partial void RegisterDance()
 		{
 			SceneManager.Register((int)TallenorSceneID.Dance, TallenorSceneID.Dance.ToString(), BuildDance);
-			// The dance controllers hold a clip (1 s) for every move of the game's dance catalogue; the
+			// The dance controllers hold a clip (1 s) for every clip and move of the game's catalogue; the
 			// moves loaded by path are clips under that path.
 			GameAnimatorData catalogue = new GameAnimatorData();
 			foreach (GameAnimationDataModel model in typeof(GameAnimatorData).GetFields().Where(field => field.FieldType == typeof(GameAnimationDataModel))
@@ -27,9 +27,9 @@ namespace Host
 			foreach (string controller in new[] { "Ballet_DanceAnimator", "Ballet_Dance01Animator", "Ballet_Dance02Animator",
 				"Hiphop_Dance01Animator", "Hiphop_Dance02Animator", "Hiphop_DanceBoyAnimator", "DJ_DanceAnimator" })
 			{
-				RuntimeAnimatorController animator = new RuntimeAnimatorController { name = controller };
+				RuntimeAnimatorController animator = AnimatorController(controller);
 				foreach (string clip in typeof(GameAnimatorData).GetFields().Where(field => field.FieldType == typeof(GameAnimationDataModel))
-					.Select(field => ((GameAnimationDataModel)field.GetValue(catalogue)).clipName).Distinct())
+					.Select(field => ((GameAnimationDataModel)field.GetValue(catalogue)).clipName).Except(animator.animationClips.Select(clip => clip.name)))
 				{
 					animator.AddClip(new AnimationClip { name = clip });
 				}
@@ -268,7 +268,43 @@ namespace Host
 				label.AddComponent<Text>();
 				SetField(scene, name, label.AddComponent<GameFollowBone>());
 			}
+			GameObject talk = Child(canvas, "Talk");
+			GameTalkControl talkControl = talk.AddComponent<GameTalkControl>();
+			SetField(talkControl, "m_BtnOkObj", NamedButton(talk.transform, "Talk_ok").gameObject);
+			SetField(scene, "m_TalkControl", talkControl);
+			SetField(scene, "m_RankView", RankView(canvas));
+			SetField(scene, "m_RecordManage", RecordManage(dance.transform));
 			Activate(dance);
+		}
+
+		/// <summary>
+		/// The contest result: both sides' three score bars, fan columns and the style share.
+		/// </summary>
+		private static GameContestRankView RankView(Transform canvas)
+		{
+			GameObject rank = Child(canvas, "ContestRank");
+			GameContestRankView view = rank.AddComponent<GameContestRankView>();
+			foreach (string side in new[] { "m_Player", "m_Battler" })
+			{
+				SetField(view, side + "FlyIcons", Enumerable.Range(0, 3).Select(i => Child(rank.transform, side.Substring(2) + "Icon" + i)).ToArray());
+				SetField(view, side + "Tralling", Parts<ParticleSystem>(rank.transform, side.Substring(2) + "Tralling"));
+				SetField(view, side + "Boom", Parts<ParticleSystem>(rank.transform, side.Substring(2) + "Boom"));
+				SetField(view, side + "Process", Parts<Image>(rank.transform, side.Substring(2) + "Process"));
+				SetField(view, side + "Texts", Parts<Text>(rank.transform, side.Substring(2) + "Text"));
+				SetField(view, side + "RankMask", Child(rank.transform, side.Substring(2) + "RankMask"));
+			}
+			GameObject fans = Child(rank.transform, "GlobalResult");
+			GameDanceResultFansControl fansControl = fans.AddComponent<GameDanceResultFansControl>();
+			SetField(fansControl, "m_BalletResultControl", Child(fans.transform, "Ballet").AddComponent<GameDanceGlobalResultsControl>());
+			SetField(fansControl, "m_HiphopResultControl", Child(fans.transform, "Hiphop").AddComponent<GameDanceGlobalResultsControl>());
+			SetField(view, "m_GlobalResult", fansControl);
+			rank.SetActive(false);
+			return view;
+		}
+
+		private static T[] Parts<T>(Transform parent, string name) where T : Component
+		{
+			return Enumerable.Range(0, 3).Select(i => Child(parent, name + i).AddComponent<T>()).ToArray();
 		}
 
 		/// <summary>
