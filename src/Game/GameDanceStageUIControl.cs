@@ -10,7 +10,7 @@ namespace Game
 	/// The stage design panel: a category strip (BG, Floor, Audio, Lights, Musics), the items of
 	/// the chosen category, and the "StageDone" button. A picked item goes onto the stage under
 	/// its slot's parent (the old one removed) and into danceData.m_CurDanceStageData by slot; a
-	/// picked track (1 to 5) becomes DanceMusicIndex, slot 4, and plays.
+	/// picked track (1 to 5) becomes DanceMusicIndex, slot 4, and plays; track 0 picks an own song.
 	/// </summary>
 	public class GameDanceStageUIControl : GameView
 	{
@@ -111,8 +111,7 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Only a player's pick changes the stage; a button showing its saved pick does not. The first
-		/// music item opens the song picker instead.
+		/// Only a player's pick changes the stage; a button showing its saved pick does not.
 		/// </summary>
 		private void OnItemBtnClick(GameDanceStageItemButton button, bool isClick)
 		{
@@ -123,7 +122,6 @@ namespace Game
 			}
 			if (item.m_Index == 0 && item.CategoryID == DanceStageCategory.DanceStage_Musics)
 			{
-				// The first music item is the player's own song.
 				GameMusicControl.Instance.OnClickPickMusicButton();
 				return;
 			}
