@@ -39,6 +39,25 @@ namespace Host
 		}
 
 		/// <summary>
+		/// What the map holds for videos and ranks: the record player (My Videos plays on it) and
+		/// the top-names strip of each style (three names).
+		/// </summary>
+		public static void MapVideos(Transform map, Transform canvas)
+		{
+			RecordManage(map);
+			GameObject strip = Inactive("MiniRank");
+			strip.transform.SetParent(canvas, false);
+			GameMiniRankView rank = strip.AddComponent<GameMiniRankView>();
+			foreach (string style in new[] { "HipHop", "Ballet" })
+			{
+				GameObject list = Child(strip.transform, style);
+				SetField(rank, "m_" + style, list);
+				SetField(rank, "m_" + style + "Top", Parts<Text>(list.transform, style + "Top"));
+			}
+			Activate(strip);
+		}
+
+		/// <summary>
 		/// The replay of a saved or rival show: its stage, spots, camera and overlay (pause,
 		/// return), hidden until a video plays. The dance scene and the map each hold one.
 		/// </summary>
@@ -80,6 +99,7 @@ namespace Host
 			SetField(manage, "m_EffectDance", new GameDanceEffectDanceTag[0]);
 			SetField(manage, "m_EffectStage", new GameDanceEffectStageTag[0]);
 			record.transform.localScale = Vector3.zero;
+			SceneData.FillPlaceholders(record);
 			return manage;
 		}
 	}
