@@ -179,6 +179,7 @@ namespace Host
 			SetField(scene, "m_CrewMask", Child(crewUI.transform, "CrewMask"));
 			SetField(scene, "m_CrewUIParent", Child(canvas, "CrewLocks").transform);
 			SetField(scene, "m_RecordVideoParent", Child(canvas, "RecordVideo").transform);
+			MapVideos(map.transform, canvas);
 			Activate(map);
 		}
 

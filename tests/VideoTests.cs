@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Game;
-using Host;
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -100,18 +99,12 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// The map with its video player and rank strip, and one saved video of mine (a copy of
-		/// the first seeded rival clip).
+		/// The map after the tutorial, and one saved video of mine (a copy of the first seeded rival clip).
 		/// </summary>
 		private static GameVideoRecordModel MapWithAVideo(TestGame game)
 		{
+			game.Get<GameRecordStateModel>().FlowStep = 5;
 			game.Enter(TallenorSceneID.Map);
-			if (Object.FindObjectOfType<GameRecordManage>() == null)
-			{
-				// The map's own module (which binds the role change) is not in yet.
-				TallenorRoot.Binder.Bind<GameCurrentRoleChangeSignal>().ToSingleton();
-				GameScenes.MapVideos(game.Find("Map").transform, game.Find("Map").transform);
-			}
 			GameVideoRecordModel videos = game.Get<GameVideoRecordModel>();
 			videos.AddPlayerBalletVideoData(videos.BalletRankVideoList[0]);
 			game.Wait(0.1f);
@@ -124,7 +117,7 @@ namespace Tests
 			using (TestGame game = new TestGame())
 			{
 				GameVideoRecordModel videos = MapWithAVideo(game);
-				TallenorMainController.ShowPopup("RecordVideo/Panel_MyDancePop", TabTale.IModalMaskType.NonMasked);
+				game.Tap("MapVideo");
 				game.Wait(1);
 				GameMyVideoItemView[] items = game.Find("Panel_MyDancePop").GetComponentsInChildren<GameMyVideoItemView>();
 				Assert.Equal(new[] { "Dance NO.1", "Empty", "Empty" }, System.Array.ConvertAll(items, item => item.transform.Find("m_TitleText").GetComponent<Text>().text));
@@ -145,7 +138,7 @@ namespace Tests
 			{
 				GameVideoRecordModel videos = MapWithAVideo(game);
 				GameVideoData saved = JsonMapper.ToObject<GameVideoData>(videos.PlayerBalletVideoList[0]);
-				TallenorMainController.ShowPopup("RecordVideo/Panel_MyDancePop", TabTale.IModalMaskType.NonMasked);
+				game.Tap("MapVideo");
 				game.Wait(1);
 				PointerInput.Tap(game.Find("Panel_MyDancePop").GetComponentInChildren<GameMyVideoItemView>().transform.Find("Play").gameObject);
 				game.Wait(1);
