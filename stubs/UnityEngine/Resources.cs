@@ -34,6 +34,12 @@ namespace UnityEngine
         /// <summary>Registers an asset under a Resources path; a GameObject becomes a prefab asset (see above).</summary>
         public static void Register(string path, Object asset)
         {
+            // A new registration under a path replaces the old asset, which goes (a host registers
+            // its assets again at each start).
+            if (s_Registered.TryGetValue(Normalize(path), out Object replaced) && replaced is GameObject old && !ReferenceEquals(old, asset))
+            {
+                EngineLoop.DestroyNow(old);
+            }
             if (asset is GameObject go)
             {
                 if (go.transform.parent != null) go.transform.SetParent(null, false);
