@@ -125,10 +125,13 @@ namespace Tests
 				game.Back();
 				game.Wait(1);
 
-				TallenorMainController.ShowPopup("NoEnoughStarPopup", IModalMaskType.Masked);
+				game.Get<GameRecordStateModel>().FlowStep = 3;
+				UnityEngine.PlayerPrefs.SetInt("FinishSwitchRoleGuide", 1);
+				game.Enter(TallenorSceneID.Map);
+				game.Tap("Map/Canvas/DoorButtons/enterStageGreyBtn");
 				game.Wait(1);
 				game.Tap("FullVersion");
-				Assert.Contains(game.Log, line => line.StartsWith("Flurry: Cover Page_notEnoughStarStore {Clicks=FullVersion, Game_Duration="));
+				Assert.Contains(game.Log, line => line.StartsWith("Flurry: Activity Selection_notEnoughStarStore {Clicks=FullVersion, Game_Duration="));
 			}
 		}
 		[Fact]
