@@ -228,7 +228,11 @@ namespace Host
 			TallenorUINormalButton pauseButton = Button(danceUI.transform, "DancePause", TallenorUIButtonID.None);
 			pauseButton.UseButtonID = false;
 			SetField(danceControl, "m_PauseObj", pauseButton.gameObject);
-			GameObject effectCategories = Child(danceUI.transform, "EffectCategories");
+			// The effect strip hangs off the screen's right edge: slid out (x 142) it is off the screen.
+			GameObject rightEdge = Child(danceUI.transform, "RightEdge");
+			rightEdge.transform.localPosition = new Vector3(Screen.width * 0.5f, 0f, 0f);
+			GameObject effectCategories = Child(rightEdge.transform, "EffectCategories");
+			effectCategories.transform.localPosition = new Vector3(142f, 0f, 0f);
 			foreach (DanceEffectCategory category in new[] { DanceEffectCategory.DanceEffect_Dance, DanceEffectCategory.DanceEffect_Interactive,
 				DanceEffectCategory.DanceEffect_Light, DanceEffectCategory.DanceEffect_Stage })
 			{

@@ -173,8 +173,13 @@ namespace Host
 			SetField(scene, "m_CrewUI", crewUI);
 			NamedButton(crewUI.transform, "crewleft").transform.localPosition = new Vector3(-500, 0, 0);
 			NamedButton(crewUI.transform, "crewright").transform.localPosition = new Vector3(500, 0, 0);
-			NamedButton(crewUI.transform, "crewselect").transform.localPosition = new Vector3(0, -350, 0);
-			SetField(scene, "m_CrewGrayButton", Hidden(crewUI.transform, "CrewGrayButton"));
+			TallenorUINormalButton crewSelect = NamedButton(crewUI.transform, "crewselect");
+			crewSelect.transform.localPosition = new Vector3(0, -350, 0);
+			// The grey version over the select button: shown for a locked team, it takes the tap.
+			GameObject crewGray = Hidden(crewSelect.transform, "CrewGrayButton");
+			crewGray.AddComponent<Image>();
+			crewGray.AddComponent<Button>();
+			SetField(scene, "m_CrewGrayButton", crewGray);
 			SetField(scene, "mCrewFingerTip", Hidden(crewUI.transform, "CrewFingerTip"));
 			SetField(scene, "m_CrewMask", Child(crewUI.transform, "CrewMask"));
 			SetField(scene, "m_CrewUIParent", Child(canvas, "CrewLocks").transform);

@@ -46,6 +46,9 @@ namespace Tests
 			{
 				game.Enter(TallenorSceneID.Clinic);
 				Assert.Contains("Store: scene locked until Doctor is bought", game.Log);
+				PointerInput.Drag(Tool(game, GameClinicItemId.Spray), new Vector2(400, 0));
+				game.Wait(1);
+				Assert.False(game.Get<GameClinicData>().ItemFinish(GameClinicItemId.Spray));
 
 				PsdkBilling.MarkPurchasedForTest(TallenorStoreControl.GetProductId(TallenorStoreID.Doctor));
 				game.Log.Clear();

@@ -128,6 +128,7 @@ namespace Tests
 				Assert.Contains("Store: mini store for AllItems (ItemClickMiniStore)", game.Log);
 				Assert.False(role.Dress.ItemIsDressed("ballerina_leotards_002_003"));
 				game.Back();
+				game.Wait(1);
 
 				PsdkBilling.MarkPurchasedForTest("AllItems");
 				game.Tap(BalletItems + "ballerina_leotards_004_001");

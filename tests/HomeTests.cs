@@ -149,14 +149,16 @@ namespace Tests
 				Assert.Equal(TallenorStoreID.Doctor, game.Find("SceneLockPopup").GetComponent<MiniStoreManager>().MiniStoreID);
 				Assert.Contains("Flurry: Scene_Entries_Ballerina {Scene=Doctor_locked}", game.Log);
 				game.Back();
-				game.Wait(1);
+				game.Wait(2);
 				Assert.DoesNotContain("Flurry: Doctor_duration_unlocked started", game.Log);
+				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
 
 				game.Enter(TallenorSceneID.Clinic);
 				PsdkBilling.MarkPurchasedForTest("Doctor");
 				game.Back();
-				game.Wait(1);
+				game.Wait(2);
 				Assert.Contains("Flurry: Doctor_duration_unlocked started", game.Log);
+				Assert.Equal(TallenorSceneID.Clinic, game.Get<GameGlobalData>().CurSceneID);
 			}
 		}
 	}

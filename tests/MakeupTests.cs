@@ -164,6 +164,8 @@ namespace Tests
 			using (TestGame game = EnterMakeup())
 			{
 				game.Tap("MU_Eyeshadow_003");
+				game.Back();
+				game.Wait(1);
 				Drag(game, "MU_Eyeshadow_004", OntoTheFace);
 
 				Assert.Equal(2, game.Log.Count(line => line == "Store: mini store for AllItems (ItemClickMiniStore)"));
@@ -172,6 +174,7 @@ namespace Tests
 
 				PsdkBilling.MarkPurchasedForTest(TallenorStoreControl.GetProductId(TallenorStoreID.AllItems));
 				game.Back();
+				game.Wait(1);
 				Drag(game, "MU_Eyeshadow_004", OntoTheFace);
 				Assert.Equal("Eyeshadow_3", Records(game));
 			}

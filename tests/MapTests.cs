@@ -108,7 +108,12 @@ namespace Tests
 
 				game.Tap("crewright");
 				game.Wait(1);
-				Assert.True(Shown(game, "Map/Canvas/CrewUI/CrewGrayButton"));
+				Assert.True(Shown(game, "Map/Canvas/CrewUI/crewselect/CrewGrayButton"));
+				int teamIndex = game.Get<GameGlobalData>().curRoleInfos.teamIndex;
+				game.Tap("crewselect");
+				game.Wait(1);
+				Assert.True(Shown(game, "Map/Canvas/CrewUI"));
+				Assert.Equal(teamIndex, game.Get<GameGlobalData>().curRoleInfos.teamIndex);
 				Assert.True(game.Back());
 				game.Tap("Map/Crew/Ballet_002");
 				game.Wait(1);

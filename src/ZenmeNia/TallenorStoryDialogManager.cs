@@ -29,7 +29,8 @@ namespace ZenmeNia
 		private void Awake()
 		{
 			Instance = this;
-			gameObject.AddComponent<Canvas>();
+			// The boxes' places (TallenorStoryDialogDB) are on a 2048x1536 canvas, scaled to the screen.
+			gameObject.AddComponent<Canvas>().scaleFactor = Screen.height / 1536f;
 			TallenorSignals.TallenorCloseAllStoryDialog.AddListener(CloseAll);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for TabTale's modal pop-up manager (TabTale.IModalityManager, ModalityManager,
 // AppModalHandle, IModalHandle, AppModalView, IModalMaskType): instantiates pop-up prefabs from
-// Resources under a pop-up root in the current scene and closes them.
+// Resources under a pop-up root in the current scene, each masked one over a screen-wide mask, and
+// closes them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -106,6 +107,14 @@ namespace TabTale
             }
             view.Manager = this;
             view.Handle = handle;
+            if (handle.MaskType == IModalMaskType.Masked)
+            {
+                view.Mask = new GameObject("PopupMask", typeof(RectTransform));
+                view.Mask.transform.SetParent(GetPopupRoot().transform, false);
+                view.Mask.transform.SetSiblingIndex(instance.transform.GetSiblingIndex());
+                ((RectTransform)view.Mask.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+                view.Mask.AddComponent<UnityEngine.UI.Image>();
+            }
             handle.Parent = instance;
             handle.IsOverlay = isOverlay;
             m_Open.Add(handle);
@@ -155,12 +164,23 @@ namespace TabTale
     }
 
     /// <summary>
-    /// The component on an open pop-up; Close() destroys its object and tells the manager.
+    /// The component on an open pop-up; Close() destroys its object and tells the manager. A masked
+    /// pop-up has a screen-wide mask just behind it, which takes every touch outside the pop-up and
+    /// goes with it.
     /// </summary>
     public class AppModalView : MonoBehaviour
     {
         internal ModalityManager Manager;
         internal AppModalHandle Handle;
+        internal GameObject Mask;
+
+        private void OnDestroy()
+        {
+            if (Mask != null)
+            {
+                Destroy(Mask);
+            }
+        }
 
         public void Close()
         {

@@ -2,10 +2,12 @@
 // commands and by tests. Every gesture feeds Input (mouse button 0 / one touch) and the FingerGestures stand-in;
 // on a UI object (one with a RectTransform or Canvas up its parents) it also sends the pointer events to the
 // first object up the parents that handles each of them (IPointerDown/Up/Click, IBeginDrag/IDrag/IEndDrag;
-// Button.onClick is a click handler). A tap is: down, one frame, up + click, one frame. A drag is: down, one
-// frame, then each step moves and runs one frame, then up, one frame.
+// Button.onClick is a click handler), starting from what its point reaches: a pop-up's screen-wide mask in
+// front of it takes it, and a UI object off the screen can't be touched. A tap is: down, one frame, up + click,
+// one frame. A drag is: down, one frame, then each step moves and runs one frame, then up, one frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -16,7 +18,7 @@ namespace UnityEngine.EventSystems
         public static void Tap(GameObject target)
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
-            if (IsUI(target)) Run(target, UIScreenPoint(target), Vector2.zero, 0);
+            if (IsUI(target)) RunUI(target, Vector2.zero, 0);
             else Run(null, WorldScreenPoint(target), Vector2.zero, 0);
         }
 
@@ -24,7 +26,7 @@ namespace UnityEngine.EventSystems
         public static void Drag(GameObject target, Vector2 deltaPixels, int steps = 5)
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
-            if (IsUI(target)) Run(target, UIScreenPoint(target), deltaPixels, Math.Max(1, steps));
+            if (IsUI(target)) RunUI(target, deltaPixels, Math.Max(1, steps));
             else Run(null, WorldScreenPoint(target), deltaPixels, Math.Max(1, steps));
         }
 
@@ -39,6 +41,18 @@ namespace UnityEngine.EventSystems
         public static void TapScreen(Vector2 screenPos)
         {
             Run(UIAt(screenPos), screenPos, Vector2.zero, 0);
+        }
+
+        /// <summary>A gesture on a UI object, sent to what its point reaches; at a point off the screen nothing is touched.</summary>
+        static void RunUI(GameObject target, Vector2 delta, int steps)
+        {
+            Vector2 start = UIScreenPoint(target);
+            if (start.x < 0f || start.y < 0f || start.x > Screen.width || start.y > Screen.height)
+            {
+                Debug.LogWarning("PointerInput: " + target.name + " is off the screen at " + start + "; nothing is touched.");
+                return;
+            }
+            Run(Reached(target, start), start, delta, steps);
         }
 
         static void Run(GameObject ui, Vector2 start, Vector2 delta, int steps)
@@ -236,34 +250,72 @@ namespace UnityEngine.EventSystems
             return cam.WorldToScreenPoint(world);
         }
 
-        /// <summary>The topmost raycast-target UI graphic under a screen point (later in the hierarchy and higher
-        /// canvas sortingOrder is on top), or null.</summary>
+        /// <summary>The topmost raycast-target UI graphic under a screen point, or null.</summary>
         internal static GameObject UIAt(Vector2 screenPos)
         {
             GameObject best = null;
-            int bestOrder = int.MinValue;
-            foreach (GameObject root in EngineLoop.RootObjects())
+            foreach (Transform t in DrawOrder())
             {
-                foreach (Graphic g in root.GetComponentsInChildren<Graphic>())
-                {
-                    if (!g.isActiveAndEnabled || !g.raycastTarget) continue;
-                    RectTransform rt = g.rectTransform;
-                    if (rt == null || !BlocksRaycasts(g.transform)) continue;
-                    Vector3[] corners = new Vector3[4];
-                    rt.GetWorldCorners(corners);
-                    Vector2 a = UIToScreen(g.transform, corners[0]);
-                    Vector2 b = UIToScreen(g.transform, corners[2]);
-                    if (screenPos.x < Mathf.Min(a.x, b.x) || screenPos.x > Mathf.Max(a.x, b.x) || screenPos.y < Mathf.Min(a.y, b.y) || screenPos.y > Mathf.Max(a.y, b.y)) continue;
-                    Canvas c = RootCanvas(g.transform);
-                    int order = c != null ? c.sortingOrder : 0;
-                    if (order >= bestOrder)
-                    {
-                        best = g.gameObject;
-                        bestOrder = order;
-                    }
-                }
+                if (Hits(t.GetComponent<Graphic>(), screenPos)) best = t.gameObject;
             }
             return best;
+        }
+
+        /// <summary>What a UI gesture aimed at target reaches at its point, as the engine's raycast does: a graphic
+        /// spanning the screen drawn in front of it (a pop-up's mask), else, when the target is drawn there itself,
+        /// the topmost graphic inside it (a cover over a button), else the target. The host lays out no UI, so other
+        /// graphics drawn over that point are not taken to cover it.</summary>
+        static GameObject Reached(GameObject target, Vector2 screenPos)
+        {
+            GameObject reached = target;
+            bool drawn = Hits(target.GetComponent<Graphic>(), screenPos);
+            bool inFront = false;
+            foreach (Transform t in DrawOrder())
+            {
+                bool inside = t.IsChildOf(target.transform);
+                inFront |= inside;
+                Graphic g = t.GetComponent<Graphic>();
+                if (Hits(g, screenPos) && ((inside && drawn) || (inFront && SpansScreen(g)))) reached = t.gameObject;
+            }
+            return reached;
+        }
+
+        /// <summary>The active objects back to front: a higher root canvas sortingOrder in front, then later in the hierarchy.</summary>
+        static List<Transform> DrawOrder()
+        {
+            List<Transform> all = new List<Transform>();
+            foreach (GameObject root in EngineLoop.RootObjects())
+            {
+                all.AddRange(root.GetComponentsInChildren<Transform>());
+            }
+            return all.OrderBy(t =>
+            {
+                Canvas c = RootCanvas(t);
+                return c != null ? c.sortingOrder : 0;
+            }).ToList();
+        }
+
+        static void ScreenRect(Graphic g, out Vector2 min, out Vector2 max)
+        {
+            Vector3[] corners = new Vector3[4];
+            g.rectTransform.GetWorldCorners(corners);
+            Vector2 a = UIToScreen(g.transform, corners[0]);
+            Vector2 b = UIToScreen(g.transform, corners[2]);
+            min = new Vector2(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y));
+            max = new Vector2(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+        }
+
+        static bool Hits(Graphic g, Vector2 screenPos)
+        {
+            if (g == null || !g.isActiveAndEnabled || !g.raycastTarget || g.rectTransform == null || !BlocksRaycasts(g.transform)) return false;
+            ScreenRect(g, out Vector2 min, out Vector2 max);
+            return screenPos.x >= min.x && screenPos.x <= max.x && screenPos.y >= min.y && screenPos.y <= max.y;
+        }
+
+        static bool SpansScreen(Graphic g)
+        {
+            ScreenRect(g, out Vector2 min, out Vector2 max);
+            return min.x <= 0f && min.y <= 0f && max.x >= Screen.width && max.y >= Screen.height;
         }
 
         static bool BlocksRaycasts(Transform t)
