@@ -112,6 +112,7 @@ namespace Host
 
 			Transform canvas = Canvas(map);
 			GameMapProgressBarControl bar = Child(canvas, "MapProgressBar").AddComponent<GameMapProgressBarControl>();
+			bar.fullEffect = Hidden(bar.transform, "fullEffect");
 			SceneData.FillPlaceholders(bar.gameObject);
 			scene.m_MapProcressBar = bar;
 			Transform barStar = bar.transform.Find("m_StarObject");

@@ -119,6 +119,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACompletedPurchaseHidesTheLockOfABoughtMoveAtOnce()
+		{
+			using (TestGame game = new TestGame())
+			{
+				EnterDance(game, 0);
+				GameObject lockLabel = game.Find(Move + "003").transform.Find("State/m_LockLabel").gameObject;
+				PsdkBilling.MarkPurchasedForTest(TallenorStoreControl.GetProductId(TallenorStoreID.Allmoves));
+				game.Get<IAPPurchaseDoneSignal>().Dispatch(new PurchaseIAPResult { result = IAPEventListener.PurchaseResult.COMPLETED });
+				Assert.False(lockLabel.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void TappedMovesFillTheSlotsInOrderAndSkillDoneSavesThem()
 		{
 			using (TestGame game = new TestGame())
@@ -150,6 +163,20 @@ namespace Tests
 				Assert.Single(danceData.SelectSkills);
 				Assert.Equal(3, danceData.SelectSkills[0].m_Index);
 				Assert.NotNull(Object.FindObjectOfType<FinishStarManeger>());
+			}
+		}
+
+		[Fact]
+		public void TheFirstRunLogsAFreeMoveAsFreeAndALockedOneAsLocked()
+		{
+			using (TestGame game = new TestGame())
+			{
+				EnterDance(game, 0);
+				game.Tap(Move + "005");
+				game.Wait(0.5f);
+				game.Tap(Move + "003");
+				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=4_free}", game.Log);
+				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=2_iap locked}", game.Log);
 			}
 		}
 

@@ -10,10 +10,10 @@ namespace ZenmeNia
 	/// <summary>
 	/// The lock on one item (a child of the item's button). The item is open when it is free
 	/// (TallenorLockType.Non), bought or unlocked for this visit in its state model, or when its
-	/// store product is bought (no product: AllItems). A locked item shows its label: GetFree
-	/// (rewarded video), Price or Lock (store). TryUnlock plays the video when one is ready and
-	/// otherwise opens the mini store of the item's product; a finished video calls
-	/// onTempUnlocked, which first marks the item unlocked for this visit.
+	/// store product is bought (no product: AllItems). An open item's state is None; a locked item
+	/// shows its label: GetFree (rewarded video), Price or Lock (store). TryUnlock plays the video
+	/// when one is ready and otherwise opens the mini store of the item's product; a finished video
+	/// calls onTempUnlocked, which first marks the item unlocked for this visit.
 	/// </summary>
 	public class TallenorLockableStateControl : GameView
 	{
@@ -21,7 +21,8 @@ namespace ZenmeNia
 		{
 			Lock,
 			GetFree,
-			Price
+			Price,
+			None
 		}
 
 		[SerializeField]
@@ -148,11 +149,16 @@ namespace ZenmeNia
 
 		/// <summary>
 		/// Sets the label from the lock type and price and shows it while the item is locked: GetFree
-		/// only while a rewarded video is ready (UpdateRvStatusSignal asks again), else Lock.
+		/// only while a rewarded video is ready (UpdateRvStatusSignal asks again), else Lock; an open
+		/// item's state is None.
 		/// </summary>
 		public void UpdateState()
 		{
-			if (m_StateData != null && m_StateData.lockType == TallenorLockType.RV && TallenorMainController.AdsControl.RVReady)
+			if (!IsLocked)
+			{
+				m_LabelState = LabelState.None;
+			}
+			else if (m_StateData != null && m_StateData.lockType == TallenorLockType.RV && TallenorMainController.AdsControl.RVReady)
 			{
 				m_LabelState = LabelState.GetFree;
 			}
@@ -165,10 +171,9 @@ namespace ZenmeNia
 				m_LabelState = LabelState.Lock;
 			}
 
-			bool locked = IsLocked;
-			SetActive(m_LockLabel, locked && m_LabelState == LabelState.Lock);
-			SetActive(m_GetFreeLabel, locked && m_LabelState == LabelState.GetFree);
-			SetActive(m_PriceLabel, locked && m_LabelState == LabelState.Price);
+			SetActive(m_LockLabel, m_LabelState == LabelState.Lock);
+			SetActive(m_GetFreeLabel, m_LabelState == LabelState.GetFree);
+			SetActive(m_PriceLabel, m_LabelState == LabelState.Price);
 			if (m_PriceText != null && m_StateData != null)
 			{
 				m_PriceText.text = m_StateData.price.ToString();

@@ -118,8 +118,8 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Leaves the current scene (its end, clear and clean steps, then its module's bindings)
-		/// and loads the engine scene named after the id.
+		/// Leaves the current scene (its end, clear and clean steps, then its module's bindings),
+		/// ends the video unlocks of that visit and loads the engine scene named after the id.
 		/// </summary>
 		public static void EnterScene(TallenorSceneID sceneID)
 		{
@@ -194,6 +194,7 @@ namespace ZenmeNia
 				m_CurModule = null;
 			}
 			TallenorGlobalData globalData = TallenorRoot.GetInstance<TallenorGlobalData>();
+			globalData.ClearRvRelease();
 			globalData.FrontSceneID = globalData.CurSceneID;
 			globalData.CurSceneID = sceneID;
 			SceneManager.LoadScene(sceneID.ToString());

@@ -98,6 +98,7 @@ namespace ZenmeNia
 			GameFingerGestureControl fingerGestureControl = CreateChild<GameFingerGestureControl>(controller, "FingerGestures");
 			binder.Bind<GameFingerGestureControl>().ToValue(fingerGestureControl);
 			RelayGestures(fingerGestureControl);
+			GetInstance<IAPPurchaseDoneSignal>().AddListener(OnPurchaseDone);
 			CreateChild<TallenorStoryDialogManager>(controller, "StoryDialogs");
 
 			GameGlobalData globalData = new GameGlobalData();
@@ -120,6 +121,17 @@ namespace ZenmeNia
 			fingerGestureControl.AddSwipeListener(GetInstance<SwipeGestureSignal>().Dispatch);
 			fingerGestureControl.AddDownListener(GetInstance<DownEventSignal>().Dispatch);
 			fingerGestureControl.AddUpListener(GetInstance<UpEventSignal>().Dispatch);
+		}
+
+		/// <summary>
+		/// A completed purchase refreshes at once everything that shows what the store has sold.
+		/// </summary>
+		private static void OnPurchaseDone(PurchaseIAPResult result)
+		{
+			if (result.result == IAPEventListener.PurchaseResult.COMPLETED)
+			{
+				GetInstance<TallenorStoreUpdateStateSignal>().Dispatch();
+			}
 		}
 
 		private static T CreateChild<T>(TallenorMainController controller, string name) where T : Component

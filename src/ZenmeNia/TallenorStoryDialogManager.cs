@@ -9,21 +9,21 @@ namespace ZenmeNia
 	/// <summary>
 	/// Shows story dialog boxes: one box per model, its lines one after another. A line moves on
 	/// when the box (or, where allowed, the mask) is tapped, or by itself after autoCloseTime.
-	/// TallenorSignals.TallenorCloseAllStoryDialog closes every open box.
+	/// TallenorSignals.TallenorCloseAllStoryDialog (a scene's Clear) closes every open box and mask.
 	/// </summary>
 	public class TallenorStoryDialogManager : MonoBehaviour
 	{
 		public static TallenorStoryDialogManager Instance { get; private set; }
 
 		private List<GameObject> m_OpenDialogs = new List<GameObject>();
-		private int m_MaskCount;
+		private List<GameObject> m_Masks = new List<GameObject>();
 
 		/// <summary>
 		/// True while a dialog with a mask is up; scenes ignore taps and drags then.
 		/// </summary>
 		public bool isUseMask
 		{
-			get { return m_MaskCount > 0; }
+			get { return m_Masks.Count > 0; }
 		}
 
 		private void Awake()
@@ -69,8 +69,8 @@ namespace ZenmeNia
 			GameObject mask = null;
 			if (model.hasMask)
 			{
-				m_MaskCount++;
 				mask = new GameObject("StoryDialogMask", typeof(RectTransform));
+				m_Masks.Add(mask);
 				mask.transform.SetParent(transform, false);
 				mask.transform.SetAsFirstSibling();
 			}
@@ -115,9 +115,8 @@ namespace ZenmeNia
 			{
 				Destroy(dialog);
 			}
-			if (model.hasMask)
+			if (m_Masks.Remove(mask))
 			{
-				m_MaskCount--;
 				Destroy(mask);
 			}
 			if (onDone != null)
@@ -130,6 +129,8 @@ namespace ZenmeNia
 		{
 			m_OpenDialogs.ForEach(dialog => Destroy(dialog));
 			m_OpenDialogs.Clear();
+			m_Masks.ForEach(mask => Destroy(mask));
+			m_Masks.Clear();
 		}
 	}
 }
