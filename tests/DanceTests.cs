@@ -203,25 +203,21 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ARivalRoundReplaysEveryRecordedEffectAndSkipsAbsentCrew()
+		public void TheRivalsRoundPlaysTheEffectsDrawnForHerAndSkipsHerAbsentCrew()
 		{
 			using (TestGame game = new TestGame())
 			{
 				GameDanceSceneManage scene = EnterDance(game, 0);
-				List<GameSceneEffectData> effects = new List<GameSceneEffectData>();
-				foreach (int index in new[] { 2, 3, 7 })
+				StartShow(game);
+				// Her round's seeded draw opens with light 2 at 1.7 s; she dances alone, so lights 2_1 and 2_2 have no dancer.
+				GameDanceEffectLightTag light = game.Find("Dance/Effects/Light2_0").GetComponent<GameDanceEffectLightTag>();
+				for (int i = 0; i < 600 && !light.isFollowPlayer; i++)
 				{
-					effects.Add(new GameSceneEffectData { m_Index = index, m_EffectCategory = DanceEffectCategory.DanceEffect_Stage });
+					game.Wait(0.1f);
 				}
-				MethodInfo playEffect = typeof(GameDanceSceneManage).GetMethod("PlayEffect", BindingFlags.Instance | BindingFlags.NonPublic);
-				scene.StartCoroutine((IEnumerator)playEffect.Invoke(scene, new object[] { effects, scene.m_CurRoleTeamDatas }));
-				game.Wait(1);
-
-				foreach (string effect in new[] { "Stage2_0", "Stage3_0", "Stage7_0" })
-				{
-					Assert.True(game.Find("Dance/Effects/" + effect).GetComponent<ParticleSystem>().isPlaying);
-				}
-				Assert.False(game.Find("Dance/Effects/Stage7_1").GetComponent<ParticleSystem>().isPlaying);
+				Assert.True(light.isFollowPlayer);
+				Assert.True(light.followParent.transform.IsChildOf(Field<List<GameDanceRoleBaseData>>(scene, "m_BattleRoleTeamDatas")[0].role.transform));
+				Assert.DoesNotContain(game.Log, line => line.Contains("Exception"));
 			}
 		}
 

@@ -4,6 +4,7 @@ using Game;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -39,7 +40,6 @@ namespace Tests
 				Assert.Null(game.Find(BalletItems + "ballerina_leotards_002_003/m_Select"));
 				Assert.NotNull(game.Find(BalletItems + "ballerina_leotards_002_003/UI_Guide/HandClick"));
 				Assert.Null(game.Find("Common_Home"));
-				Assert.Equal(TallenorSceneID.Map, game.Find("DressupBallet").GetComponent<GameDressupSceneManage>().m_NextSceneID);
 				Assert.True(game.Back());
 			}
 		}
@@ -59,9 +59,10 @@ namespace Tests
 				Assert.Null(game.Find("HandClick"));
 				Assert.Equal(new Vector3(0.15f, 0.3f, 1.5f), Camera.main.transform.position);
 
+				GameObject first = game.Find(HiphopItems + "girl_shoes_001_001");
 				game.Tap("shoes");
 				game.Wait(1);
-				Assert.Equal(new Vector3(0.15f, 0.3f, 1.5f), Camera.main.transform.position);
+				Assert.Same(first, game.Find(HiphopItems + "girl_shoes_001_001"));
 			}
 		}
 
@@ -178,7 +179,14 @@ namespace Tests
 				game.Wait(25);
 
 				Assert.Contains("Popup: SkillLevelPopup", game.Log);
+				bool shown = true;
+				CapsuleCollider capsule = null;
+				System.Action<Scene, LoadSceneMode> loaded = (scene, mode) => { shown = role.activeSelf; capsule = role.GetComponent<CapsuleCollider>(); };
+				SceneManager.sceneLoaded += loaded;
 				game.Tap("Common_Ok");
+				SceneManager.sceneLoaded -= loaded;
+				Assert.False(shown);
+				Assert.Null(capsule);
 				game.Wait(1);
 				Assert.Equal(TallenorSceneID.Map, game.Get<GameGlobalData>().CurSceneID);
 				Assert.Single(role.GetComponents<CapsuleCollider>());

@@ -34,7 +34,7 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Taps the note on screen at once (a double note twice); false if there is none.
+		/// Taps the note on screen at once (a double note twice, the first tap leaving it and the score); false if there is none.
 		/// </summary>
 		private static bool TapNote(TestGame game)
 		{
@@ -43,9 +43,12 @@ namespace Tests
 			{
 				return false;
 			}
+			string score = Label(game, "Score");
 			PointerInput.Tap(note.gameObject);
-			if (note is DanceSceneDoubleButton && note != null)
+			if (note is DanceSceneDoubleButton)
 			{
+				Assert.Equal(score, Label(game, "Score"));
+				Assert.True(note != null);
 				PointerInput.Tap(note.gameObject);
 			}
 			return true;

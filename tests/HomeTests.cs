@@ -38,10 +38,12 @@ namespace Tests
 				game.Wait(0.1f);
 				game.Tap("SkinColor");
 				game.Wait(1);
+				Assert.Equal(6, game.Find(Items).transform.childCount);
+				GameObject first = game.Find(Items + "/Customization_nosesize_1");
+				Assert.NotNull(first);
 				game.Tap("NoseSize");
 				game.Wait(1);
-				Assert.Equal(6, game.Find(Items).transform.childCount);
-				Assert.NotNull(game.Find(Items + "/Customization_nosesize_1"));
+				Assert.Same(first, game.Find(Items + "/Customization_nosesize_1"));
 				Assert.Equal("home_icon_skincolor", Icon(game, "SkinColor"));
 
 				game.Tap("Common_Ok");
