@@ -136,8 +136,9 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The wash and style tools on a shelf at the left, and three water spots before the face
-		/// (100 px apart) that a drag of 450 px to the right sweeps over.
+		/// The wash and style tools on a shelf at the left, three water spots before the face
+		/// (100 px apart) that a drag of 450 px to the right sweeps over, and the head's area that
+		/// the comb works on.
 		/// </summary>
 		private static void SalonTools(Transform roleControl, Camera uiCamera)
 		{
@@ -145,12 +146,24 @@ namespace Host
 			HairsalonWaterControl waterControl = water.AddComponent<HairsalonWaterControl>();
 			SetField(waterControl, "m_Radius", 40f);
 			SetField(waterControl, "m_Paos", Spots(water.transform, "Pao"));
-			SetField(waterControl, "m_Drops", Spots(water.transform, "Drop"));
+			GameObject[] drops = Spots(water.transform, "Drop");
+			foreach (GameObject drop in drops)
+			{
+				drop.AddComponent<Animation>();
+			}
+			SetField(waterControl, "m_Drops", drops);
 
 			SalonTool<HairSalonShampooView>(roleControl, "Shampoo", 50f, waterControl);
 			SalonTool<HairSalonShowerView>(roleControl, "Shower", 50f, waterControl);
 			SalonTool<HairSalonDirerView>(roleControl, "Dryer", 50f, waterControl);
-			SalonTool<HairSalonCombView>(roleControl, "Comb", 50f, null);
+			HairSalonCombView comb = SalonTool<HairSalonCombView>(roleControl, "Comb", 50f, null);
+			// The head as the UI camera sees it, on the Ignore Raycast layer: here the canvas
+			// shares the world's origin, so the main camera's rays would meet it before the client.
+			GameObject head = Child(roleControl, "CombHeadArea");
+			head.transform.localPosition = new Vector3(30f, 0f, 0f);
+			head.layer = 2;
+			head.AddComponent<BoxCollider>().size = new Vector3(250f, 300f, 1f);
+			SetField(comb, "m_Collider", head.GetComponent<Collider>());
 			HairSalonCurlerView curler = SalonTool<HairSalonCurlerView>(roleControl, "Curler", 0f, null);
 			curler.m_UICamera = uiCamera;
 			SetField(curler, "mats", Enumerable.Range(0, 3).Select(i => new Material(Shader.Find("Standard"))).ToArray());

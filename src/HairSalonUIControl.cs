@@ -72,6 +72,32 @@ public class HairSalonUIControl : GameView {
 		roleDB = gameGlobalData.roleInfos(gameGlobalData.curRole);
 	}
 
+	protected override void AddListeners()
+	{
+		base.AddListeners();
+		completePsSignal.AddListener(OnStepComplete);
+	}
+
+	protected override void RemoveListeners()
+	{
+		completePsSignal.RemoveListener(OnStepComplete);
+		base.RemoveListeners();
+	}
+
+	/// <summary>
+	/// A tool step has ended: the finished effect plays, and the bar rises by 11 the first time
+	/// the step is recorded in this visit.
+	/// </summary>
+	private void OnStepComplete(HairsalonCategory category)
+	{
+		m_RoleControl.PlayFinishedEffect();
+		if (!HairSalonData.Instance.completeStepList.Contains(category))
+		{
+			HairSalonData.Instance.AddFinishedCategory(category);
+			processAddSignal.Dispatch(11);
+		}
+	}
+
     public void InitCategory()
     {
         HairSalonCategoryButton[] categoryButtons = this.GetComponentsInChildren<HairSalonCategoryButton>();

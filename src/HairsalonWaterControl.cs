@@ -49,7 +49,7 @@ public class HairsalonWaterControl : MonoBehaviour
 		{
 			if (drop.activeSelf)
 			{
-				drop.GetComponent<Animation>()?.Play();
+				drop.GetComponent<Animation>().Play();
 			}
 		}
 	}
@@ -58,7 +58,7 @@ public class HairsalonWaterControl : MonoBehaviour
 	{
 		foreach (GameObject drop in m_Drops)
 		{
-			drop.GetComponent<Animation>()?.Stop();
+			drop.GetComponent<Animation>().Stop();
 		}
 	}
 

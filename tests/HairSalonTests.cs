@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -193,7 +194,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheCurlerCurlsThreeZonesThenOilsAndTheScissorsCutFour()
+		public void TheCurlerCurlsThreeZonesThenOilsTheScissorsCutFourAndTheCombWorksOnTheHeadOnly()
 		{
 			using (TestGame game = new TestGame())
 			{
@@ -222,6 +223,14 @@ namespace Tests
 
 				Assert.Equal(new[] { 1, 2, 3, 4 }, cuts.OrderBy(cut => cut));
 				Assert.Equal(new[] { HairsalonCategory.Curler, HairsalonCategory.Scissors }, steps);
+
+				// The comb: two seconds below the shelf do nothing, over a second on the head ends it.
+				FieldInfo combing = typeof(HairSalonCombView).GetField("isCanDrag", BindingFlags.Instance | BindingFlags.NonPublic);
+				UnityEngine.EventSystems.PointerInput.Drag(game.Find("Comb"), new Vector2(0f, -300f), 60);
+				game.Wait(1);
+				Assert.True((bool)combing.GetValue(game.Find("Comb").GetComponent<HairSalonCombView>()));
+				UnityEngine.EventSystems.PointerInput.Drag(game.Find("Comb"), new Vector2(380f, -50f), 100);
+				Assert.False((bool)combing.GetValue(game.Find("Comb").GetComponent<HairSalonCombView>()));
 			}
 		}
 
@@ -237,15 +246,34 @@ namespace Tests
 				bool finished = false;
 				game.Get<ProcessBarFinishedSignal>().AddListener(() => finished = true);
 				game.Tap("Hair salon_Hair_004");
-				game.Tap("HairColorAuto");
-				game.Wait(1);
-				game.Tap("Hair salon_button_color_auto_007");
 				game.Tap("HairColor");
 				game.Wait(1);
 				Drag(game, "ballerina_hair_003_001", new Vector2(30f, 0f));
+				game.Tap("HairColorAuto");
+				game.Wait(1);
+				game.Tap("Hair salon_button_color_auto_007");
+				game.Wait(1);
 				Assert.Equal(new[] { 15, 15, 15 }, added);
 
-				game.Get<ProcessBarAddSignal>().Dispatch(55);
+				// The five tool steps add 11 each, a step finished again nothing.
+				Drag(game, "Shampoo", new Vector2(450f, 0f));
+				Drag(game, "Shower", new Vector2(450f, 0f));
+				Drag(game, "Dryer", new Vector2(450f, 0f));
+				game.Wait(1);
+				foreach (float dx in new[] { 328f, 394f, 443f })
+				{
+					Drag(game, "Curler", new Vector2(dx, 16f));
+					game.Wait(1.5f);
+				}
+				game.Wait(7);
+				foreach (Vector2 delta in new[] { new Vector2(368f, 58f), new Vector2(376f, -19f), new Vector2(495f, 1f), new Vector2(438f, -70f) })
+				{
+					Drag(game, "Scissors", delta);
+					game.Wait(0.3f);
+				}
+				game.Wait(2);
+				game.Get<HairSalonPlayCompletePSSignal>().Dispatch(HairsalonCategory.Shampoo);
+				Assert.Equal(new[] { 15, 15, 15, 11, 11, 11, 11, 11 }, added);
 				game.Wait(12);
 				Assert.Contains("Popup: SkillLevelPopup", game.Log);
 				game.Wait(8);
