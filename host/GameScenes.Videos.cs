@@ -59,7 +59,8 @@ namespace Host
 
 		/// <summary>
 		/// The replay of a saved or rival show: its stage, spots, camera and overlay (pause,
-		/// return), hidden until a video plays. The dance scene and the map each hold one.
+		/// return), hidden until a video plays. The dance scene and the map each hold one, with
+		/// the scene's two UI particle effects that hide while it plays.
 		/// </summary>
 		public static GameRecordManage RecordManage(Transform parent)
 		{
@@ -94,6 +95,10 @@ namespace Host
 				GameObject label = Child(ui.transform, name.Substring(2));
 				label.AddComponent<Text>();
 				SetField(manage, name, label.AddComponent<GameFollowBone>());
+			}
+			foreach (string name in new[] { "m_UIParticleSystem01", "m_UIParticleSystem02" })
+			{
+				SetField(manage, name, Child(parent, name.Substring(2)).AddComponent<ParticleSystem>().gameObject);
 			}
 			SetField(manage, "m_EffectLights", new GameDanceEffectLightTag[0]);
 			SetField(manage, "m_EffectDance", new GameDanceEffectDanceTag[0]);

@@ -116,6 +116,12 @@ namespace Host
 			{
 				output.WriteLine(e.Message);
 			}
+			catch (Exception e)
+			{
+				// An exception the game threw while the command ran: logged as the engine logs one
+				// from a script, and the next command is read.
+				Debug.LogException(e);
+			}
 			return true;
 		}
 

@@ -132,11 +132,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ASavedVideoReplaysItsStageAndTrackPausesAndReturns()
+		public void ASavedVideoReplaysItsStageAndTrackPausesAndReturnsToTheMapMusic()
 		{
 			using (TestGame game = new TestGame())
 			{
-				GameVideoRecordModel videos = MapWithAVideo(game);
+				DanceAShow(game);
+				game.Get<GameRecordStateModel>().FlowStep = 5;
+				game.Enter(TallenorSceneID.Map);
+				GameVideoRecordModel videos = game.Get<GameVideoRecordModel>();
 				GameVideoData saved = JsonMapper.ToObject<GameVideoData>(videos.PlayerBalletVideoList[0]);
 				game.Tap("MapVideo");
 				game.Wait(1);
@@ -153,13 +156,25 @@ namespace Tests
 				Assert.Equal(0, Time.timeScale);
 				game.Tap("RecordPause");
 				Assert.Equal(1, Time.timeScale);
-				game.Wait(25);
+				game.Wait(15);
 				Assert.Contains("Audio: background music bgm/ballet_theatre_dance_music_0" + stage[4], game.Log);
 
+				game.Log.Clear();
 				game.Tap("VideoReturn");
 				game.Wait(1);
 				Assert.False(record.m_IsVideoing);
 				Assert.Null(record.transform.Find("BGParent/dance_background_0" + (stage[0] + 1)));
+				Assert.Contains("Audio: background music bgm/ballet_map_music", game.Log);
+
+				// Played to its own end, the replay gives the map its music back too.
+				game.Tap("MapVideo");
+				game.Wait(1);
+				PointerInput.Tap(game.Find("Panel_MyDancePop").GetComponentInChildren<GameMyVideoItemView>().transform.Find("Play").gameObject);
+				game.Wait(1);
+				game.Log.Clear();
+				game.Wait(40);
+				Assert.False(record.m_IsVideoing);
+				Assert.Contains("Audio: background music bgm/ballet_map_music", game.Log);
 			}
 		}
 
