@@ -140,6 +140,8 @@ namespace Tests
 				game.Wait(0.5f);
 				game.Tap(Move + "003");
 				game.Wait(0.5f);
+				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=0_free}", game.Log);
+				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=2_iap locked}", game.Log);
 				Assert.Contains("Store: mini store for Allmoves (ItemClickMiniStore)", game.Log);
 				game.Back();
 				game.Wait(1);
@@ -162,20 +164,6 @@ namespace Tests
 				Assert.Single(danceData.SelectSkills);
 				Assert.Equal(3, danceData.SelectSkills[0].m_Index);
 				Assert.NotNull(Object.FindObjectOfType<FinishStarManeger>());
-			}
-		}
-
-		[Fact]
-		public void TheFirstRunLogsAFreeMoveAsFreeAndALockedOneAsLocked()
-		{
-			using (TestGame game = new TestGame())
-			{
-				EnterDance(game, 0);
-				game.Tap(Move + "005");
-				game.Wait(0.5f);
-				game.Tap(Move + "003");
-				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=4_free}", game.Log);
-				Assert.Contains("Flurry: FirstTimeFlow_9a_DanceMove_Selected_Ballerina {Move=2_iap locked}", game.Log);
 			}
 		}
 
