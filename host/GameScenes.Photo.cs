@@ -47,7 +47,7 @@ namespace Host
 			for (int slot = 0; slot < 3; slot++)
 			{
 				GameObject panel = Child(canvas, "BgImage" + slot);
-				panel.AddComponent<RawImage>();
+				panel.AddComponent<RawImage>().raycastTarget = false; // a backdrop: drags on it reach the scene
 				panel.AddComponent<GamePhotoBgImageView>().selfBgIndex = slot;
 				((RectTransform)panel.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 			}

@@ -157,6 +157,19 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void UnpaidADragOnHerUnderTheLockMovesNothing()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Enter(TallenorSceneID.Photo);
+				Collider role = game.Find("ballet").GetComponent<Collider>();
+				Vector3 start = Camera.main.WorldToScreenPoint(role.bounds.center);
+				PointerInput.Drag(role.gameObject, new Vector2(100, 0), 30);
+				Assert.Equal(start, Camera.main.WorldToScreenPoint(role.bounds.center));
+			}
+		}
+
 		/// <summary>
 		/// The studio, bought, with its backgrounds laid out.
 		/// </summary>

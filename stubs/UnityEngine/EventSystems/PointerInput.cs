@@ -3,8 +3,9 @@
 // on a UI object (one with a RectTransform or Canvas up its parents) it also sends the pointer events to the
 // first object up the parents that handles each of them (IPointerDown/Up/Click, IBeginDrag/IDrag/IEndDrag;
 // Button.onClick is a click handler), starting from what its point reaches: a pop-up's screen-wide mask in
-// front of it takes it, and a UI object off the screen can't be touched. A tap is: down, one frame, up + click,
-// one frame. A drag is: down, one frame, then each step moves and runs one frame, then up, one frame.
+// front of it takes it (and is over every touch of the world), and a UI object off the screen can't be touched.
+// A tap is: down, one frame, up + click, one frame. A drag is: down, one frame, then each step moves and runs
+// one frame, then up, one frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace UnityEngine.EventSystems
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
             if (IsUI(target)) RunUI(target, Vector2.zero, 0);
-            else Run(null, WorldScreenPoint(target), Vector2.zero, 0);
+            else Run(MaskOver(), WorldScreenPoint(target), Vector2.zero, 0);
         }
 
         /// <summary>A drag from that object by deltaPixels, in so many moves.</summary>
@@ -27,14 +28,22 @@ namespace UnityEngine.EventSystems
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
             if (IsUI(target)) RunUI(target, deltaPixels, Math.Max(1, steps));
-            else Run(null, WorldScreenPoint(target), deltaPixels, Math.Max(1, steps));
+            else Run(MaskOver(), WorldScreenPoint(target), deltaPixels, Math.Max(1, steps));
         }
 
         /// <summary>Two fingers on that object: a pinch by so many pixels of gap and a drag of both, in so many moves.</summary>
         public static void TwoFingers(GameObject target, float pinch, Vector2 drag, int steps = 5)
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
-            FingerInput.TwoFingers(IsUI(target) ? UIScreenPoint(target) : WorldScreenPoint(target), pinch, drag, Math.Max(1, steps));
+            EventSystem.s_PointerOverUI = MaskOver() != null;
+            try
+            {
+                FingerInput.TwoFingers(IsUI(target) ? UIScreenPoint(target) : WorldScreenPoint(target), pinch, drag, Math.Max(1, steps));
+            }
+            finally
+            {
+                EventSystem.s_PointerOverUI = false;
+            }
         }
 
         /// <summary>A tap at a screen point: on the topmost UI graphic there, else a finger on the world.</summary>
@@ -278,6 +287,18 @@ namespace UnityEngine.EventSystems
                 if (Hits(g, screenPos) && ((inside && drawn) || (inFront && SpansScreen(g)))) reached = t.gameObject;
             }
             return reached;
+        }
+
+        /// <summary>The topmost graphic spanning the screen (a pop-up's mask), which is over every touch of the world; or null.</summary>
+        static GameObject MaskOver()
+        {
+            GameObject mask = null;
+            foreach (Transform t in DrawOrder())
+            {
+                Graphic g = t.GetComponent<Graphic>();
+                if (Hits(g, new Vector2(Screen.width * 0.5f, Screen.height * 0.5f)) && SpansScreen(g)) mask = t.gameObject;
+            }
+            return mask;
         }
 
         /// <summary>The active objects back to front: a higher root canvas sortingOrder in front, then later in the hierarchy.</summary>
