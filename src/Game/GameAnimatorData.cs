@@ -268,7 +268,7 @@ namespace Game
         public CCAnimationData CA_Intro_BalletPose = new CCAnimationData("main_scene_group_pose2_left", "voice/2.07", WrapMode.Once);
         public CCAnimationData CA_Intro_BalletStandby = new CCAnimationData("main_scene_group_standby_left", string.Empty, WrapMode.Once);
         public CCAnimationData CA_Intro_HiphopPose = new CCAnimationData("main_scene_group_pose2_left", "voice/player01@main_scene_group_pose2_left", WrapMode.Once);
-        public CCAnimationData CA_Intro_HiphopStandby = new CCAnimationData("main_scene_group_pose2_left", string.Empty, WrapMode.Once);
+        public CCAnimationData CA_Intro_HiphopStandby = new CCAnimationData("main_scene_group_standby_left", string.Empty, WrapMode.Once);
         /// <summary>
         /// The pose1 and pose3 intro clips each appear twice, once with Once and once with Loop.
         /// The two fields of a pair differ only in WrapMode.
