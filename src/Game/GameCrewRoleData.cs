@@ -275,10 +275,11 @@ namespace Game
                 // The callback runs once the dress items are added, and the hair is reapplied
                 // there as well as at the end of the loop, because the new items can replace hair
                 // shown before.
+                GameDanceRoleBaseData tDressedRoleData = tTeamRoleData;
                 tTeamRoleData.role.Dress.AddDressItem(tTagTeam.roles[i].allCloths, (List<ZenmeNia.TallenorDressItemModelSet> t) =>
                 {
-                    globaldata.ChangeHair(tTeamRoleData.role);
-                    globaldata.AddHiphopPantsCloth(tTeamRoleData.role);
+                    globaldata.ChangeHair(tDressedRoleData.role);
+                    globaldata.AddHiphopPantsCloth(tDressedRoleData.role);
                 });
 
                 tTeamRoleData.isBoy = tTagTeam.roles[i].crewBone == CrewBone.Boy;
