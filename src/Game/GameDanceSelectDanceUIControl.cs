@@ -226,6 +226,7 @@ namespace Game
                 Dictionary<string, object> danceMovesParams = new Dictionary<string, object>();
                 string danceMoveState = "free";
 
+                if (m_ButtonState != null)
                 switch (m_ButtonState.CurLabelState)
                 {
                     case TallenorLockableStateControl.LabelState.Lock:
@@ -283,7 +284,7 @@ namespace Game
             if (!gameGlobalData.FirstTimeFlowFinished)
             {
                 Dictionary<string, object> danceMovesParams = new Dictionary<string, object>();
-                danceMovesParams.Add("Move", "<" + DanceSkillData.m_Index + ">" + "_" + "<" + m_ButtonState.CurLabelState+">");
+                danceMovesParams.Add("Move", "<" + DanceSkillData.m_Index + ">" + "_" + "<" + (m_ButtonState != null ? m_ButtonState.CurLabelState.ToString() : string.Empty)+">");
 
                 if (gameGlobalData.curRole == GameRoleID.Ballet)
                 {
