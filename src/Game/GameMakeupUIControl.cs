@@ -299,6 +299,7 @@ namespace Game
             // Stops any running blink first so two blink coroutines never drive hint objects at
             // once.
             HideTip();
+            mTipObj = null;
 
             if (pPaintTip)
             {
@@ -315,8 +316,7 @@ namespace Game
                 }
             }
 
-            // When no hint is mapped, mTipObj still refers to the previous hint object after
-            // HideTip, so that one blinks again.
+            // When no hint is mapped, mTipObj stays null and nothing blinks.
             if (mTipObj == null) return;
             mTipCoroutine = StartCoroutine(TipAnim());
         }
