@@ -85,6 +85,7 @@ namespace Tests
 				game.Tap("profilepopup");
 				game.Wait(1);
 				game.Tap("PopupRoot/PopupRoleProfile/Panel/switchrole");
+				game.Tap("PopupRoot/PopupRoleProfile/Panel/switchrole");
 				game.Wait(2);
 
 				Assert.Equal(GameRoleID.HipHop, game.Get<GameGlobalData>().curRole);

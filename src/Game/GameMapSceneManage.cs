@@ -841,9 +841,9 @@ namespace Game
         {
             // The button is disabled during the rebuild and enabled again 0.1 s later so a double
             // tap cannot switch twice.
-            yield return new WaitForSeconds(0.5f);
-
             pBtn.handleClick = false;
+
+            yield return new WaitForSeconds(0.5f);
 
             // There are only two roles, so a switch toggles between them.
             gameGlobalData.curRole = gameGlobalData.curRole == GameRoleID.Ballet ? GameRoleID.HipHop : GameRoleID.Ballet;
@@ -1788,6 +1788,10 @@ namespace Game
             }
             // Rank entries for the main role do not open a video.
             if (pMainRole)
+            {
+                return;
+            }
+            if (mRecordManage == null)
             {
                 return;
             }
