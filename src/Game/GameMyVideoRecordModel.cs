@@ -29,7 +29,12 @@ namespace Game
 
         public IStateData Clone()
         {
-            return new GameMyVideoRecordData { SaveStr = SaveStr };
+            return new GameMyVideoRecordData
+            {
+                SaveStr = SaveStr,
+                playerBalletVideoList = new List<string>(playerBalletVideoList),
+                playerHiphopVideoList = new List<string>(playerHiphopVideoList)
+            };
         }
     }
 
