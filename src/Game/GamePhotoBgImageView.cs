@@ -141,7 +141,7 @@ public class GamePhotoBgImageView : TabTale.GameView
 		// in 1366x768 is shown 1366 high, so the uv height is 768/1366 ≈ 0.56 and uv y ≈ 0.22
 		// keeps the crop centred.
 		bool isTextureNeedCutW = (float)selfImage.texture.height / (float)selfImage.texture.width > imageHeight / imageWidth;
-		Rect tuv = selfImage.uvRect;
+		Rect tuv = new Rect(0, 0, 1, 1);
 		if (isTextureNeedCutW) {
 			float scaleW = imageWidth / selfImage.texture.width * selfImage.texture.height;
 			//控制 uv.height
