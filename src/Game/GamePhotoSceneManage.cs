@@ -386,7 +386,7 @@ namespace Game
 						// X is snapped to the character's centre, so the horizontal grab point is
 						// ignored and only the vertical offset is kept.
 						mHitPointPos.x = mCharacterTrans.position.x;
-						mHitPointOffset = mHitPointPos - mCharacterTrans.position;
+						mHitPointOffset = mHitPointPos - mSceneRootTrans.position;
 					}
 				}
 				break;
