@@ -175,6 +175,16 @@ namespace Tests
 				game.Wait(40);
 				Assert.False(record.m_IsVideoing);
 				Assert.Contains("Audio: background music bgm/ballet_map_music", game.Log);
+
+				// Paused, the back button ends the replay and the game runs on.
+				game.Tap("MapVideo");
+				game.Wait(1);
+				PointerInput.Tap(game.Find("Panel_MyDancePop").GetComponentInChildren<GameMyVideoItemView>().transform.Find("Play").gameObject);
+				game.Wait(1);
+				game.Tap("RecordPause");
+				Assert.True(game.Back());
+				Assert.False(record.m_IsVideoing);
+				Assert.Equal(1, Time.timeScale);
 			}
 		}
 

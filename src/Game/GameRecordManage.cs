@@ -309,7 +309,7 @@ namespace Game
             m_BattleRoleTeamDatas.Add(battleData);
             
             // 是否存在舞队
-            if (playerVideoData.m_CurPlayerTeamData != -1)
+            if (playerVideoData.m_CurBattleTeamData != -1)
             {
                 var crewList = crowRoleData.CreateCrew(battleData.roleID, playerVideoData.m_CurBattleTeamData);
                 for (int i = 0; i < crewList.Count; i++)
@@ -855,10 +855,9 @@ namespace Game
         /// <returns></returns>
         IEnumerator ShowPopupDance()
         {
-            for (int i = 0; i < m_CurRoleTeamDatas.Count; i++)
+            for (int i = 0; i < m_BattleRoleTeamDatas.Count; i++)
             {
-                // The loop is bounded by the player team count but indexes the battler team, so
-                // the battler team needs at least as many members as the player team.
+                // Mutes the sound of every battler dancer.
                 m_BattleRoleTeamDatas[i].Animation.SetSoundEnable(false);
             }
             // Started by name so it can be stopped by name later. A coroutine started from an
@@ -1193,9 +1192,8 @@ namespace Game
 				    TallenorAudio.PlayBgMusic(gameGlobalData.GetDanceAudioID(playerVideoData.m_CurRoleID,
 					    m_PlayerBGIndex));
 			    }
-			    // The loop is bounded by the player team count but indexes the battler team, so
-			    // the battler team needs at least as many members as the player team.
-			    for (int e = 0; e < m_CurRoleTeamDatas.Count; e++)
+			    // Mutes the sound of every battler dancer.
+			    for (int e = 0; e < m_BattleRoleTeamDatas.Count; e++)
 			    {
 				    m_BattleRoleTeamDatas[e].Animation.SetSoundEnable(false);
 			    }
@@ -1246,7 +1244,7 @@ namespace Game
 				    m_CurDanceAniControl = null;
 			    }
 			    StopCoroutine("ShowBattlerDanceProvocationAni");
-			    for (int e = 0; e < m_CurRoleTeamDatas.Count; e++)
+			    for (int e = 0; e < m_BattleRoleTeamDatas.Count; e++)
 			    {
 				    m_BattleRoleTeamDatas[e].Animation.SetSoundEnable(true);
 			    }
@@ -1685,6 +1683,11 @@ namespace Game
 		
             if (!m_IsPopup)
             {
+                Time.timeScale = 1;
+                if (m_IsPause && m_CurPlayMusicSong)
+                {
+                    musicManager.MusicStop();
+                }
                 CleanVideo();
             }
 
