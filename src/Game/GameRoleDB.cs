@@ -106,9 +106,9 @@ namespace Game
                 // rival, the player takes the lower position.
                 int index = _list.FindIndex(match => match == fans);
 
-                // Example: with 0 fans the player sorts to index 0, giving 100. With 60000 fans
-                // the index is 100, giving 0, which the clamp lifts to 1.
-                index = 100 - index;
+                // Example: with 0 fans the player sorts to index 0, giving 101, which the clamp
+                // lowers to 100. With 60000 fans the index is 100, giving 1.
+                index = _list.Count - index;
 
                 return Mathf.Clamp(index,1, 100);
             }
