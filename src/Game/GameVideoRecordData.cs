@@ -31,7 +31,14 @@ namespace Game
 
         public IStateData Clone()
         {
-            return new GameVideoRecordData { SaveStr = SaveStr };
+            return new GameVideoRecordData
+            {
+                SaveStr = SaveStr,
+                playerBalletVideoList = new List<string>(playerBalletVideoList),
+                playerHiphopVideoList = new List<string>(playerHiphopVideoList),
+                balletRankVideoList = new List<string>(balletRankVideoList),
+                hiphopRankVideoList = new List<string>(hiphopRankVideoList)
+            };
         }
     }
 }
