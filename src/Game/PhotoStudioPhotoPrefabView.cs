@@ -95,7 +95,7 @@ namespace Game
             LeanTween.scale(this.gameObject, Vector3.zero, 0.5f).setIgnoreTimeScale(true);
             // The wait matches the 0.5 s shrink tween, so the modal closes only after the popup
             // has fully shrunk.
-            yield return new WaitForSeconds(0.5f);
+            yield return new WaitForSecondsRealtime(0.5f);
             this.GetComponent<AppModalView>().Close();
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Coroutine and yield instructions (YieldInstruction, WaitForSeconds,
-// WaitForEndOfFrame, CustomYieldInstruction).
+// WaitForSecondsRealtime, WaitForEndOfFrame, CustomYieldInstruction).
 using System;
 using System.Collections;
 
@@ -34,6 +34,21 @@ namespace UnityEngine
         public WaitForSeconds(float seconds)
         {
             m_Seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float m_Until;
+
+        public WaitForSecondsRealtime(float seconds)
+        {
+            m_Until = Time.realtimeSinceStartup + seconds;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return Time.realtimeSinceStartup < m_Until; }
         }
     }
 
