@@ -95,7 +95,10 @@ public class GameFirstSceneManager : MonoBehaviour
         Debug.LogWarning("SystemInfo.operatingSystem is:" + SystemInfo.operatingSystem);
         int majorVersion = 0;
         string tos = SystemInfo.operatingSystem.Replace("Android OS ", string.Empty);
-        int.TryParse(tos.Substring(0, 1), out majorVersion);
+        int digitCount = 0;
+        while (digitCount < tos.Length && char.IsDigit(tos[digitCount]))
+            digitCount++;
+        int.TryParse(tos.Substring(0, digitCount), out majorVersion);
         if (majorVersion >= 4)
         {
             EtceteraAndroid.initTTS();
