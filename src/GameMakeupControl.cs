@@ -42,6 +42,7 @@ public class GameMakeupControl : TallenorMakeupControl {
     /// is set by the base class.
     /// </summary>
     public void OnMakeupItemClick(MakeupItemButton pButton) {
+        mMakeupItemButton = pButton;
         m_CurrItemData = pButton.MakeupItemData;
         if (m_CurrControlExecutor != null) {
             m_CurrControlExecutor.OnCategoryItemChanged(m_CurrItemData);
@@ -67,7 +68,7 @@ public class GameMakeupControl : TallenorMakeupControl {
     public override void PlayPaintEndEffect() {
         base.PlayPaintEndEffect();
         TallenorAudio.PlaySound(TallenorAudioID.None, false);
-        // Until an item has been dragged at least once there is no button to score against, so no
+        // Until an item has been dragged or clicked at least once there is no button to score against, so no
         // points or achievement are recorded.
         if (mMakeupItemButton == null)
         {
