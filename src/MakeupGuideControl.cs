@@ -366,6 +366,10 @@ public class MakeupGuideControl :GameView
     {
         InitTargetPosition(category, true);
 
+        if (finger != null)
+        {
+            StopCoroutine(finger);
+        }
         finger = StartCoroutine(PlayFignerEffect(start));
         m_InFingerGuide = true;
     }
