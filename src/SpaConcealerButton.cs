@@ -59,6 +59,7 @@ public class SpaConcealerButton : SpaDragButton {
 		if (m_Particle.isPlaying) {
 			m_Particle.Stop ();
 		}
+		m_MainMakeupKit.PaintEnd ();
 		ZenmeNia.TallenorAudio.StopOnTarget (gameObject);
 		SpaData.CharacterControl.SetEyeOpenEnable (true);
 		SpaData.Instance.canDrag = true;
