@@ -51,7 +51,6 @@ namespace ZenmeNia
 			binder.Bind<GameHomeData>().ToSingleton();
 			binder.Bind<ITallenorMakeupData>().To<GameMakeupData>().ToSingleton();
 			binder.Bind<GameIntroData>().ToSingleton();
-			binder.Bind<GameCrewRoleData>().ToSingleton();
 
 			binder.Bind<MusicManager>().ToSingleton();
 			binder.Bind<SoundManager>().ToSingleton();
