@@ -45,9 +45,9 @@ public class SpaPerfumeButton : SpaDragButton {
 		m_Progress.gameObject.SetActive (false);
 		SpaData.Particle.HidePerfume ();
 		SpaData.CharacterControl.SetEyeOpenEnable (true);
+		SpaData.Instance.canDrag = true;
 		// An exact comparison works because the clamp sets the amount to exactly 1.
 		if (m_Amount == 1f) {
-			SpaData.Instance.canDrag = true;
 			SpaData.CharacterControl.spaAnimtion.Play (Game.GameData.Instance.CA_Face_Perfume);
 			m_NextSingal.Dispatch (SpaCategory.Perfume.GetNext());
 		}

@@ -239,6 +239,7 @@ namespace Tests
 				DragTo(game, "Perfume", new Vector2(600, 400), 30);
 				game.Wait(1);
 				Assert.False(steps[7].IsFinished);
+				Assert.True(SpaData.Instance.canDrag);
 				DragTo(game, "Perfume", new Vector2(600, 400), 90);
 				game.Wait(1);
 				Assert.True(steps[7].IsFinished);

@@ -114,10 +114,10 @@ namespace Game
         /// </summary>
         Transform InitStartPosition()
         {
+            itemDataList = GetComponentInParent<GameMakeupUIControl>().ButtonList;
             float minValue = 1000000;
             Transform startPos = null;
-            // itemDataList must be assigned before this runs, or the loop throws; an empty list
-            // returns null, and the caller then throws.
+            // An empty list returns null, and the caller then throws.
             foreach (MakeupItemButton data in itemDataList)
             {
                 float value = Mathf.Abs(transform.position.y - data.transform.position.y);
